@@ -1,0 +1,10 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class CleanUpOnDestroy : MonoBehaviour 
+{	
+	public void OnDestroy()
+	{
+		DOTween.Kill(transform);
+	}
+}

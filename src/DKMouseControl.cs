@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class DKMouseControl : MonoBehaviour
+{
+
+    void Start ()
+    {
+
+    }
+
+    void Update ()
+    {
+
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DKObstacle : MonoBehaviour
+{
+    void Start ()
+    {
+
+    }
+
+    void Update ()
+    {
+
+    }
+}

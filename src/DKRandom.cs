@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DKRandom : MonoBehaviour {
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DKReorderScript : MonoBehaviour {
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

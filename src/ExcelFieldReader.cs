@@ -1,0 +1,71 @@
+using System;
+using UnityEngine;
+using KLib;
+
+public class ExcelFieldReader
+{
+	/// <summary>
+	/// 把excel的字符[1,-1]转化为bool
+	/// </summary>
+	/// <param name="binReader"></param>
+	/// <returns></returns>
+	public static bool ReadBool (EndianBinaryReader binReader)
+	{
+		string aVal = binReader.ReadUTF ();
+		return aVal.ToLower () == "true" || aVal == "1";
+	}
+
+	public static int ReadInt (EndianBinaryReader binReader)
+	{
+		string aVal = binReader.ReadUTF ();
+		if (aVal.Trim () == string.Empty) {
+			return 0;
+		}
+		return int.Parse (aVal);
+	}
+
+	public static float ReadFloat (EndianBinaryReader binReader)
+	{
+		string aVal = binReader.ReadUTF ();
+		if (aVal.Trim () == string.Empty) {
+			return 0;
+		}
+		return float.Parse (aVal);
+	}
+
+	public static string ReadString (EndianBinaryReader binReader)
+	{
+		string aVal = binReader.ReadUTF ();
+		return aVal;
+	}
+
+	public static DateTime ReadDate (EndianBinaryReader binReader)
+	{
+		string aVal = binReader.ReadUTF ();
+		if (aVal.Trim () == string.Empty) {
+			return new DateTime ();
+		}
+		return DateTime.Parse (aVal);
+	}
+
+	public static Vector3 ReadVector3 (EndianBinaryReader binReader)
+	{
+		string aVal = binReader.ReadUTF ();
+		if (aVal.Trim () == string.Empty) {
+			return Vector3.zero;
+		}
+		aVal = aVal.Trim (new char[] { ' ', '(', ')' });
+		string[] vals = aVal.Split (new string[] { "," }, StringSplitOptions.None);
+
+		return new Vector3 (float.Parse (vals [0]), float.Parse (vals [1]), float.Parse (vals [2]));
+	}
+
+	public static GateEnemyInfo ReadGateBossInfo (EndianBinaryReader binReader)
+	{
+		string aVal = binReader.ReadUTF ();
+		if (aVal.Trim () == string.Empty) {
+			return null;
+		}
+		return GateEnemyInfo.Parse (aVal);
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class FollowLocalPosition : MonoBehaviour {
+	public Transform target;
+	
+	// use this for initialization
+	void Start () {
+	
+	}
+	
+	// update is called once per frame
+	void Update () {
+        transform.localPosition = target.localPosition;
+	}
+}
