@@ -1,9 +1,26 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using KLib;
 
 public class ExcelFieldReader
 {
+	/// <summary>
+	/// 读Data/excel/下的一张表：行数、列数，然后逐行读出
+	/// </summary>
+	public static List<T> ReadTable<T> (string table, Func<EndianBinaryReader, T> readRow)
+	{
+		TextAsset asset = Resources.Load<TextAsset> ("Data/excel/" + table);
+		EndianBinaryReader binReader = new EndianBinaryReader (asset.bytes);
+		int rowCount = binReader.ReadInt32 ();
+		binReader.ReadInt32 ();
+		List<T> list = new List<T> ();
+		for (int i = 0; i < rowCount; i++) {
+			list.Add (readRow (binReader));
+		}
+		return list;
+	}
+
 	/// <summary>
 	/// 把excel的字符[1,-1]转化为bool
 	/// </summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using KLib;
 
 
 public class GameInit : MonoBehaviour {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using KLib;
-using HighlightingSystem;
 
 
 public class GlobalLogic: MonoBehaviour

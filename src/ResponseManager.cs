@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Timers;
-using Aperture;
-using SampleClass.Net;
 
 public class ResponseManager : MonoBehaviour {
 		

@@ -6,9 +6,7 @@ using System.Net.Sockets;
 using System.IO;
 using System.Net;
 using System.Timers;
-using Aperture;
 using Newtonsoft.Json;
-using SampleClass.Net;
 
 public class Server
 {

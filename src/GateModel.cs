@@ -1,0 +1,16 @@
+/// <summary>
+/// 关卡进度
+/// </summary>
+public class GateModel : BaseModel
+{
+	public static readonly GateModel Instance = new GateModel();
+
+	/// <summary>
+	/// 进过战斗
+	/// </summary>
+	public bool hasEntered;
+
+	GateModel()
+	{
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// 玩家数据：体力和各种物品
+/// </summary>
+public class PlayerData
+{
+	public int Power = 30;
+	public int MaxPower = 30;
+	public int Gold;
+	public int Gem;
+	public int Monster;
+	public int Ultraman;
+	public DateTime NextAddPowerTime = DateTime.Now;
+	/// <summary>
+	/// 出战队伍：属性 → 英雄Id
+	/// </summary>
+	public Dictionary<int, int> Team = new Dictionary<int, int>();
+}

@@ -1,0 +1,181 @@
+// Stand-in for DOTween (DG.Tweening): tweens that interpolate over the game clock, with delay,
+// eases, loops and callbacks, updated every frame by a hidden MonoBehaviour.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public delegate void TweenCallback();
+    public delegate T DOGetter<T>();
+    public delegate void DOSetter<T>(T value);
+
+    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
+    public enum LoopType { Restart, Yoyo, Incremental }
+
+    public abstract class Tween
+    {
+        internal object target;
+        internal float duration, delay, elapsed;
+        internal int loops = 1;
+        internal LoopType loopType;
+        internal Ease ease = Ease.OutQuad;
+        internal TweenCallback onComplete, onStart, onUpdate;
+        internal bool started, killed, completed;
+        public object id;
+
+        /// <summary>Sets the value at time t of one loop (0..duration).</summary>
+        internal abstract void Apply(float t);
+
+        internal void Advance(float dt)
+        {
+            elapsed += dt;
+            float t = elapsed - delay;
+            if (t < 0) return;
+            if (!started) { started = true; onStart?.Invoke(); }
+            float total = loops < 0 ? float.MaxValue : duration * loops;
+            if (t >= total) { Finish(); return; }
+            int loop = duration > 0 ? (int)(t / duration) : 0;
+            float local = duration > 0 ? t - loop * duration : duration;
+            Apply(loopType == LoopType.Yoyo && loop % 2 == 1 ? duration - local : local);
+            onUpdate?.Invoke();
+        }
+        void Finish()
+        {
+            if (completed) return;
+            completed = true;
+            if (!started) { started = true; onStart?.Invoke(); }
+            Apply(loopType == LoopType.Yoyo && loops % 2 == 0 ? 0 : duration);
+            onUpdate?.Invoke();
+            killed = true;
+            onComplete?.Invoke();
+        }
+
+        public void Kill(bool complete = false) { if (complete) Finish(); killed = true; }
+        public void Complete() { Finish(); }
+        public float Duration(bool includeLoops = true) { return includeLoops ? duration * Math.Max(loops, 1) : duration; }
+        public float Delay() { return delay; }
+        public bool IsActive() { return !killed; }
+        public bool IsPlaying() { return !killed && started; }
+        public bool IsComplete() { return completed; }
+
+        internal static float Eval(Ease ease, float x)
+        {
+            const float s = 1.70158f;
+            switch (ease)
+            {
+                case Ease.Linear: return x;
+                case Ease.InSine: return 1 - Mathf.Cos(x * Mathf.PI / 2);
+                case Ease.OutSine: return Mathf.Sin(x * Mathf.PI / 2);
+                case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * x) - 1) / 2;
+                case Ease.InQuad: return x * x;
+                case Ease.InOutQuad: return x < 0.5f ? 2 * x * x : 1 - Mathf.Pow(-2 * x + 2, 2) / 2;
+                case Ease.InCubic: return x * x * x;
+                case Ease.OutCubic: return 1 - Mathf.Pow(1 - x, 3);
+                case Ease.InOutCubic: return x < 0.5f ? 4 * x * x * x : 1 - Mathf.Pow(-2 * x + 2, 3) / 2;
+                case Ease.InBack: return (s + 1) * x * x * x - s * x * x;
+                case Ease.OutBack: return 1 + (s + 1) * Mathf.Pow(x - 1, 3) + s * Mathf.Pow(x - 1, 2);
+                case Ease.InOutBack:
+                    const float s2 = s * 1.525f;
+                    return x < 0.5f ? Mathf.Pow(2 * x, 2) * ((s2 + 1) * 2 * x - s2) / 2 : (Mathf.Pow(2 * x - 2, 2) * ((s2 + 1) * (x * 2 - 2) + s2) + 2) / 2;
+                default: return 1 - (1 - x) * (1 - x);
+            }
+        }
+    }
+
+    public class Tweener : Tween
+    {
+        internal Action<float> apply;
+        internal override void Apply(float t) { apply(Eval(ease, duration > 0 ? t / duration : 1)); }
+    }
+
+    public static class DOTween
+    {
+        internal static readonly List<Tween> tweens = new List<Tween>();
+        public static bool useSafeMode = true;
+        static TweenRunner runner;
+
+        internal static T Add<T>(T tween) where T : Tween
+        {
+            if (runner == null) runner = new GameObject("[DOTween]").AddComponent<TweenRunner>();
+            UnityEngine.Object.DontDestroyOnLoad(runner.gameObject);
+            tweens.Add(tween);
+            return tween;
+        }
+        internal static Tweener Make(object target, float duration, Action<float> apply)
+        {
+            return Add(new Tweener { target = target, duration = duration, apply = apply });
+        }
+
+        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+        {
+            float from = getter();
+            return Make(setter.Target, duration, x => setter(from + (endValue - from) * x));
+        }
+        public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
+        {
+            return Make(setter.Target, duration, x => setter(startValue + (endValue - startValue) * x));
+        }
+        public static int Kill(object target, bool complete = false)
+        {
+            int n = 0;
+            foreach (var t in tweens.ToArray()) if (Equals(t.target, target) || Equals(t.id, target)) { t.Kill(complete); n++; }
+            return n;
+        }
+        public static int CompleteAll(bool withCallbacks = false)
+        {
+            int n = 0;
+            foreach (var t in tweens.ToArray()) if (!t.killed) { t.Complete(); n++; }
+            return n;
+        }
+        public static int KillAll(bool complete = false) { foreach (var t in tweens.ToArray()) t.Kill(complete); return tweens.Count; }
+
+        internal static void Update(float dt)
+        {
+            foreach (var t in tweens.ToArray())
+            {
+                var owner = t.target as Component;
+                if (!t.killed && !ReferenceEquals(owner, null) && owner == null) t.killed = true;
+                if (!t.killed) t.Advance(dt);
+                if (t.killed) tweens.Remove(t);
+            }
+        }
+
+        class TweenRunner : MonoBehaviour
+        {
+            void Update() { DOTween.Update(Time.deltaTime); }
+            void OnDestroy() { if (runner == this) { runner = null; tweens.Clear(); } }
+        }
+    }
+
+    public static class TweenSettingsExtensions
+    {
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
+        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
+        public static T SetLoops<T>(this T t, int loops, LoopType type = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = type; return t; }
+        public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
+        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
+        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
+        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
+    }
+
+    public static class ShortcutExtensions
+    {
+        static Tweener Move(Transform t, float duration, Func<Vector3> from, Vector3 to, Action<Vector3> set)
+        {
+            Vector3 start = Vector3.zero;
+            bool first = true;
+            return DOTween.Make(t, duration, x =>
+            {
+                if (first) { start = from(); first = false; }
+                set(Vector3.LerpUnclamped(start, to, x));
+            });
+        }
+        public static Tweener DOMove(this Transform t, Vector3 to, float duration, bool snapping = false)
+        {
+            return Move(t, duration, () => t.position, to, v => t.position = v);
+        }
+        public static int DOKill(this Component c, bool complete = false) { return DOTween.Kill(c, complete); }
+    }
+}

@@ -1,0 +1,44 @@
+// Stand-in for NGUI's event path: UICamera delivers a click to an object as NGUI does, by the OnClick
+// message, which UIEventListener turns into its delegate; UIButton.isEnabled switches its collider.
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+    /// <summary>Sends an NGUI event message to the object, as NGUI's UICamera does.</summary>
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>A click on the object, unless its collider is off (a disabled button).</summary>
+    public static bool Click(GameObject go)
+    {
+        var c = go.GetComponent<Collider>();
+        if (c != null && !c.enabled) return false;
+        Notify(go, "OnClick", null);
+        return true;
+    }
+}
+
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+    public VoidDelegate onClick;
+
+    void OnClick() { if (onClick != null) onClick(gameObject); }
+
+    public static UIEventListener Get(GameObject go)
+    {
+        var listener = go.GetComponent<UIEventListener>();
+        return listener != null ? listener : go.AddComponent<UIEventListener>();
+    }
+}
+
+public class UIButton : MonoBehaviour
+{
+    public bool isEnabled
+    {
+        get { var c = GetComponent<Collider>(); return c == null || c.enabled; }
+        set { var c = GetComponent<Collider>(); if (c != null) c.enabled = value; }
+    }
+}

@@ -1,0 +1,124 @@
+// Stand-in for the Unity player: loads the game's scenes from Scenes/<name>.scene (view format),
+// runs frames and carries out the typed commands (see README.md).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace UnityPlayer
+{
+    public static class Player
+    {
+        /// <summary>When set, `wait` sleeps so that the game clock keeps pace with the wall clock.</summary>
+        public static bool Paced;
+        public static bool Quit { get; private set; }
+
+        /// <summary>Starts the game: the first scene, then one frame.</summary>
+        public static void Boot(bool editor = false)
+        {
+            System.Reflection.Assembly.Load("Assembly-CSharp");
+            Engine.Reset();
+            Quit = false;
+            Application.isEditor = editor;
+            PlayerPrefs.Reload();
+            Engine.LevelLoader = LoadScene;
+            Engine.OnQuit = () => { Engine.Broadcast("OnApplicationQuit", null); Quit = true; };
+            Engine.LoadNow("GameEnterScene", false);
+            Engine.Step();
+        }
+
+        static void LoadScene(string name)
+        {
+            View.Build(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Scenes", name + ".scene")));
+        }
+
+        /// <summary>Carries out one typed command; returns what it prints.</summary>
+        public static string Run(string line)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0 || parts[0].StartsWith("#")) return "";
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0])
+            {
+                case "wait":
+                    Wait(float.Parse(arg, CultureInfo.InvariantCulture));
+                    return "";
+                case "click":
+                    var go = Engine.FindByPath(arg);
+                    if (go == null) return "no active object " + arg + "\n";
+                    if (!UICamera.Click(go)) return arg + " is disabled\n";
+                    Engine.Step();
+                    return "";
+                case "key":
+                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+                    Engine.Step();
+                    return "";
+                case "pause":
+                    Engine.Broadcast("OnApplicationPause", arg == "on");
+                    Engine.Step();
+                    return "";
+                case "show":
+                    return Show(arg);
+                case "quit":
+                    Application.Quit();
+                    return "";
+                default:
+                    return "unknown command " + parts[0] + "\n";
+            }
+        }
+
+        static void Wait(float seconds)
+        {
+            if (!Paced) { Engine.Run(seconds); return; }
+            var start = DateTime.Now;
+            float begin = Time.time;
+            while (Time.time < begin + seconds - 0.0001f)
+            {
+                Engine.Step();
+                var ahead = (Time.time - begin) - (DateTime.Now - start).TotalSeconds;
+                if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
+            }
+        }
+
+        /// <summary>The active hierarchy under the path (or every root), one object a line, with each widget's text or sprite.</summary>
+        public static string Show(string path)
+        {
+            var sb = new StringBuilder();
+            if (path == "")
+                foreach (var root in Engine.AllObjects(false)) { if (root.transform.parent == null) Show(root, 0, sb); }
+            else
+            {
+                var go = Engine.FindByPath(path);
+                if (go == null) return "no active object " + path + "\n";
+                Show(go, 0, sb);
+            }
+            return sb.ToString();
+        }
+
+        static void Show(GameObject go, int depth, StringBuilder sb)
+        {
+            if (!go.activeSelf) return;
+            sb.Append(new string(' ', depth * 2)).Append(go.name);
+            var label = go.GetComponent<UILabel>();
+            if (label != null) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+            var sprite = go.GetComponent<UISprite>();
+            if (sprite != null) sb.Append(" [").Append(sprite.spriteName).Append(']');
+            sb.Append('\n');
+            foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, sb);
+        }
+    }
+
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            Player.Paced = !Console.IsInputRedirected;
+            Player.Boot(Array.IndexOf(args, "--editor") >= 0);
+            string line;
+            while (!Player.Quit && (line = Console.ReadLine()) != null)
+                Console.Write(Player.Run(line));
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using UnityPlayer;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts the game in this process, as the Player does, with its own save folder.</summary>
+public abstract class GameTest
+{
+    protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "kakagame-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(DataDir);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        Player.Paced = false;
+        Player.Boot();
+    }
+
+    protected static string Run(params string[] commands)
+    {
+        var output = "";
+        foreach (var c in commands) output += Player.Run(c);
+        return output;
+    }
+
+    /// <summary>Runs the Player program in a process of its own on the typed commands; returns what it printed.</summary>
+    protected string RunProcess(params string[] commands)
+    {
+        var info = new ProcessStartInfo("dotnet", "Player.dll")
+        {
+            WorkingDirectory = AppContext.BaseDirectory,
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+        };
+        info.Environment["GAME_DATA_DIR"] = DataDir;
+        using (var p = Process.Start(info))
+        {
+            foreach (var c in commands) p.StandardInput.WriteLine(c);
+            p.StandardInput.Close();
+            var output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return output;
+        }
+    }
+}
