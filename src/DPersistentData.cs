@@ -2,6 +2,10 @@ using UnityEngine;
 
 public class DPersistentData : MonoBehaviour
 {
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
 
     // Use this for initialization
     void Start()

@@ -37,6 +37,22 @@ public static class NetBaseFuncLib
 		return write(dst, v, 4);
 	}
 
+	public static int ShortWriteToNet(IntPtr dst, ref short v)
+	{
+		return write(dst, v, 2);
+	}
+
+	public static int StrWriteToNet(IntPtr dst, string v)
+	{
+		short len = (short)v.Length;
+		int size = ShortWriteToNet(dst, ref len);
+		foreach (char c in v)
+		{
+			size += write((IntPtr)((Int64)dst + size), c, 2);
+		}
+		return size;
+	}
+
 	public static int CharWriteToNet(IntPtr dst, ref byte v)
 	{
 		return write(dst, v, 1);

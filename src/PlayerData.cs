@@ -6,6 +6,11 @@ using System.Collections.Generic;
 /// </summary>
 public class PlayerData
 {
+	public long uid;
+	/// <summary>
+	/// 360登录后的用户信息
+	/// </summary>
+	public QihooUserInfo sdkUserInfo;
 	public int Power = 30;
 	public int MaxPower = 30;
 	public int Gold;

@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using Qihoo;
 
 /// <summary>
@@ -10,6 +11,24 @@ public static class SDKLogic
 	public static void SetOpenLog(bool open)
 	{
 		QihooSDK.SetLogEnabled(open);
+	}
+
+	/// <summary>
+	/// 360登录，成功后登录游戏服务器
+	/// </summary>
+	public static void DoLogin()
+	{
+		QihooSDK.Login(json => {
+			QihooLoginResult result = JsonConvert.DeserializeObject<QihooLoginResult>(json);
+			if (result.status != "ok")
+			{
+				Logger.LogWarning("360登录失败", json);
+				return;
+			}
+			hasLogin = true;
+			GameData.PlayerData.sdkUserInfo = result.userInfo;
+			Net.Instance.login(LOGIN_TYPE.LOGIN_TYPE_QIHOO, result.userInfo.token);
+		});
 	}
 
 	public static bool HasLogin()

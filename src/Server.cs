@@ -263,8 +263,8 @@ public class TCPConnection
 		try
 		{
 			string url = serv_.GetUrl();
-			string[] str= url.Split(':');
-			string ip = str[0].Substring(4);
+			string[] str= url.Substring(4).Split(':');
+			string ip = str[0];
 			string port = str[1];
 			int nPort = Int32.Parse(port);
 			int num = 0;
@@ -332,11 +332,12 @@ public class TCPConnection
 	public void establishConnect()
 	{
 		string url = serv_.GetUrl();
-		string[] str= url.Split(':');
-        string ip = str[0].Substring (4);
+		string[] str= url.Substring(4).Split(':');
+        string ip = str[0];
 		string port = str[1];
 		int nPort = Int32.Parse(port);
 		socket_ = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+		begConnectionTime();
 		try
 		{
 			int num = 0;
@@ -360,8 +361,6 @@ public class TCPConnection
         catch(System.Exception)
         {
         }
-		
-		begConnectionTime();
 	}
 
 	private void begConnectionTime()

@@ -64,6 +64,11 @@ public static class UIExtension
 		child.layer = parent.layer;
 	}
 
+	public static void MoveBy(this Transform transform, float x, float y = 0, float z = 0)
+	{
+		transform.localPosition += new Vector3(x, y, z);
+	}
+
 	public static void DestroySelf(this GameObject go)
 	{
 		Object.Destroy(go);

@@ -62,7 +62,7 @@ public class UIGameStartPanel : PanelEx<object> {
 
 		bar_progress.value = 0;
 
-		KLib.MonoBehaviourAPIBridge.Invoke((args)=>{
+		MonoBehaviourAPIBridge.Invoke((args)=>{
 			loadop = Application.LoadLevelAdditiveAsync("PreLoadContent");
 
 	        Application.LoadLevelAdditive("debugUI");

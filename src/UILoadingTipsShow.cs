@@ -17,6 +17,7 @@ public class UILoadingTipsShow : PanelEx<object> {
 
 
 	System.Collections.Generic.List<string> list_tips;
+	string[] all_tips;
 
 	protected override void onBindComplete () {
 		base.onBindComplete();
@@ -24,7 +25,8 @@ public class UILoadingTipsShow : PanelEx<object> {
 		prefab_txt_content.SetActive(false);
 
 		TextAsset ta = Resources.Load<TextAsset>("Data/loadingTips");
-		list_tips = ta.text.Split(new string[]{"\r\n"},System.StringSplitOptions.RemoveEmptyEntries).ToList();
+		all_tips = ta.text.Split(new string[]{"\r\n"},System.StringSplitOptions.RemoveEmptyEntries);
+		list_tips = all_tips.ToList();
 
 
 	}
@@ -62,6 +64,9 @@ public class UILoadingTipsShow : PanelEx<object> {
 
 	string getNextTips()
 	{
+		if(list_tips.Count == 0){
+			list_tips = all_tips.ToList();
+		}
 		int index = UnityEngine.Random.Range(0,list_tips.Count);
 		string ret = list_tips[index];
 		list_tips.RemoveAt(index);

@@ -162,19 +162,24 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static Tweener Move(Transform t, float duration, Func<Vector3> from, Vector3 to, Action<Vector3> set)
+        /// <summary>From the value when the tween starts (after its delay) to the end made from it.</summary>
+        static Tweener Move(Transform t, float duration, Func<Vector3> get, Func<Vector3, Vector3> end, Action<Vector3> set)
         {
-            Vector3 start = Vector3.zero;
+            Vector3 start = Vector3.zero, to = Vector3.zero;
             bool first = true;
             return DOTween.Make(t, duration, x =>
             {
-                if (first) { start = from(); first = false; }
+                if (first) { start = get(); to = end(start); first = false; }
                 set(Vector3.LerpUnclamped(start, to, x));
             });
         }
         public static Tweener DOMove(this Transform t, Vector3 to, float duration, bool snapping = false)
         {
-            return Move(t, duration, () => t.position, to, v => t.position = v);
+            return Move(t, duration, () => t.position, s => to, v => t.position = v);
+        }
+        public static Tweener DOLocalMoveY(this Transform t, float to, float duration, bool snapping = false)
+        {
+            return Move(t, duration, () => t.localPosition, s => new Vector3(s.x, to, s.z), v => t.localPosition = v);
         }
         public static int DOKill(this Component c, bool complete = false) { return DOTween.Kill(c, complete); }
     }

@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -11,7 +12,7 @@ namespace UnityPlayer
 {
     public static class Player
     {
-        /// <summary>When set, `wait` sleeps so that the game clock keeps pace with the wall clock.</summary>
+        /// <summary>When set, `wait` sleeps so that the game clock keeps pace with the wall clock (the program; tests step at once).</summary>
         public static bool Paced;
         public static bool Quit { get; private set; }
 
@@ -112,9 +113,21 @@ namespace UnityPlayer
 
     public static class Program
     {
+        /// <summary>Starts the server stand-in here when nothing listens at the game's server setting.</summary>
+        static void StartServerIfNone()
+        {
+            var url = File.ReadAllText(Path.Combine(Resources.Root, "Settings", "server.txt")).Trim();
+            var hostPort = url.Substring(4).Split(':');
+            int port = int.Parse(hostPort[1]);
+            try { using (new TcpClient(hostPort[0], port)) return; }
+            catch (SocketException) { }
+            new GameServerStandIn.GameServer(port).Start();
+        }
+
         public static void Main(string[] args)
         {
-            Player.Paced = !Console.IsInputRedirected;
+            StartServerIfNone();
+            Player.Paced = true;
             Player.Boot(Array.IndexOf(args, "--editor") >= 0);
             string line;
             while (!Player.Quit && (line = Console.ReadLine()) != null)

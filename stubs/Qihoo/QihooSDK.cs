@@ -1,5 +1,5 @@
-// Stand-in for the Qihoo 360 SDK (sign-in, pay, statistics). Billing is not rebuilt: a pay always
-// answers unpaid, unless a test's own call sets PayAnswer.
+// Stand-in for the Qihoo 360 SDK (sign-in, pay, statistics). Sign-in and billing are not rebuilt:
+// sign-in hands back a guest account, and a pay answers unpaid unless a test's own call sets PayAnswer.
 using System;
 
 namespace Qihoo
@@ -9,6 +9,15 @@ namespace Qihoo
         public static bool LogEnabled { get; private set; }
         /// <summary>What Pay answers: false (unpaid). Only a test may set it.</summary>
         public static bool PayAnswer;
+
+        static readonly string guestId = new System.Random().Next(100000, 999999).ToString();
+
+        /// <summary>Signs in a guest account: answers the SDK's JSON {status, data:{token,id,name,avatar,sex,area,nick}}.</summary>
+        public static void Login(Action<string> onResult)
+        {
+            onResult("{\"status\":\"ok\",\"data\":{\"token\":\"guest-token-" + guestId + "\",\"id\":\"" + guestId
+                + "\",\"name\":\"guest" + guestId + "\",\"avatar\":\"\",\"sex\":\"\",\"area\":\"\",\"nick\":\"游客" + guestId + "\"}}");
+        }
 
         public static void SetLogEnabled(bool enabled) { LogEnabled = enabled; }
 

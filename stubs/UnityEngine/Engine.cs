@@ -53,11 +53,12 @@ namespace UnityEngine
         /// <summary>Called when Application.Quit is called.</summary>
         public static Action OnQuit;
 
-        /// <summary>Destroys every object not kept with DontDestroyOnLoad, and what was queued: a new start
-        /// of the player within this process (the game's static state and its kept objects stay).</summary>
+        /// <summary>Destroys every object that a scene made or that is not kept with DontDestroyOnLoad, and what
+        /// was queued: a new start of the player within this process (the game's static state stays, and so do
+        /// the kept objects its scripts made).</summary>
         public static void Reset()
         {
-            foreach (var r in roots.ToArray()) if (!r.keep) DestroyNow(r);
+            foreach (var r in roots.ToArray()) if (!r.keep || r.fromScene) DestroyNow(r);
             destroys.Clear(); loads.Clear();
             building = 0;
             Input.Reset();
@@ -370,7 +371,7 @@ namespace UnityEngine
             building++;
             try { LevelLoader(level); }
             finally { building--; }
-            foreach (var r in roots.ToArray()) if (!before.Contains(r)) AwakeTree(r);
+            foreach (var r in roots.ToArray()) if (!before.Contains(r)) { r.fromScene = true; AwakeTree(r); }
             if (additive) return;
             Application.loadedLevelName = level;
             foreach (var c in AllComponents(false)) if (c is MonoBehaviour) Send(c, "OnLevelWasLoaded", Application.loadedLevel);

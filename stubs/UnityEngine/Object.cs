@@ -79,7 +79,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
-        internal bool keep;
+        internal bool keep, fromScene;
         public int layer;
         public string tag = "Untagged";
         public Transform transform { get; private set; }

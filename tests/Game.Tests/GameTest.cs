@@ -16,6 +16,8 @@ public abstract class GameTest
     {
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        GameData.PlayerData = new PlayerData();
+        GameData.SettingData = new SettingData();
         Player.Paced = false;
         Player.Boot();
     }
@@ -26,6 +28,21 @@ public abstract class GameTest
         foreach (var c in commands) output += Player.Run(c);
         return output;
     }
+
+    /// <summary>Steps frames, giving the network real time, until the condition holds or the seconds have passed.</summary>
+    protected static bool WaitFor(Func<bool> condition, float seconds = 5)
+    {
+        var end = DateTime.Now.AddSeconds(seconds);
+        while (!condition())
+        {
+            if (DateTime.Now > end) return false;
+            Engine.Step();
+            System.Threading.Thread.Sleep(5);
+        }
+        return true;
+    }
+
+    protected static GameObject Find(string path) { return Engine.FindByPath(path); }
 
     /// <summary>Runs the Player program in a process of its own on the typed commands; returns what it printed.</summary>
     protected string RunProcess(params string[] commands)

@@ -1,0 +1,213 @@
+// Stand-in for the game's server: TCP on 127.0.0.1 with the framing of the game's Server.cs and
+// ProtocolParse.cs. It sends the verify code on connect, checks each frame's code, and answers each
+// request from the request and what it holds in memory per account.
+//   client frame: [int32 size][int32 verify code][int64 sid] then messages [int32 size][byte cmd][int32 counter][body]
+//   server frame: [int32 header][int32 size][byte cmd][body]
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace GameServerStandIn
+{
+    public class Account
+    {
+        public long Uid;
+        public string QhId = "", Name = "", Nick = "", Token = "";
+        public string SaveTimeStamp = "";
+    }
+
+    public class GameServer
+    {
+        const int MaxVerifyCode = 2146483647;
+        readonly TcpListener listener;
+        readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+        readonly List<TcpClient> clients = new List<TcpClient>();
+        readonly Random random = new Random();
+        long nextUid = 1000, nextSid = 1;
+        public int Port { get; private set; }
+        /// <summary>Heartbeats received, from every connection.</summary>
+        public int BeatCount;
+
+        public GameServer(int port)
+        {
+            listener = new TcpListener(IPAddress.Loopback, port);
+        }
+
+        public void Start()
+        {
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            new Thread(Accept) { IsBackground = true }.Start();
+        }
+
+        public void Stop()
+        {
+            listener.Stop();
+            lock (clients) foreach (var c in clients) c.Close();
+        }
+
+        void Accept()
+        {
+            try
+            {
+                while (true)
+                {
+                    var client = listener.AcceptTcpClient();
+                    lock (clients) clients.Add(client);
+                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
+                }
+            }
+            catch (SocketException) { }
+            catch (ObjectDisposedException) { }
+        }
+
+        class Connection
+        {
+            public Stream stream;
+            public int factor, next;
+            public Account account;
+        }
+
+        void Serve(TcpClient client)
+        {
+            var conn = new Connection { stream = client.GetStream() };
+            try
+            {
+                SendVerifyCode(conn);
+                var reader = new BinaryReader(conn.stream);
+                while (true)
+                {
+                    int size = ReadInt(reader), code = ReadInt(reader);
+                    conn.next += conn.factor;
+                    if (conn.next > MaxVerifyCode) conn.next -= MaxVerifyCode;
+                    if (code != conn.next) { Console.WriteLine("[server] bad verify code"); break; }
+                    var payload = new Reader(reader.ReadBytes(size));
+                    payload.Long();
+                    while (payload.More)
+                    {
+                        var body = new Reader(payload.Bytes(payload.Int()));
+                        byte cmd = body.Byte();
+                        body.Int();
+                        Handle(conn, cmd, body);
+                    }
+                }
+            }
+            catch (IOException) { }
+            catch (ObjectDisposedException) { }
+            finally
+            {
+                client.Close();
+                lock (clients) clients.Remove(client);
+            }
+        }
+
+        static int ReadInt(BinaryReader r)
+        {
+            var b = r.ReadBytes(4);
+            if (b.Length < 4) throw new EndOfStreamException();
+            return b[0] << 24 | b[1] << 16 | b[2] << 8 | b[3];
+        }
+
+        /// <summary>cmd 4: four codes; code4's third byte says which one holds the factor (third byte) and the base (low 16 bits).</summary>
+        void SendVerifyCode(Connection conn)
+        {
+            int[] codes = new int[4];
+            int index;
+            lock (random)
+            {
+                for (int i = 0; i < 4; i++) codes[i] = random.Next(1, 255) << 16 | random.Next(0, 65536);
+                index = random.Next(1, 5);
+            }
+            codes[3] = (codes[3] & ~0xFF0000) | index << 16;
+            conn.factor = (codes[index - 1] >> 16) & 0xFF;
+            conn.next = codes[index - 1] & 0xFFFF;
+            var w = new Writer();
+            foreach (var c in codes) w.Int(c);
+            Send(conn, 4, w);
+        }
+
+        void Handle(Connection conn, byte cmd, Reader body)
+        {
+            switch (cmd)
+            {
+                case 2:
+                    Interlocked.Increment(ref BeatCount);
+                    Send(conn, 2, new Writer());
+                    break;
+                case 3:
+                    Login(conn, body.Byte(), body.Long(), body.Str());
+                    break;
+                default:
+                    Console.WriteLine("[server] no answer to command " + cmd);
+                    break;
+            }
+        }
+
+        /// <summary>cmd 3: a 360 account is found by its sign-in token (a guest token names its id); an inner one by uid.</summary>
+        void Login(Connection conn, byte type, long uid, string token)
+        {
+            Account account;
+            lock (accounts)
+            {
+                string key = type == 2 ? "qh:" + token.Substring(token.LastIndexOf('-') + 1) : "uid:" + uid;
+                if (!accounts.TryGetValue(key, out account))
+                {
+                    account = new Account { Uid = type == 2 || uid == 0 ? ++nextUid : uid };
+                    if (type == 2)
+                    {
+                        account.QhId = key.Substring(3);
+                        account.Name = "guest" + account.QhId;
+                        account.Nick = "游客" + account.QhId;
+                    }
+                    accounts[key] = account;
+                }
+                account.Token = token;
+            }
+            conn.account = account;
+            var w = new Writer();
+            w.Byte(type).Str(token).Long(Interlocked.Increment(ref nextSid)).Long(account.Uid)
+                .Str(account.QhId).Str(account.Name).Str("").Str("").Str("").Str(account.Nick)
+                .Str(account.SaveTimeStamp).Str("tcp:127.0.0.1:" + Port);
+            Send(conn, 3, w);
+        }
+
+        static void Send(Connection conn, byte cmd, Writer body)
+        {
+            var frame = new Writer().Int(0).Int(body.Length + 1).Byte(cmd);
+            frame.Raw(body.ToArray());
+            var bytes = frame.ToArray();
+            lock (conn) conn.stream.Write(bytes, 0, bytes.Length);
+        }
+    }
+
+    /// <summary>Network byte order, strings as an int16 count of UTF-16 characters.</summary>
+    class Writer
+    {
+        readonly MemoryStream ms = new MemoryStream();
+        public int Length { get { return (int)ms.Length; } }
+        public byte[] ToArray() { return ms.ToArray(); }
+        public Writer Byte(byte v) { ms.WriteByte(v); return this; }
+        public Writer Short(short v) { return Byte((byte)(v >> 8)).Byte((byte)v); }
+        public Writer Int(int v) { return Short((short)(v >> 16)).Short((short)v); }
+        public Writer Long(long v) { return Int((int)(v >> 32)).Int((int)v); }
+        public Writer Str(string v) { Short((short)v.Length); foreach (char c in v) Short((short)c); return this; }
+        public Writer Raw(byte[] v) { ms.Write(v, 0, v.Length); return this; }
+    }
+
+    class Reader
+    {
+        readonly byte[] data;
+        int pos;
+        public Reader(byte[] data) { this.data = data; }
+        public bool More { get { return pos < data.Length; } }
+        public byte Byte() { return data[pos++]; }
+        public short Short() { return (short)(Byte() << 8 | Byte()); }
+        public int Int() { return (ushort)Short() << 16 | (ushort)Short(); }
+        public long Long() { return (long)Int() << 32 | (uint)Int(); }
+        public byte[] Bytes(int n) { var b = new byte[n]; Array.Copy(data, pos, b, 0, n); pos += n; return b; }
+        public string Str() { int n = Short(); var c = new char[n]; for (int i = 0; i < n; i++) c[i] = (char)Short(); return new string(c); }
+    }
+}

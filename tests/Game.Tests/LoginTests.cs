@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+public class LoginTests : GameTest, IDisposable
+{
+    GameServer server;
+
+    void StartServer()
+    {
+        var url = Resources.Load<TextAsset>("Settings/server").text.Trim();
+        server = new GameServer(int.Parse(url.Substring(4).Split(':')[1]));
+        server.Start();
+    }
+
+    public void Dispose()
+    {
+        if (server != null) server.Stop();
+        Net.Instance.connected(null, false);
+    }
+
+    [Fact]
+    public void TouristLoginShowsTheLoadingViewThenLoadsTheMap()
+    {
+        Assert.NotNull(Find("ui_gameStartPanel/panel_login/btn_loginTourist"));
+        Run("click btn_loginTourist");
+        Assert.NotNull(Find("ui_gameStartPanel/view_enterGame"));
+        Assert.Null(Find("ui_gameStartPanel/panel_login"));
+
+        Run("wait 4");
+        var bar = Find("view_enterGame/bar_progress").GetComponent<UIProgressBar>();
+        Assert.InRange(bar.value, 0.45f, 0.55f);
+        Assert.Equal("GameEnterScene", Application.loadedLevelName);
+
+        Run("wait 4.2");
+        Assert.Equal("AreaSelect_my", Application.loadedLevelName);
+        Assert.Null(Find("ui_gameStartPanel"));
+        Assert.NotNull(UINavigation.GetUIRoot());
+    }
+
+    [Fact]
+    public void TheLoadingViewShowsATipEveryThreeSecondsAndStartsOverWhenAllWereShown()
+    {
+        var tips = Resources.Load<TextAsset>("Data/loadingTips").text.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+        Run("click btn_loginTourist", "wait 1.5");
+        var shown = Find("view_enterGame/tips").GetComponentsInChildren<UILabel>().Where(l => l.name != "prefab_txt_content").ToList();
+        Assert.Single(shown);
+        Assert.Contains(shown[0].text, tips);
+
+        // two tips are drawn at the start, then one each 3 s: by 7.5 s one more than there are
+        Assert.Equal(3, tips.Length);
+        for (int i = 0; i < 2; i++)
+        {
+            var before = shown[0];
+            Run("wait 3");
+            shown = Find("view_enterGame/tips").GetComponentsInChildren<UILabel>().Where(l => l.name != "prefab_txt_content").ToList();
+            Assert.Single(shown);
+            Assert.NotSame(before, shown[0]);
+            Assert.Contains(shown[0].text, tips);
+        }
+    }
+
+    [Fact]
+    public void Login360SignsInAGuestLogsInToTheServerAndEntersTheGame()
+    {
+        StartServer();
+        Run("click btn_login360");
+        Assert.True(SDKLogic.HasLogin());
+        Assert.True(WaitFor(() => Find("ui_gameStartPanel/view_enterGame") != null));
+        Assert.True(GameData.PlayerData.uid > 0);
+        Assert.StartsWith("guest-token-", GameData.PlayerData.sdkUserInfo.token);
+        Assert.False(GameFunction.IsCallingServer);
+
+        Assert.True(WaitFor(() => server.BeatCount > 0, 8));
+    }
+
+    [Fact]
+    public void WithNoServerTheGameStaysOnTheLoginScreenAndTouristLoginStillWorks()
+    {
+        bool closed = false;
+        KLib.GlobalEventDispatcher.AddEventListener("ConnectionClosed", e => closed = true);
+        Run("click btn_login360");
+        Assert.True(WaitFor(() => closed));
+        Assert.False(GameFunction.IsCallingServer);
+        Assert.NotNull(Find("ui_gameStartPanel/panel_login"));
+        Assert.Null(Find("ui_gameStartPanel/view_enterGame"));
+
+        Run("click btn_loginTourist");
+        Assert.NotNull(Find("ui_gameStartPanel/view_enterGame"));
+    }
+}
+
+public class ResponseTests : GameTest
+{
+    public class Listener
+    {
+        public int Logins;
+        [ResponseAttibute(3)]
+        public void OnLogin(LoginResponse res) { Logins++; }
+    }
+
+    [Fact]
+    public void AHandlerGetsEachResponseOfItsCommandUntilItIsUnregistered()
+    {
+        var listener = new Listener();
+        ResponseManager.Instance.registerResFunc(listener);
+        ResponseManager.Instance.ResponseCallBack(new LoginResponse());
+        ResponseManager.Instance.ResponseCallBack(new GameLogoutResponse());
+        ResponseManager.Instance.ResponseCallBack(new LoginResponse());
+        Assert.Equal(2, listener.Logins);
+
+        ResponseManager.Instance.unregisterResFunc(listener);
+        ResponseManager.Instance.ResponseCallBack(new LoginResponse());
+        Assert.Equal(2, listener.Logins);
+    }
+}
