@@ -12,6 +12,8 @@ public static class GameData
 
 	public static PlayerData PlayerData;
 	public static SettingData SettingData;
+	public static GateData GateData;
+	public static List<HeroData> Heros;
 
 	static GameData()
 	{
@@ -21,11 +23,13 @@ public static class GameData
 	/// <summary>
 	/// 从JSON读出存档，没有的部分用默认值
 	/// </summary>
-	static void Load(string json)
+	public static void Load(string json)
 	{
 		JObject archived = string.IsNullOrEmpty(json) ? new JObject() : JObject.Parse(json);
 		PlayerData = read<PlayerData>(archived, "PlayerData");
 		SettingData = read<SettingData>(archived, "SettingData");
+		GateData = read<GateData>(archived, "GateData");
+		Heros = read<List<HeroData>>(archived, "Heros");
 	}
 
 	static T read<T>(JObject archived, string key) where T : new()
@@ -39,7 +43,19 @@ public static class GameData
 		Dictionary<string, object> archived = new Dictionary<string, object>();
 		archived["PlayerData"] = PlayerData;
 		archived["SettingData"] = SettingData;
+		archived["GateData"] = GateData;
+		archived["Heros"] = Heros;
 		return JsonConvert.SerializeObject(archived);
+	}
+
+	public static string GetString(string key)
+	{
+		return ObscuredPrefs.GetString(key);
+	}
+
+	public static void SetString(string key, string value)
+	{
+		ObscuredPrefs.SetString(key, value);
 	}
 
 	/// <summary>

@@ -13,4 +13,14 @@ public class GateModel : BaseModel
 	GateModel()
 	{
 	}
+
+	public int MaxOpenGateId
+	{
+		get { return GameData.GateData.maxOpenGateId; }
+	}
+
+	public GateVO MaxOpenGate
+	{
+		get { return GateVO.GetVO(MaxOpenGateId); }
+	}
 }

@@ -6,6 +6,10 @@ using System.Collections.Generic;
 public class GateVO
 {
 	public int Id;
+	/// <summary>
+	/// 第几关，从0开始
+	/// </summary>
+	public int Index;
 	public string SceneName;
 	public int CostPower;
 	public int Move;
@@ -27,6 +31,7 @@ public class GateVO
 		{
 			list_vo = ExcelFieldReader.ReadTable("gate", binReader => new GateVO {
 				Id = ExcelFieldReader.ReadInt(binReader),
+				Index = ExcelFieldReader.ReadInt(binReader),
 				SceneName = ExcelFieldReader.ReadString(binReader),
 				CostPower = ExcelFieldReader.ReadInt(binReader),
 				Move = ExcelFieldReader.ReadInt(binReader),

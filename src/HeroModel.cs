@@ -11,6 +11,14 @@ public class HeroModel : BaseModel
 	{
 	}
 
+	/// <summary>
+	/// 拥有的英雄
+	/// </summary>
+	public List<HeroData> HeroList
+	{
+		get { return GameData.Heros; }
+	}
+
 	public List<HeroVO> GetTeamHeros()
 	{
 		List<HeroVO> list = new List<HeroVO>();

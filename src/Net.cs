@@ -16,8 +16,17 @@ public class Net
 	const int BEAT_TIME = 5000;
 
 	public event Action OnLogin;
+	public event Action OnUpLoadArchived;
+	public event Action OnDownLoadArchived;
+
+	const string ArchivedServerTimeStamp = "ArchivedServerTimeStamp";
 
 	Server server;
+
+	/// <summary>
+	/// 登录了服务器，直到断开
+	/// </summary>
+	public bool IsLogin { get; private set; }
 
 	Net()
 	{
@@ -64,6 +73,7 @@ public class Net
 		server.setSid(res.getSid());
 		GameData.PlayerData.uid = res.getUid();
 		server.setBeatTime(BEAT_TIME);
+		IsLogin = true;
 		if (OnLogin != null)
 		{
 			OnLogin();
@@ -92,6 +102,10 @@ public class Net
 	public void UpLoadArchived()
 	{
 		UploadArchivedRequest req = UploadArchivedRequest.instance();
+		req.setGold(GameModel.Instance.Gold);
+		req.setGem(GameModel.Instance.Gem);
+		req.setLastGateId(GateModel.Instance.MaxOpenGateId);
+		req.setHeroNum(HeroModel.Instance.HeroList.Count);
 		req.setClientData(Encoding.UTF8.GetBytes(GameData.ToJson()));
 		sendMsg(req, true);
 	}
@@ -99,6 +113,45 @@ public class Net
 	public void DownLoadArchived()
 	{
 		sendMsg(DownArchivedRequest.instance(), true);
+	}
+
+	[ResponseAttibute(18)]
+	public void onArchivedInfo(ArchivedInfoResponse res)
+	{
+		UIArchivedManagementPanel panel = UnityEngine.Object.FindObjectOfType<UIArchivedManagementPanel>();
+		if (panel != null)
+		{
+			panel.Data = res;
+		}
+		else
+		{
+			UINavigation.NavigationTo<UIArchivedManagementPanel>(res);
+		}
+	}
+
+	[ResponseAttibute(19)]
+	public void onUploadArchived(UploadArchivedResponse res)
+	{
+		GameData.SetString(ArchivedServerTimeStamp, res.getSaveTimeStamp());
+		if (OnUpLoadArchived != null)
+		{
+			OnUpLoadArchived();
+		}
+	}
+
+	/// <summary>
+	/// 用云存档替换本地存档
+	/// </summary>
+	[ResponseAttibute(20)]
+	public void onDownArchived(DownArchivedResponse res)
+	{
+		GameData.Load(Encoding.UTF8.GetString(res.getClientData()));
+		GameData.SetString(ArchivedServerTimeStamp, res.getSaveTimeStamp());
+		GameData.Save();
+		if (OnDownLoadArchived != null)
+		{
+			OnDownLoadArchived();
+		}
 	}
 
 	[ResponseAttibute(-2)]
@@ -114,6 +167,7 @@ public class Net
 		if (!result)
 		{
 			server = null;
+			IsLogin = false;
 			GameFunction.IsCallingServer = false;
 			GlobalEventDispatcher.DispatchEvent("ConnectionClosed");
 		}

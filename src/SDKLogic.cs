@@ -6,8 +6,6 @@ using Qihoo;
 /// </summary>
 public static class SDKLogic
 {
-	static bool hasLogin;
-
 	public static void SetOpenLog(bool open)
 	{
 		QihooSDK.SetLogEnabled(open);
@@ -25,15 +23,21 @@ public static class SDKLogic
 				Logger.LogWarning("360登录失败", json);
 				return;
 			}
-			hasLogin = true;
 			GameData.PlayerData.sdkUserInfo = result.userInfo;
 			Net.Instance.login(LOGIN_TYPE.LOGIN_TYPE_QIHOO, result.userInfo.token);
 		});
 	}
 
-	public static bool HasLogin()
+	/// <summary>
+	/// 用360账号登录了游戏服务器；没有时可以提示
+	/// </summary>
+	public static bool HasLogin(bool showTips = false)
 	{
-		return hasLogin;
+		if (!Net.Instance.IsLogin && showTips)
+		{
+			TipsManager.ShowTips("请先登录360账号");
+		}
+		return Net.Instance.IsLogin;
 	}
 
 	/// <summary>

@@ -20,6 +20,7 @@ public class UIMainPanel : PanelEx<object> {
 	GameObject sp_gold;
 	GameObject sp_gem;
 	GameObject sp_vitality;
+	GameObject btn_setting;
 
 
 
@@ -209,6 +210,10 @@ public class UIMainPanel : PanelEx<object> {
 			//金条
 			UINavigation.NavigationTo<UIShopPanel>(ItemId.Gem);
 		}
+	}
+
+	void btn_setting_ClickHandler(GameObject btn) {
+		UINavigation.NavigationTo<UISettingPanel>();
 	}
 
 	void sp_vitality_ClickHandler(GameObject btn) {

@@ -16,7 +16,10 @@ namespace GameServerStandIn
     {
         public long Uid;
         public string QhId = "", Name = "", Nick = "", Token = "";
+        /// <summary>The cloud save: what the last upload said and held; the first gate until then.</summary>
         public string SaveTimeStamp = "";
+        public int Gold, Gem, LastGateId = 1001, HeroNum;
+        public byte[] ClientData = new byte[0];
     }
 
     public class GameServer
@@ -140,6 +143,12 @@ namespace GameServerStandIn
                 case 3:
                     Login(conn, body.Byte(), body.Long(), body.Str());
                     break;
+                case 18:
+                case 19:
+                case 20:
+                    if (conn.account == null) Console.WriteLine("[server] not logged in: " + cmd);
+                    else Archive(conn, cmd, conn.account, body);
+                    break;
                 default:
                     Console.WriteLine("[server] no answer to command " + cmd);
                     break;
@@ -172,6 +181,25 @@ namespace GameServerStandIn
                 .Str(account.QhId).Str(account.Name).Str("").Str("").Str("").Str(account.Nick)
                 .Str(account.SaveTimeStamp).Str("tcp:127.0.0.1:" + Port);
             Send(conn, 3, w);
+        }
+
+        /// <summary>18: what the cloud save holds; 19: keeps an upload; 20: hands the save back.</summary>
+        static void Archive(Connection conn, byte cmd, Account a, Reader body)
+        {
+            var w = new Writer();
+            lock (a)
+            {
+                if (cmd == 19)
+                {
+                    a.Gold = body.Int(); a.Gem = body.Int(); a.LastGateId = body.Int(); a.HeroNum = body.Int();
+                    a.ClientData = body.Bytes(body.Int());
+                    a.SaveTimeStamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                }
+                if (cmd == 18) w.Byte((byte)(a.SaveTimeStamp == "" ? 0 : 1)).Int(a.Gold).Int(a.Gem).Int(a.LastGateId).Int(a.HeroNum);
+                w.Str(a.SaveTimeStamp);
+                if (cmd == 20) w.Int(a.ClientData.Length).Raw(a.ClientData);
+            }
+            Send(conn, cmd, w);
         }
 
         static void Send(Connection conn, byte cmd, Writer body)

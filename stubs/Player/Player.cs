@@ -103,7 +103,7 @@ namespace UnityPlayer
             if (!go.activeSelf) return;
             sb.Append(new string(' ', depth * 2)).Append(go.name);
             var label = go.GetComponent<UILabel>();
-            if (label != null) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+            if (label != null) sb.Append(" \"").Append(label.text.Replace("\r", "").Replace("\n", "\\n")).Append('"');
             var sprite = go.GetComponent<UISprite>();
             if (sprite != null) sb.Append(" [").Append(sprite.spriteName).Append(']');
             sb.Append('\n');

@@ -70,7 +70,7 @@ namespace Spine
     }
 }
 
-public class SkeletonDataAsset : ScriptableObject
+public class SkeletonDataAsset : UnityEngine.Object
 {
     Dictionary<string, KeyValuePair<float, List<KeyValuePair<float, string>>>> animations;
 

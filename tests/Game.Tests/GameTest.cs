@@ -44,6 +44,11 @@ public abstract class GameTest
 
     protected static GameObject Find(string path) { return Engine.FindByPath(path); }
 
+    protected static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+
+    /// <summary>Logs in as a tourist and waits for the map, with the HUD of PreLoadContent.</summary>
+    protected static void EnterAsTourist() { Run("click btn_loginTourist", "wait 8.2"); }
+
     /// <summary>Runs the Player program in a process of its own on the typed commands; returns what it printed.</summary>
     protected string RunProcess(params string[] commands)
     {

@@ -1,27 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
-using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-public class LoginTests : GameTest, IDisposable
+public class LoginTests : NetworkTest
 {
-    GameServer server;
-
-    void StartServer()
-    {
-        var url = Resources.Load<TextAsset>("Settings/server").text.Trim();
-        server = new GameServer(int.Parse(url.Substring(4).Split(':')[1]));
-        server.Start();
-    }
-
-    public void Dispose()
-    {
-        if (server != null) server.Stop();
-        Net.Instance.connected(null, false);
-    }
-
     [Fact]
     public void TouristLoginShowsTheLoadingViewThenLoadsTheMap()
     {
@@ -68,8 +51,8 @@ public class LoginTests : GameTest, IDisposable
     {
         StartServer();
         Run("click btn_login360");
-        Assert.True(SDKLogic.HasLogin());
         Assert.True(WaitFor(() => Find("ui_gameStartPanel/view_enterGame") != null));
+        Assert.True(SDKLogic.HasLogin());
         Assert.True(GameData.PlayerData.uid > 0);
         Assert.StartsWith("guest-token-", GameData.PlayerData.sdkUserInfo.token);
         Assert.False(GameFunction.IsCallingServer);

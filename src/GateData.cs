@@ -1,0 +1,7 @@
+/// <summary>
+/// 关卡进度：开到的最大关卡，开始时是第一关
+/// </summary>
+public class GateData
+{
+	public int maxOpenGateId = 1001;
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+using Xunit;
+
+public class ArchiveTests : NetworkTest
+{
+    GameModel model = GameModel.Instance;
+
+    void OpenArchive()
+    {
+        Run("click go_center/btn_setting", "click btn_archived");
+        Assert.True(WaitFor(() => Find("ui_archivedManagementPanel") != null));
+    }
+
+    [Fact]
+    public void TheCloudSaveIsUploadedThenDownloadedOverTheLocalOne()
+    {
+        EnterAs360();
+        model.ChangeItemNum(ItemId.Gold, 500);
+        OpenArchive();
+        Assert.Equal("500\n0\n0\n0", Text("txt_localInfoRight").Replace("\r", ""));
+        Assert.Equal("0\n0\n0\n0", Text("txt_cloudInfoRight").Replace("\r", ""));
+        Assert.NotNull(Find("ui_archivedManagementPanel/panel_instruction"));
+
+        // with no cloud timestamp the panel refuses to close
+        Run("click ui_archivedManagementPanel/btn_close");
+        Assert.NotNull(Find("ui_alertPanel"));
+        Run("click ui_alertPanel/btn_ok", "click btn_upload");
+        Assert.True(WaitFor(() => Find("ui_tips(Clone)") != null));
+        Assert.Equal("上传存档成功", Text("txt_tips"));
+        Assert.True(WaitFor(() => Text("txt_cloudInfoRight").StartsWith("500")));
+        Run("wait 1.1");
+        Assert.Null(Find("ui_archivedManagementPanel"));
+        Run("wait 1");
+        Assert.Null(Find("txt_tips"));
+
+        model.ChangeItemNum(ItemId.Gold, 100);
+        OpenArchive();
+        Assert.StartsWith("600", Text("txt_localInfoRight"));
+        Run("click btn_download");
+        Assert.True(WaitFor(() => model.Gold == 500));
+        Assert.Contains("\"Gold\":500", GameData.GetString("Archived"));
+        Assert.True(WaitFor(() => Application.loadedLevelName == "AreaSelect_my" && Find("ui_archivedManagementPanel") == null));
+        Assert.Equal("下载存档成功", Text("txt_tips"));
+    }
+
+    [Fact]
+    public void TheFirstSyncClosesThePanelAndEntersTheGame()
+    {
+        StartServer();
+        Run("click btn_login360");
+        Assert.True(WaitFor(() => Find("ui_gameStartPanel/view_enterGame") != null));
+        Net.Instance.CheckArchivedInfo();
+        Assert.True(WaitFor(() => Find("ui_archivedManagementPanel") != null));
+        Run("click btn_upload");
+        Assert.True(WaitFor(() => Find("ui_archivedManagementPanel") == null));
+        Assert.False(string.IsNullOrEmpty(GameData.GetString("ArchivedServerTimeStamp")));
+    }
+
+    [Fact]
+    public void NotLoggedInTheArchiveSendsNothing()
+    {
+        StartServer();
+        EnterAsTourist();
+        Run("click go_center/btn_setting", "click btn_archived", "wait 1");
+        Assert.Null(Find("ui_archivedManagementPanel"));
+        Assert.Equal("请先登录360账号", Text("txt_tips"));
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A test with its own server stand-in at the game's server setting.</summary>
+public abstract class NetworkTest : GameTest, IDisposable
+{
+    protected GameServer server;
+
+    protected void StartServer()
+    {
+        var url = Resources.Load<TextAsset>("Settings/server").text.Trim();
+        server = new GameServer(int.Parse(url.Substring(4).Split(':')[1]));
+        server.Start();
+    }
+
+    /// <summary>Signs in through 360 and waits for the map.</summary>
+    protected void EnterAs360()
+    {
+        StartServer();
+        Run("click btn_login360");
+        Assert.True(WaitFor(() => Find("ui_gameStartPanel/view_enterGame") != null));
+        Run("wait 8.2");
+    }
+
+    public void Dispose()
+    {
+        if (server != null) server.Stop();
+        Net.Instance.connected(null, false);
+    }
+}
