@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using KLib;
-using KLib.Binding;
 
 public class BattleSetUpChoosePanel : PanelEx<int>
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using KLib;
-using KLib.Binding;
-using GameData_cs;
 
 public class BattleSetUpHeroItem : PanelEx<HeroVO>
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
-using Kakera;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
 
 //全部body的容器, 对应countByType中对应的BLOCKTYPE
 public class DKBodyUnitContainer {

@@ -4,8 +4,6 @@ using DG.Tweening;
 using PathologicalGames;
 using UnityEngine;
 using System.Collections;
-using Kakera;
-using SkyMobi.Payment;
 using Random = UnityEngine.Random;
 
 public class DKBodyManager : MonoBehaviour {

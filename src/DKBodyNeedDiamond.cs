@@ -1,5 +1,4 @@
 using UnityEngine;
-using Kakera;
 using DG.Tweening;
 
 public class DKBodyNeedDiamond : MonoBehaviour {

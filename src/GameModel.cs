@@ -58,16 +58,31 @@ public class GameModel : BaseModel
 	public int Gem
 	{
 		get { return data.Gem; }
+		set
+		{
+			data.Gem = value;
+			SendUpdate();
+		}
 	}
 
 	public int Monster
 	{
 		get { return data.Monster; }
+		set
+		{
+			data.Monster = value;
+			SendUpdate();
+		}
 	}
 
 	public int Ultraman
 	{
 		get { return data.Ultraman; }
+		set
+		{
+			data.Ultraman = value;
+			SendUpdate();
+		}
 	}
 
 	public bool UsePower(int num)

@@ -23,4 +23,12 @@ public class GateModel : BaseModel
 	{
 		get { return GateVO.GetVO(MaxOpenGateId); }
 	}
+
+	/// <summary>
+	/// 开到的最大星球（区域），从1开始
+	/// </summary>
+	public int MaxOpenArea
+	{
+		get { return MaxOpenGate.AreaId; }
+	}
 }

@@ -7,13 +7,22 @@ public class GateVO
 {
 	public int Id;
 	/// <summary>
+	/// 星球（区域），从1开始
+	/// </summary>
+	public int AreaId;
+	/// <summary>
 	/// 第几关，从0开始
 	/// </summary>
 	public int Index;
+	public string Name;
 	public string SceneName;
 	public int CostPower;
 	public int Move;
 	List<BattleTargetVO> targets;
+	/// <summary>
+	/// 第一次过关解锁的英雄，0为没有
+	/// </summary>
+	public int UnlockHero;
 
 	/// <summary>
 	/// 过关目标，每次取都是新的一份
@@ -31,11 +40,14 @@ public class GateVO
 		{
 			list_vo = ExcelFieldReader.ReadTable("gate", binReader => new GateVO {
 				Id = ExcelFieldReader.ReadInt(binReader),
+				AreaId = ExcelFieldReader.ReadInt(binReader),
 				Index = ExcelFieldReader.ReadInt(binReader),
+				Name = ExcelFieldReader.ReadString(binReader),
 				SceneName = ExcelFieldReader.ReadString(binReader),
 				CostPower = ExcelFieldReader.ReadInt(binReader),
 				Move = ExcelFieldReader.ReadInt(binReader),
 				targets = parseTargets(ExcelFieldReader.ReadString(binReader)),
+				UnlockHero = ExcelFieldReader.ReadInt(binReader),
 			});
 		}
 		return list_vo;
@@ -44,6 +56,28 @@ public class GateVO
 	public static GateVO GetVO(int id)
 	{
 		return GetVOList().Find(vo => vo.Id == id);
+	}
+
+	public static List<GateVO> GetGatesInArea(int areaId)
+	{
+		return GetVOList().FindAll(vo => vo.AreaId == areaId);
+	}
+
+	/// <summary>
+	/// 表里的下一关，没有为null
+	/// </summary>
+	public GateVO Next
+	{
+		get
+		{
+			int index = GetVOList().IndexOf(this) + 1;
+			return index < GetVOList().Count ? GetVOList()[index] : null;
+		}
+	}
+
+	public bool IsLastGateInArea
+	{
+		get { return Next == null || Next.AreaId != AreaId; }
 	}
 
 	/// <summary>

@@ -16,7 +16,35 @@ public class HeroModel : BaseModel
 	/// </summary>
 	public List<HeroData> HeroList
 	{
-		get { return GameData.Heros; }
+		get { return GameData.Heros.FindAll(h => h.canUsed); }
+	}
+
+	/// <summary>
+	/// 这种属性的出战英雄，没有为null
+	/// </summary>
+	public HeroVO GetTeamHero(int attr)
+	{
+		int heroId;
+		return GameData.PlayerData.Team.TryGetValue(attr, out heroId) ? HeroVO.GetVO(heroId) : null;
+	}
+
+	public void SetTeamHero(int attr, int heroId)
+	{
+		GameData.PlayerData.Team[attr] = heroId;
+		SendUpdate();
+	}
+
+	public bool IsInTeam(int heroId)
+	{
+		return GameData.PlayerData.Team.ContainsValue(heroId);
+	}
+
+	/// <summary>
+	/// 拥有的这种属性的英雄
+	/// </summary>
+	public List<HeroVO> GetHeroListByAttr(int attr)
+	{
+		return HeroVO.Where(vo => vo.Attr == attr && vo.HeroData.canUsed);
 	}
 
 	public List<HeroVO> GetTeamHeros()

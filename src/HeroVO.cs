@@ -1,11 +1,65 @@
+using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// 英雄表 Data/excel/hero
+/// 英雄表 Data/excel/hero；等级等玩家数据在 HeroData
 /// </summary>
 public class HeroVO
 {
 	public int Id;
+	public string Name;
+	/// <summary>
+	/// 属性 1..5
+	/// </summary>
+	public int Attr;
+	/// <summary>
+	/// 品质 1..3，决定升级消耗
+	/// </summary>
+	public int Quality;
+	/// <summary>
+	/// 天赋
+	/// </summary>
+	public int Skill;
+	public string PrefabName;
+	public string Detail;
+	public bool CanCollect;
+	int baseAttack;
+	int attackAdd;
+
+	/// <summary>
+	/// 玩家的这个英雄，没有时建一个
+	/// </summary>
+	public HeroData HeroData
+	{
+		get
+		{
+			HeroData data = GameData.Heros.Find(h => h.Id == Id);
+			if (data == null)
+			{
+				data = new HeroData { Id = Id };
+				GameData.Heros.Add(data);
+			}
+			return data;
+		}
+	}
+
+	public int Level
+	{
+		get { return HeroData.Level; }
+	}
+
+	/// <summary>
+	/// 5、10、20级各升一星
+	/// </summary>
+	public int Star
+	{
+		get { return 1 + (Level >= 5 ? 1 : 0) + (Level >= 10 ? 1 : 0) + (Level >= 20 ? 1 : 0); }
+	}
+
+	public int Attack
+	{
+		get { return baseAttack + (Level - 1) * attackAdd; }
+	}
 
 	static List<HeroVO> list_vo;
 
@@ -15,6 +69,15 @@ public class HeroVO
 		{
 			list_vo = ExcelFieldReader.ReadTable("hero", binReader => new HeroVO {
 				Id = ExcelFieldReader.ReadInt(binReader),
+				Name = ExcelFieldReader.ReadString(binReader),
+				Attr = ExcelFieldReader.ReadInt(binReader),
+				Quality = ExcelFieldReader.ReadInt(binReader),
+				Skill = ExcelFieldReader.ReadInt(binReader),
+				PrefabName = ExcelFieldReader.ReadString(binReader),
+				Detail = ExcelFieldReader.ReadString(binReader),
+				CanCollect = ExcelFieldReader.ReadBool(binReader),
+				baseAttack = ExcelFieldReader.ReadInt(binReader),
+				attackAdd = ExcelFieldReader.ReadInt(binReader),
 			});
 		}
 		return list_vo;
@@ -23,5 +86,10 @@ public class HeroVO
 	public static HeroVO GetVO(int id)
 	{
 		return GetVOList().Find(vo => vo.Id == id);
+	}
+
+	public static List<HeroVO> Where(Predicate<HeroVO> match)
+	{
+		return GetVOList().FindAll(match);
 	}
 }

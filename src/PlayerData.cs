@@ -8,6 +8,10 @@ public class PlayerData
 {
 	public long uid;
 	/// <summary>
+	/// 第一次玩：先看英雄飞到星球，再直接进第一关
+	/// </summary>
+	public bool IsFirstPlay = true;
+	/// <summary>
 	/// 360登录后的用户信息
 	/// </summary>
 	public QihooUserInfo sdkUserInfo;

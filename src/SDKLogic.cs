@@ -48,6 +48,11 @@ public static class SDKLogic
 		QihooSDK.Stat("buy", itemName, itemNum, moneyType, price);
 	}
 
+	public static void DoShare()
+	{
+		QihooSDK.Share("KaKa XiaoXiaoLe");
+	}
+
 	/// <summary>
 	/// 付费购买商品
 	/// </summary>

@@ -32,6 +32,22 @@ public static class SoundManager
 	}
 
 	/// <summary>
+	/// 在这一层播放表里的声音
+	/// </summary>
+	public static void Play(SoundLayer layer, AudioVO vo, bool loop)
+	{
+		AudioSource source = getSource(layer);
+		source.clip = Resources.Load<AudioClip>(vo.Path);
+		source.loop = loop;
+		source.Play();
+	}
+
+	public static void Play(SoundLayer layer, int id, bool loop)
+	{
+		Play(layer, AudioVO.GetVO(id), loop);
+	}
+
+	/// <summary>
 	/// 继续播放
 	/// </summary>
 	public static void Play(SoundLayer layer)

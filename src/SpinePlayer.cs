@@ -18,6 +18,29 @@ public class SpinePlayer : MonoBehaviour
 		skeleton.state.Event += onEvent;
 	}
 
+	/// <summary>
+	/// 当前动画播放到的秒数
+	/// </summary>
+	public float CurrentTime
+	{
+		get { return skeleton.state.GetCurrent(0) == null ? 0 : skeleton.state.GetCurrent(0).Time; }
+		set
+		{
+			if (skeleton.state.GetCurrent(0) != null)
+			{
+				skeleton.state.GetCurrent(0).Time = value;
+			}
+		}
+	}
+
+	/// <summary>
+	/// 当前动画的长度
+	/// </summary>
+	public float TotalTime
+	{
+		get { return skeleton.state.GetCurrent(0) == null ? 0 : skeleton.state.GetCurrent(0).EndTime; }
+	}
+
 	public void Play(string animationName, bool loop = false)
 	{
 		OnPlayCompleteOnce = null;

@@ -13,6 +13,38 @@ public static class UIExtension
 		}
 	}
 
+	public static void SafeSetActive(this GameObject go, bool active)
+	{
+		if (go != null)
+		{
+			go.SetActive(active);
+		}
+	}
+
+	public static void SafeSetSpriteName(this UISprite sprite, string spriteName)
+	{
+		if (sprite != null)
+		{
+			sprite.spriteName = spriteName;
+		}
+	}
+
+	public static void SafeSetTexture(this UITexture texture, Texture mainTexture)
+	{
+		if (texture != null)
+		{
+			texture.mainTexture = mainTexture;
+		}
+	}
+
+	public static void SafeSetColor(this UITexture texture, Color color)
+	{
+		if (texture != null)
+		{
+			texture.color = color;
+		}
+	}
+
 	public static void SafeSetActive(this Component component, bool active)
 	{
 		if (component != null)
@@ -27,6 +59,11 @@ public static class UIExtension
 		{
 			label.text = text;
 		}
+	}
+
+	public static void SetAllUILabelText(this UILabel label, string text)
+	{
+		label.gameObject.SetAllUILabelText(text);
 	}
 
 	/// <summary>
@@ -49,19 +86,55 @@ public static class UIExtension
 		return component.gameObject.SearchChild(name);
 	}
 
+	public static Transform SearchChild(this Transform transform, string name)
+	{
+		GameObject child = transform.gameObject.SearchChild(name);
+		return child == null ? null : child.transform;
+	}
+
 	public static T GetComponentOrAdd<T>(this GameObject go) where T : Component
 	{
 		T component = go.GetComponent<T>();
 		return component != null ? component : go.AddComponent<T>();
 	}
 
+	public static T GetComponentOrAdd<T>(this Component component) where T : Component
+	{
+		return component.gameObject.GetComponentOrAdd<T>();
+	}
+
+	public static UIEventListener getUIEventListener(this GameObject go)
+	{
+		return UIEventListener.Get(go);
+	}
+
+	public static void ClearAllChild(this UIGrid grid)
+	{
+		foreach (Transform child in grid.transform)
+		{
+			Object.Destroy(child.gameObject);
+			child.SetParent(null, false);
+		}
+	}
+
 	/// <summary>
-	/// 把child放到parent下，保持本地位置和缩放
+	/// 把child放到parent下，保持本地位置和缩放；resetTransform时归零
 	/// </summary>
-	public static void AddChild(this GameObject parent, GameObject child)
+	public static void AddChild(this GameObject parent, GameObject child, bool resetTransform = false)
 	{
 		child.transform.SetParent(parent.transform, false);
 		child.layer = parent.layer;
+		if (resetTransform)
+		{
+			child.transform.localPosition = Vector3.zero;
+			child.transform.localRotation = Quaternion.identity;
+			child.transform.localScale = Vector3.one;
+		}
+	}
+
+	public static object GetPrivateField(this object obj, string fieldName)
+	{
+		return obj.GetType().GetField(fieldName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(obj);
 	}
 
 	public static void MoveBy(this Transform transform, float x, float y = 0, float z = 0)

@@ -53,6 +53,14 @@ namespace KLib
 		}
 
 		/// <summary>
+		/// 以这个字符串为类型发全局事件
+		/// </summary>
+		public static void DispatchEvent(this string type)
+		{
+			GlobalEventDispatcher.DispatchEvent(type);
+		}
+
+		/// <summary>
 		/// 清除已销毁的Unity对象的监听
 		/// </summary>
 		public static void GC()

@@ -89,8 +89,45 @@ namespace DG.Tweening
         internal override void Apply(float t) { apply(Eval(ease, duration > 0 ? t / duration : 1)); }
     }
 
+    /// <summary>Tweens one after another (Append) or beside the last (Join), with callbacks.</summary>
+    public class Sequence : Tween
+    {
+        readonly List<KeyValuePair<float, Tween>> items = new List<KeyValuePair<float, Tween>>();
+        readonly List<KeyValuePair<float, TweenCallback>> callbacks = new List<KeyValuePair<float, TweenCallback>>();
+        float lastStart, played = -1;
+
+        internal override void Apply(float t)
+        {
+            foreach (var item in items)
+            {
+                var tw = item.Value;
+                float local = t - item.Key - tw.delay;
+                if (local >= 0 && !tw.started) { tw.started = true; tw.onStart?.Invoke(); }
+                if (local >= 0 && !tw.completed) tw.Apply(Mathf.Min(local, tw.duration));
+                if (local >= tw.duration && !tw.completed) { tw.completed = true; tw.onComplete?.Invoke(); }
+            }
+            foreach (var c in callbacks) if (c.Key > played && c.Key <= t) c.Value();
+            played = t;
+        }
+        Sequence Add(float at, Tween tween)
+        {
+            DOTween.tweens.Remove(tween);
+            items.Add(new KeyValuePair<float, Tween>(at, tween));
+            duration = Mathf.Max(duration, at + tween.delay + tween.Duration());
+            return this;
+        }
+        public Sequence Append(Tween tween) { lastStart = duration; return Add(duration, tween); }
+        public Sequence Join(Tween tween) { return Add(lastStart, tween); }
+        public Sequence Insert(float at, Tween tween) { return Add(at, tween); }
+        public Sequence AppendInterval(float interval) { duration += interval; return this; }
+        public Sequence AppendCallback(TweenCallback callback) { callbacks.Add(new KeyValuePair<float, TweenCallback>(duration, callback)); return this; }
+        public Sequence InsertCallback(float at, TweenCallback callback) { callbacks.Add(new KeyValuePair<float, TweenCallback>(at, callback)); return this; }
+        public Sequence Play() { return this; }
+    }
+
     public static class DOTween
     {
+        public static Sequence Sequence() { return Add(new Sequence { ease = Ease.Linear }); }
         internal static readonly List<Tween> tweens = new List<Tween>();
         public static bool useSafeMode = true;
         static TweenRunner runner;
@@ -148,8 +185,18 @@ namespace DG.Tweening
         }
     }
 
+    /// <summary>Settings kept to give several tweens with SetAs.</summary>
+    public class TweenParams
+    {
+        internal int loops = 1;
+        internal Ease ease = Ease.OutQuad;
+        public TweenParams SetLoops(int loops) { this.loops = loops; return this; }
+        public TweenParams SetEase(Ease ease) { this.ease = ease; return this; }
+    }
+
     public static class TweenSettingsExtensions
     {
+        public static T SetAs<T>(this T t, TweenParams p) where T : Tween { t.loops = p.loops; t.ease = p.ease; return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType type = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = type; return t; }
@@ -172,6 +219,19 @@ namespace DG.Tweening
                 if (first) { start = get(); to = end(start); first = false; }
                 set(Vector3.LerpUnclamped(start, to, x));
             });
+        }
+        public static Tweener DOScale(this Transform t, Vector3 to, float duration)
+        {
+            return Move(t, duration, () => t.localScale, s => to, v => t.localScale = v);
+        }
+        public static Tweener DOScale(this Transform t, float to, float duration) { return t.DOScale(new Vector3(to, to, to), duration); }
+        public static Tweener DOLocalMove(this Transform t, Vector3 to, float duration, bool snapping = false)
+        {
+            return Move(t, duration, () => t.localPosition, s => to, v => t.localPosition = v);
+        }
+        public static Tweener DOLocalMoveX(this Transform t, float to, float duration, bool snapping = false)
+        {
+            return Move(t, duration, () => t.localPosition, s => new Vector3(to, s.y, s.z), v => t.localPosition = v);
         }
         public static Tweener DOMove(this Transform t, Vector3 to, float duration, bool snapping = false)
         {

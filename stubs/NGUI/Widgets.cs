@@ -1,4 +1,5 @@
 // Stand-in for NGUI's widgets (global namespace, as NGUI is): they only hold their values.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIRect : MonoBehaviour
@@ -26,6 +27,7 @@ public class UISprite : UIWidget
 {
     [SerializeField] string mSpriteName = "";
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+    public float fillAmount = 1;
 }
 
 public class UITexture : UIWidget
@@ -37,9 +39,87 @@ public class UIPanel : UIRect
 {
     public int depth;
     public int sortingOrder;
+
+    /// <summary>The clipped area in the panel's space: centre x, y and size x, y.</summary>
+    public Vector4 baseClipRegion = new Vector4(0, 0, 720, 1280);
+
+    /// <summary>Moves the target by what keeps its bounds (in this panel's space) over the clip region:
+    /// inside it when smaller, covering it when larger.</summary>
+    public bool ConstrainTargetToBounds(Transform target, ref Bounds targetBounds, bool immediate)
+    {
+        var offset = Vector3.zero;
+        for (int i = 0; i < 2; i++)
+        {
+            float lo = targetBounds.min[i], hi = targetBounds.max[i];
+            float areaLo = (i == 0 ? baseClipRegion.x - baseClipRegion.z / 2 : baseClipRegion.y - baseClipRegion.w / 2);
+            float areaHi = areaLo + (i == 0 ? baseClipRegion.z : baseClipRegion.w);
+            bool larger = hi - lo > areaHi - areaLo;
+            if (larger ? lo > areaLo : lo < areaLo) offset[i] = areaLo - lo;
+            else if (larger ? hi < areaHi : hi > areaHi) offset[i] = areaHi - hi;
+        }
+        if (offset == Vector3.zero) return false;
+        target.localPosition += offset;
+        targetBounds.center += offset;
+        return true;
+    }
 }
 
 public class UIRoot : MonoBehaviour { }
+
+/// <summary>Lays out its active children in rows of maxPerLine (0: one row), cellWidth by cellHeight apart.</summary>
+public class UIGrid : MonoBehaviour
+{
+    public float cellWidth = 200, cellHeight = 200;
+    public int maxPerLine;
+
+    public List<Transform> GetChildList()
+    {
+        var list = new List<Transform>();
+        foreach (Transform t in transform) if (t.gameObject.activeSelf) list.Add(t);
+        return list;
+    }
+    public void AddChild(Transform t)
+    {
+        t.SetParent(transform, false);
+        Reposition();
+    }
+    public void Reposition()
+    {
+        int i = 0;
+        foreach (var t in GetChildList())
+        {
+            int x = maxPerLine > 0 ? i % maxPerLine : i, y = maxPerLine > 0 ? i / maxPerLine : 0;
+            t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, 0);
+            i++;
+        }
+    }
+}
+
+/// <summary>Drags its target inside panelRegion; mBounds holds the target's content bounds in the panel's space.</summary>
+public class UIDragObject : MonoBehaviour
+{
+    public Transform target;
+    public UIPanel panelRegion;
+    Bounds mBounds;
+
+    void FindPanel()
+    {
+        if (panelRegion == null) panelRegion = GetComponentInParent<UIPanel>();
+    }
+
+    void UpdateBounds()
+    {
+        var space = panelRegion.transform;
+        bool first = true;
+        foreach (var w in target.GetComponentsInChildren<UIWidget>(true))
+        {
+            var c = space.InverseTransformPoint(w.transform.position);
+            var b = new Bounds(c, new Vector3(w.width, w.height, 0));
+            if (first) { mBounds = b; first = false; }
+            else { mBounds.Encapsulate(b.min); mBounds.Encapsulate(b.max); }
+        }
+    }
+}
 
 public class UIProgressBar : MonoBehaviour
 {

@@ -27,6 +27,12 @@ namespace Qihoo
             Console.WriteLine("[360 stat] " + evt + " " + string.Join(",", values));
         }
 
+        /// <summary>Sharing is not rebuilt: written to the log only.</summary>
+        public static void Share(string text)
+        {
+            Console.WriteLine("[360 share] " + text);
+        }
+
         public static void Pay(string goodsId, string goodsName, int price, Action<bool> onResult)
         {
             Console.WriteLine("[360 pay] " + goodsId + " " + goodsName + " " + price + " -> " + (PayAnswer ? "paid" : "unpaid"));

@@ -15,9 +15,12 @@ namespace Spine
     }
     public class EventData { public string Name; }
 
+    public class Animation { public string name; }
+
     public class TrackEntry
     {
         public string AnimationName { get; internal set; }
+        public Animation Animation { get { return new Animation { name = AnimationName }; } }
         public bool Loop { get; set; }
         public float Time { get; set; }
         public float EndTime { get; internal set; }

@@ -7,7 +7,7 @@ public class StartTests : GameTest
     [Fact]
     public void TheGameStartsWithItsLanguagePackUIRootAndMasksHidden()
     {
-        Assert.Equal("火", I18NTextManager.GetText("attr_1"));
+        Assert.Equal("光", I18NTextManager.GetText("attr_1"));
         Assert.Same(Object.FindObjectOfType<UIRoot>(), UINavigation.GetUIRoot());
         Assert.Same(GameObject.Find("UIEffectLayer"), GlobalValues.UIEffectLayer);
         Assert.False(GlobalValues.ServerUIMask.activeSelf);
