@@ -9,13 +9,20 @@ public class SpinePlayer : MonoBehaviour
 	public event Action<SpinePlayer> OnPlayCompleteOnce;
 	public event Action<string, Spine.Event> OnEventOnce;
 
-	SkeletonAnimation skeleton;
+	SkeletonAnimation mSkeleton;
 
-	void Awake()
+	SkeletonAnimation skeleton
 	{
-		skeleton = GetComponentInChildren<SkeletonAnimation>(true);
-		skeleton.state.Complete += onComplete;
-		skeleton.state.Event += onEvent;
+		get
+		{
+			if (mSkeleton == null)
+			{
+				mSkeleton = GetComponentInChildren<SkeletonAnimation>(true);
+				mSkeleton.state.Complete += onComplete;
+				mSkeleton.state.Event += onEvent;
+			}
+			return mSkeleton;
+		}
 	}
 
 	/// <summary>
@@ -38,7 +45,7 @@ public class SpinePlayer : MonoBehaviour
 	/// </summary>
 	public float TotalTime
 	{
-		get { return skeleton.state.GetCurrent(0) == null ? 0 : skeleton.state.GetCurrent(0).EndTime; }
+		get { return skeleton.state.GetCurrent(0) == null ? skeleton.skeletonDataAsset.GetSkeletonData(false).FindAnimation(skeleton.AnimationName).Duration : skeleton.state.GetCurrent(0).EndTime; }
 	}
 
 	public void Play(string animationName, bool loop = false)

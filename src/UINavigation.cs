@@ -54,7 +54,7 @@ public static class UINavigation
 		list_page.Add(page);
 
 		PropertyInfo dataProperty = typeof(T).GetProperty("Data");
-		if (dataProperty != null)
+		if (data != null && dataProperty != null)
 		{
 			dataProperty.SetValue(panel, data);
 		}

@@ -47,11 +47,20 @@ namespace UnityPlayer
                     Wait(float.Parse(arg, CultureInfo.InvariantCulture));
                     return "";
                 case "click":
-                    var go = Engine.FindByPath(arg);
-                    if (go == null) return "no active object " + arg + "\n";
-                    if (!UICamera.Click(go)) return arg + " is disabled\n";
-                    Engine.Step();
-                    return "";
+                    return Click(arg);
+                case "tap":
+                    var tapped = Engine.FindByPath(arg);
+                    if (tapped == null) return "no active object " + arg + "\n";
+                    Input.mousePosition = Camera.main.WorldToScreenPoint(tapped.transform.position);
+                    return Gesture<TapRecognizer>(new TapGesture { Position = Input.mousePosition });
+                case "drag":
+                    var d = arg.Split(' ');
+                    return Drag(new Vector2(float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture)));
+                case "swipe":
+                    var dir = (FingerGestures.SwipeDirection)Enum.Parse(typeof(FingerGestures.SwipeDirection), arg, true);
+                    var move = dir == FingerGestures.SwipeDirection.Left ? new Vector2(-200, 0) : dir == FingerGestures.SwipeDirection.Right ? new Vector2(200, 0)
+                        : dir == FingerGestures.SwipeDirection.Up ? new Vector2(0, 200) : new Vector2(0, -200);
+                    return Gesture<SwipeRecognizer>(new SwipeGesture { Direction = dir, Move = move, Velocity = 1000, Position = Input.mousePosition });
                 case "key":
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
                     Engine.Step();
@@ -68,6 +77,58 @@ namespace UnityPlayer
                 default:
                     return "unknown command " + parts[0] + "\n";
             }
+        }
+
+        /// <summary>A click at the object's place on the UI camera: the object gets it when it has a collider,
+        /// else the topmost collider there (by widget depth), as NGUI's UICamera picks it.</summary>
+        static string Click(string path)
+        {
+            var go = Engine.FindByPath(path);
+            if (go == null) return "no active object " + path + "\n";
+            var ui = UnityEngine.Object.FindObjectOfType<UICamera>();
+            var cam = ui == null ? null : ui.GetComponent<Camera>();
+            var target = go;
+            if (cam != null)
+            {
+                Input.mousePosition = cam.WorldToScreenPoint(go.transform.position);
+                if (go.GetComponent<Collider>() == null)
+                {
+                    var ray = cam.ScreenPointToRay(Input.mousePosition);
+                    int best = int.MinValue;
+                    foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider>())
+                    {
+                        if (!c.enabled || c.transform.root != cam.transform.root || !c.Raycast(ray, out var hit, 1000)) continue;
+                        var w = c.GetComponent<UIWidget>();
+                        int depth = w == null ? 0 : w.depth;
+                        if (depth > best) { best = depth; target = c.gameObject; }
+                    }
+                }
+            }
+            if (!UICamera.Click(target)) return path + " is disabled\n";
+            Engine.Step();
+            return "";
+        }
+
+        static string Gesture<R>(global::Gesture gesture) where R : GestureRecognizer
+        {
+            if (!FingerGestures.Fire<R>(gesture)) return "gestures are off\n";
+            Engine.Step();
+            return "";
+        }
+
+        /// <summary>A drag over ten frames: Started, Updated, then Ended.</summary>
+        static string Drag(Vector2 total)
+        {
+            var gesture = new DragGesture { Position = Input.mousePosition };
+            for (int i = 0; i < 10; i++)
+            {
+                gesture.Phase = i == 0 ? ContinuousGesturePhase.Started : i == 9 ? ContinuousGesturePhase.Ended : ContinuousGesturePhase.Updated;
+                gesture.DeltaMove = total / 10;
+                gesture.TotalMove += gesture.DeltaMove;
+                var said = Gesture<DragRecognizer>(gesture);
+                if (said != "") return said;
+            }
+            return "";
         }
 
         static void Wait(float seconds)

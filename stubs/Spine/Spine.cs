@@ -15,12 +15,18 @@ namespace Spine
     }
     public class EventData { public string Name; }
 
-    public class Animation { public string name; }
+    public class Animation { public string name; public float Duration; }
+
+    public class SkeletonData
+    {
+        internal SkeletonDataAsset asset;
+        public Animation FindAnimation(string name) { return new Animation { name = name, Duration = asset.Duration(name) }; }
+    }
 
     public class TrackEntry
     {
         public string AnimationName { get; internal set; }
-        public Animation Animation { get { return new Animation { name = AnimationName }; } }
+        public Animation Animation { get { return new Animation { name = AnimationName, Duration = EndTime }; } }
         public bool Loop { get; set; }
         public float Time { get; set; }
         public float EndTime { get; internal set; }
@@ -96,6 +102,7 @@ public class SkeletonDataAsset : UnityEngine.Object
             animations[parts[0]] = new KeyValuePair<float, List<KeyValuePair<float, string>>>(float.Parse(parts[1], CultureInfo.InvariantCulture), events);
         }
     }
+    public Spine.SkeletonData GetSkeletonData(bool quiet) { return new Spine.SkeletonData { asset = this }; }
     internal float Duration(string animation) { Read(); return animations.TryGetValue(animation, out var a) ? a.Key : 1; }
     internal List<KeyValuePair<float, string>> Events(string animation) { Read(); return animations.TryGetValue(animation, out var a) ? a.Value : new List<KeyValuePair<float, string>>(); }
 }

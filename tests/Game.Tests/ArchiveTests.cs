@@ -7,7 +7,7 @@ public class ArchiveTests : NetworkTest
 
     void OpenArchive()
     {
-        Run("click go_center/btn_setting", "click btn_archived");
+        Run("click go_top/btn_setting", "click btn_archived");
         Assert.True(WaitFor(() => Find("ui_archivedManagementPanel") != null));
     }
 
@@ -61,7 +61,8 @@ public class ArchiveTests : NetworkTest
     {
         StartServer();
         EnterAsTourist();
-        Run("click go_center/btn_setting", "click btn_archived", "wait 1");
+        EnterStageSelect();
+        Run("click go_top/btn_setting", "click btn_archived", "wait 1");
         Assert.Null(Find("ui_archivedManagementPanel"));
         Assert.Equal("请先登录360账号", Text("txt_tips"));
     }

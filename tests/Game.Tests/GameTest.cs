@@ -16,8 +16,10 @@ public abstract class GameTest
     {
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
-        GameData.PlayerData = new PlayerData();
+        GameData.PlayerData = new PlayerData { IsFirstPlay = false };
         GameData.SettingData = new SettingData();
+        GameData.GateData = new GateData();
+        GameData.Heros = new System.Collections.Generic.List<HeroData>();
         Player.Paced = false;
         Player.Boot();
     }
@@ -48,6 +50,9 @@ public abstract class GameTest
 
     /// <summary>Logs in as a tourist and waits for the map, with the HUD of PreLoadContent.</summary>
     protected static void EnterAsTourist() { Run("click btn_loginTourist", "wait 8.2"); }
+
+    /// <summary>From the map into the first planet's stage select, where the HUD's top shows.</summary>
+    protected static void EnterStageSelect() { Run("tap planet_0", "wait 1.5"); }
 
     /// <summary>Runs the Player program in a process of its own on the typed commands; returns what it printed.</summary>
     protected string RunProcess(params string[] commands)

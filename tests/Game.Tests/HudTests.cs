@@ -10,6 +10,7 @@ public class HudTests : GameTest
     public void TheHudShowsPowerItsCountdownAndCountsItemsUp()
     {
         EnterAsTourist();
+        EnterStageSelect();
         Assert.Equal("30/30", Text("sp_vitality/txt_vitality"));
         Assert.Equal("", Text("sp_vitality/txt_vitalityTime"));
 
@@ -29,7 +30,8 @@ public class HudTests : GameTest
     public void SettingsToggleTheSoundsAndHoldAfterARestart()
     {
         EnterAsTourist();
-        Run("click go_center/btn_setting", "click btn_music");
+        EnterStageSelect();
+        Run("click go_top/btn_setting", "click btn_music");
         Assert.NotNull(Find("btn_music/disable_music"));
         Assert.True(GameObject.Find("Sound_BackgroundMusic").GetComponent<AudioSource>().mute);
         Run("click btn_sound", "click btn_sound");
@@ -45,7 +47,8 @@ public class HudTests : GameTest
         UnityPlayer.Player.Boot();
         Assert.True(GameObject.Find("Sound_BackgroundMusic").GetComponent<AudioSource>().mute);
         EnterAsTourist();
-        Run("click go_center/btn_setting");
+        EnterStageSelect();
+        Run("click go_top/btn_setting");
         Assert.NotNull(Find("btn_music/disable_music"));
         Assert.Null(Find("btn_sound/disable_sound"));
     }
@@ -54,6 +57,7 @@ public class HudTests : GameTest
     public void RechargeSpendsGoldOnTheFlyEventToFillPowerOrRaiseItsMaximum()
     {
         EnterAsTourist();
+        EnterStageSelect();
         model.ChangeItemNum(ItemId.Gold, 1000);
         Run("key Minus", "click sp_vitality");
         Assert.Equal("0/30", Text("ui_rechargePowerPanel/txt_power"));
@@ -78,6 +82,7 @@ public class HudTests : GameTest
     public void WithTooLittleGoldRechargeSpendsNothingAndOpensNoShopWhenNotLoggedIn()
     {
         EnterAsTourist();
+        EnterStageSelect();
         Run("key Minus", "click sp_vitality", "click btn_addPower", "wait 2");
         Assert.Equal(0, model.Gold);
         Assert.Equal(0, model.Power);
@@ -110,6 +115,7 @@ public class HudTests : GameTest
     public void GoldNeedsA360LoginBeforeTheShop()
     {
         EnterAsTourist();
+        EnterStageSelect();
         Run("click sp_gold");
         Assert.Null(Find("ui_shopPanel"));
         Assert.Equal("请先登录360账号", Text("txt_tips"));

@@ -22,6 +22,7 @@ public abstract class NetworkTest : GameTest, IDisposable
         Run("click btn_login360");
         Assert.True(WaitFor(() => Find("ui_gameStartPanel/view_enterGame") != null));
         Run("wait 8.2");
+        EnterStageSelect();
     }
 
     public void Dispose()
