@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using LegendaryTales;
 
 /// <summary>
 /// 挂载到战斗场景
@@ -734,7 +735,7 @@ public class BattleSceneControl : MonoBehaviour
 		{
 			Logger.Log("步数用尽", battleModel.Move);
 			setResult(false);
-			return false;
+			return true;
 		}
 
 		return false;

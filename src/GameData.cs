@@ -14,6 +14,7 @@ public static class GameData
 	public static SettingData SettingData;
 	public static GateData GateData;
 	public static List<HeroData> Heros;
+	public static LotteryData LotteryData;
 
 	static GameData()
 	{
@@ -30,6 +31,7 @@ public static class GameData
 		SettingData = read<SettingData>(archived, "SettingData");
 		GateData = read<GateData>(archived, "GateData");
 		Heros = read<List<HeroData>>(archived, "Heros");
+		LotteryData = read<LotteryData>(archived, "LotteryData");
 	}
 
 	static T read<T>(JObject archived, string key) where T : new()
@@ -45,6 +47,7 @@ public static class GameData
 		archived["SettingData"] = SettingData;
 		archived["GateData"] = GateData;
 		archived["Heros"] = Heros;
+		archived["LotteryData"] = LotteryData;
 		return JsonConvert.SerializeObject(archived);
 	}
 

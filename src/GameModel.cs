@@ -85,6 +85,22 @@ public class GameModel : BaseModel
 		}
 	}
 
+	/// <summary>
+	/// 抽奖数据（和存档里的同一份）
+	/// </summary>
+	public LotteryData LotteryData
+	{
+		get { return GameData.LotteryData; }
+	}
+
+	/// <summary>
+	/// 抽奖钥匙
+	/// </summary>
+	public int Key
+	{
+		get { return LotteryData.Keys + LotteryData.BuyKeys; }
+	}
+
 	public bool UsePower(int num)
 	{
 		if (Power < num)

@@ -4,4 +4,8 @@
 public class GateData
 {
 	public int maxOpenGateId = 1001;
+	/// <summary>
+	/// 每关过了几次
+	/// </summary>
+	public System.Collections.Generic.Dictionary<int, int> passCount = new System.Collections.Generic.Dictionary<int, int>();
 }

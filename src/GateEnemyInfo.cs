@@ -9,6 +9,10 @@ public class GateEnemyInfo
 	public int HP;
 	public bool IsBoss;
 	public IList<int> immuneList = new List<int>();
+	/// <summary>
+	/// 第几个Boss，从1开始
+	/// </summary>
+	public int BossIndex;
 
 	public static GateEnemyInfo Parse(string text)
 	{

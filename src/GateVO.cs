@@ -15,7 +15,27 @@ public class GateVO
 	/// </summary>
 	public int Index;
 	public string Name;
+	/// <summary>
+	/// 统计用的关卡名
+	/// </summary>
+	public string Title;
 	public string SceneName;
+	/// <summary>
+	/// 战斗场景里开始和结束的剧情段，从1开始
+	/// </summary>
+	public int StartPhase;
+	public int EndPhase;
+	/// <summary>
+	/// 有分支剧情的剧情段
+	/// </summary>
+	public List<int> EventEnablePhases;
+	/// <summary>
+	/// 这一关必须上场的英雄，0为没有
+	/// </summary>
+	public int ForceHero;
+	public GateEnemyInfo Boss1;
+	public GateEnemyInfo Boss2;
+	public GateEnemyInfo Boss3;
 	public int CostPower;
 	public int Move;
 	List<BattleTargetVO> targets;
@@ -43,7 +63,15 @@ public class GateVO
 				AreaId = ExcelFieldReader.ReadInt(binReader),
 				Index = ExcelFieldReader.ReadInt(binReader),
 				Name = ExcelFieldReader.ReadString(binReader),
+				Title = ExcelFieldReader.ReadString(binReader),
 				SceneName = ExcelFieldReader.ReadString(binReader),
+				StartPhase = ExcelFieldReader.ReadInt(binReader),
+				EndPhase = ExcelFieldReader.ReadInt(binReader),
+				EventEnablePhases = new List<int>(System.Array.ConvertAll(ExcelFieldReader.ReadString(binReader).Split(new char[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries), int.Parse)),
+				ForceHero = ExcelFieldReader.ReadInt(binReader),
+				Boss1 = ExcelFieldReader.ReadGateBossInfo(binReader),
+				Boss2 = ExcelFieldReader.ReadGateBossInfo(binReader),
+				Boss3 = ExcelFieldReader.ReadGateBossInfo(binReader),
 				CostPower = ExcelFieldReader.ReadInt(binReader),
 				Move = ExcelFieldReader.ReadInt(binReader),
 				targets = parseTargets(ExcelFieldReader.ReadString(binReader)),
@@ -73,6 +101,23 @@ public class GateVO
 			int index = GetVOList().IndexOf(this) + 1;
 			return index < GetVOList().Count ? GetVOList()[index] : null;
 		}
+	}
+
+	public GateVO Prev
+	{
+		get
+		{
+			int index = GetVOList().IndexOf(this) - 1;
+			return index >= 0 ? GetVOList()[index] : null;
+		}
+	}
+
+	/// <summary>
+	/// 按列名取值，如 "Boss1"
+	/// </summary>
+	public object this[string column]
+	{
+		get { return GetType().GetField(column).GetValue(this); }
 	}
 
 	public bool IsLastGateInArea

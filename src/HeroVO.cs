@@ -23,6 +23,12 @@ public class HeroVO
 	public string PrefabName;
 	public string Detail;
 	public bool CanCollect;
+	/// <summary>
+	/// 攻击特效、它在敌人身上的位置、攻击音效（0为没有）
+	/// </summary>
+	public string SkillPrefabName;
+	public UnityEngine.Vector3 SkillPosition;
+	public int SkillSoundId;
 	int baseAttack;
 	int attackAdd;
 
@@ -41,6 +47,25 @@ public class HeroVO
 			}
 			return data;
 		}
+	}
+
+	/// <summary>
+	/// 已经拥有
+	/// </summary>
+	public bool IsOwn
+	{
+		get { return HeroData.canUsed; }
+		set { HeroData.canUsed = value; }
+	}
+
+	public static bool IsOwnHero(int heroId)
+	{
+		return GetVO(heroId).IsOwn;
+	}
+
+	public AudioVO SkillSoundIdToAudioVO
+	{
+		get { return AudioVO.GetVO(SkillSoundId); }
 	}
 
 	public int Level
@@ -78,6 +103,9 @@ public class HeroVO
 				CanCollect = ExcelFieldReader.ReadBool(binReader),
 				baseAttack = ExcelFieldReader.ReadInt(binReader),
 				attackAdd = ExcelFieldReader.ReadInt(binReader),
+				SkillPrefabName = ExcelFieldReader.ReadString(binReader),
+				SkillPosition = ExcelFieldReader.ReadVector3(binReader),
+				SkillSoundId = ExcelFieldReader.ReadInt(binReader),
 			});
 		}
 		return list_vo;

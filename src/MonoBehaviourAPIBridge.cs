@@ -62,9 +62,9 @@ public class MonoBehaviourAPIBridge : MonoBehaviour
 	/// <param name="handler"></param>
 	/// <param name="param"></param>
 	/// <param name="delay"></param>
-	public static void Invoke (UpdateHandler handler, object param, float delay)
+	public static void Invoke (UpdateHandler handler, object param = null, float timeDelta = 0)
 	{
-		AddUpdate (handler, param, delay, 1);
+		AddUpdate (handler, param, timeDelta, 1);
 	}
 
 	/// <summary>

@@ -49,6 +49,14 @@ public class PanelEx<T> : MonoBehaviour
 		onDispose();
 	}
 
+	/// <summary>
+	/// 去掉别人在这个界面上的全部监听
+	/// </summary>
+	protected void RemoveAllEventListener()
+	{
+		KLib.EventDispatcherExtension.RemoveAllEventListener(this);
+	}
+
 	void bind()
 	{
 		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;

@@ -27,6 +27,24 @@ public static class ResUtil
 		return go;
 	}
 
+	public static GameObject LoadSpine(string name)
+	{
+		return LoadGameObject("Spine/" + name);
+	}
+
+	/// <summary>
+	/// 英雄或Boss的Spine身体（带SpinePlayer）
+	/// </summary>
+	public static GameObject LoadHeroSpine(string prefabName)
+	{
+		return LoadGameObject("Heros/" + prefabName);
+	}
+
+	public static GameObject LoadSceneParticle(string name)
+	{
+		return LoadGameObject("Particles/Scene/" + name);
+	}
+
 	public static GameObject LoadParticle(string name)
 	{
 		return LoadGameObject("Particles/" + name);

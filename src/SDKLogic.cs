@@ -48,6 +48,24 @@ public static class SDKLogic
 		QihooSDK.Stat("buy", itemName, itemNum, moneyType, price);
 	}
 
+	/// <summary>
+	/// 统计：开始、通过、失败一关
+	/// </summary>
+	public static void startLevel(string level)
+	{
+		QihooSDK.Stat("startLevel", level);
+	}
+
+	public static void finishLevel(string level)
+	{
+		QihooSDK.Stat("finishLevel", level);
+	}
+
+	public static void failLevel(string level)
+	{
+		QihooSDK.Stat("failLevel", level);
+	}
+
 	public static void DoShare()
 	{
 		QihooSDK.Share("KaKa XiaoXiaoLe");

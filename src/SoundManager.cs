@@ -34,17 +34,28 @@ public static class SoundManager
 	/// <summary>
 	/// 在这一层播放表里的声音
 	/// </summary>
-	public static void Play(SoundLayer layer, AudioVO vo, bool loop)
+	public static AudioSource Play(SoundLayer layer, AudioVO vo, bool loop = false)
 	{
 		AudioSource source = getSource(layer);
 		source.clip = Resources.Load<AudioClip>(vo.Path);
 		source.loop = loop;
 		source.Play();
+		return source;
 	}
 
-	public static void Play(SoundLayer layer, int id, bool loop)
+	public static AudioSource Play(SoundLayer layer, int id, bool loop = false)
 	{
-		Play(layer, AudioVO.GetVO(id), loop);
+		return Play(layer, AudioVO.GetVO(id), loop);
+	}
+
+	public static void Stop(SoundLayer layer)
+	{
+		getSource(layer).Stop();
+	}
+
+	public static float GetVolume(SoundLayer layer)
+	{
+		return getSource(layer).volume;
 	}
 
 	/// <summary>

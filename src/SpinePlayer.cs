@@ -48,6 +48,27 @@ public class SpinePlayer : MonoBehaviour
 		get { return skeleton.state.GetCurrent(0) == null ? skeleton.skeletonDataAsset.GetSkeletonData(false).FindAnimation(skeleton.AnimationName).Duration : skeleton.state.GetCurrent(0).EndTime; }
 	}
 
+	/// <summary>
+	/// 当前（或设定的）动画名
+	/// </summary>
+	public string AnimationName
+	{
+		get { return skeleton.state.GetCurrent(0) == null ? skeleton.AnimationName : skeleton.state.GetCurrent(0).AnimationName; }
+	}
+
+	/// <summary>
+	/// 从头播放设定的动画
+	/// </summary>
+	public void Play()
+	{
+		Play(skeleton.AnimationName, skeleton.loop);
+	}
+
+	public void Stop()
+	{
+		skeleton.state.ClearTrack(0);
+	}
+
 	public void Play(string animationName, bool loop = false)
 	{
 		OnPlayCompleteOnce = null;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using GameData_cs;
 using KLib;
 
 [UINavigationAttribute("Battle/ui_battleResultPanel", NavigationType=UINavigationType.Panel, TransitionIn="AlphaIn")]

@@ -39,7 +39,7 @@ public class UIBattleTargetRestItem : PanelEx<BattleTargetVO>
         {
             //第一次更新
             isReduceMode = true;
-            nowNum = Data.num;
+            nowNum = toNum = Data.num;
             updateNum();
             return;
         }

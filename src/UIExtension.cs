@@ -108,6 +108,43 @@ public static class UIExtension
 		return UIEventListener.Get(go);
 	}
 
+	public static UIEventListener getUIEventListener(this Component component)
+	{
+		return UIEventListener.Get(component.gameObject);
+	}
+
+	/// <summary>
+	/// 在root下按名字找
+	/// </summary>
+	public static GameObject SearchChild(this Component self, Component root, string name)
+	{
+		return root.SearchChild(name);
+	}
+
+	/// <summary>
+	/// AddChild后重新激活，让它重新开始
+	/// </summary>
+	public static void AddChildAndReActive(this GameObject parent, GameObject child, bool resetTransform)
+	{
+		parent.AddChild(child, resetTransform);
+		child.SetActive(false);
+		child.SetActive(true);
+	}
+
+	public static string ToJsonString(this object obj)
+	{
+		return Newtonsoft.Json.JsonConvert.SerializeObject(obj);
+	}
+
+	/// <summary>
+	/// 设世界缩放
+	/// </summary>
+	public static void SetGlobalScale(this Transform transform, Vector3 scale)
+	{
+		Vector3 parentScale = transform.parent == null ? Vector3.one : transform.parent.lossyScale;
+		transform.localScale = new Vector3(scale.x / parentScale.x, scale.y / parentScale.y, scale.z / parentScale.z);
+	}
+
 	public static void ClearAllChild(this UIGrid grid)
 	{
 		foreach (Transform child in grid.transform)

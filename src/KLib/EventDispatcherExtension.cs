@@ -37,6 +37,11 @@ namespace KLib
 			}
 		}
 
+		public static void RemoveAllEventListener(this object target)
+		{
+			dic_listener.Remove(target);
+		}
+
 		public static void DispatchEvent(this object target, string type, object data = null)
 		{
 			Dictionary<string, List<Action<KEvent>>> dic;

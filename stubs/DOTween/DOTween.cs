@@ -241,6 +241,48 @@ namespace DG.Tweening
         {
             return Move(t, duration, () => t.localPosition, s => new Vector3(s.x, to, s.z), v => t.localPosition = v);
         }
+        public static Tweener DOLocalRotate(this Transform t, Vector3 to, float duration)
+        {
+            return Move(t, duration, () => t.localEulerAngles, s => to, v => t.localEulerAngles = v);
+        }
+        /// <summary>Arcs to the end with the given number of jumps of the given height.</summary>
+        public static Tweener DOJump(this Transform t, Vector3 to, float jumpPower, int numJumps, float duration, bool snapping = false)
+        {
+            Vector3 start = Vector3.zero;
+            bool first = true;
+            return DOTween.Make(t, duration, x =>
+            {
+                if (first) { start = t.position; first = false; }
+                float hop = x * numJumps % 1;
+                t.position = Vector3.LerpUnclamped(start, to, x) + Vector3.up * jumpPower * 4 * hop * (1 - hop);
+            });
+        }
+        /// <summary>Shakes around the start by up to strength, vibrato times a second, back at the start at the end.</summary>
+        public static Tweener DOShakePosition(this Transform t, float duration, Vector3 strength, int vibrato = 10, float randomness = 90, bool snapping = false)
+        {
+            return Shake(t, duration, strength, vibrato, () => t.localPosition, v => t.localPosition = v);
+        }
+        public static Tweener DOShakePosition(this Transform t, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false)
+        {
+            return t.DOShakePosition(duration, new Vector3(strength, strength, strength), vibrato, randomness, snapping);
+        }
+        public static Tweener DOShakeRotation(this Transform t, float duration, Vector3 strength, int vibrato = 10, float randomness = 90)
+        {
+            return Shake(t, duration, strength, vibrato, () => t.localEulerAngles, v => t.localEulerAngles = v);
+        }
+        static Tweener Shake(Transform t, float duration, Vector3 strength, int vibrato, Func<Vector3> get, Action<Vector3> set)
+        {
+            Vector3 start = Vector3.zero;
+            bool first = true;
+            var tween = DOTween.Make(t, duration, x =>
+            {
+                if (first) { start = get(); first = false; }
+                float wave = Mathf.Sin(x * duration * vibrato * 2 * Mathf.PI) * (1 - x);
+                set(start + strength * wave);
+            });
+            tween.ease = Ease.Linear;
+            return tween;
+        }
         public static int DOKill(this Component c, bool complete = false) { return DOTween.Kill(c, complete); }
     }
 }

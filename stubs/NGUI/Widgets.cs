@@ -128,3 +128,49 @@ public class UIProgressBar : MonoBehaviour
 }
 
 public class UISlider : UIProgressBar { }
+
+public static class NGUITools
+{
+    public static void SetActive(GameObject go, bool state) { go.SetActive(state); }
+}
+
+/// <summary>Runs over time from its start: delay, then duration; calls onFinished at the end.</summary>
+public abstract class UITweener : MonoBehaviour
+{
+    public float delay, duration = 1;
+    public System.Collections.Generic.List<EventDelegate> onFinished = new System.Collections.Generic.List<EventDelegate>();
+    float elapsed;
+
+    public void ResetToBeginning() { elapsed = 0; Sample(0); }
+    protected abstract void Sample(float factor);
+
+    void Update()
+    {
+        elapsed += Time.deltaTime;
+        float t = elapsed - delay;
+        if (t < 0) return;
+        Sample(Mathf.Clamp01(duration > 0 ? t / duration : 1));
+        if (t >= duration)
+        {
+            enabled = false;
+            foreach (var d in onFinished.ToArray()) d.Execute();
+        }
+    }
+}
+
+public class EventDelegate
+{
+    readonly System.Action callback;
+    public EventDelegate(System.Action callback) { this.callback = callback; }
+    public void Execute() { callback(); }
+}
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1, to = 1;
+    protected override void Sample(float factor)
+    {
+        var rect = GetComponent<UIRect>();
+        if (rect != null) rect.alpha = Mathf.Lerp(from, to, factor);
+    }
+}

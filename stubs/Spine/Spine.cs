@@ -110,6 +110,8 @@ public class SkeletonDataAsset : UnityEngine.Object
 public class SkeletonRenderer : MonoBehaviour
 {
     public SkeletonDataAsset skeletonDataAsset;
+    /// <summary>The project's own addition to the runtime: a material used instead of the atlas's.</summary>
+    public Material LockMaterial;
     public virtual void Reset() { }
 }
 

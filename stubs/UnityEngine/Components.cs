@@ -44,8 +44,8 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play(bool withChildren = true) { isPlaying = true; }
+        public void Stop(bool withChildren = true) { isPlaying = false; }
         public void Clear() { }
     }
 
@@ -91,6 +91,14 @@ namespace UnityEngine
         public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
         public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), transform.forward); }
         public Ray ViewportPointToRay(Vector3 v) { return ScreenPointToRay(ViewportToScreenPoint(v)); }
+    }
+
+    /// <summary>The scene's fog, as the lighting window sets it.</summary>
+    public static class RenderSettings
+    {
+        public static bool fog;
+        public static Color fogColor = Color.grey;
+        public static float fogDensity = 0.01f;
     }
 
     public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }

@@ -1,0 +1,5 @@
+public enum BattleFailReason
+{
+	NoMove,
+	NoBead,
+}
