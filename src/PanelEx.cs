@@ -5,25 +5,41 @@ using UnityEngine;
 /// <summary>
 /// 界面基类：字段按子物体名绑定（GameObject、组件或子界面），recursivelyDepth 层以内；
 /// 子物体的点击交给 字段名_ClickHandler(GameObject)。
-/// onInit、onBindComplete（Awake），onStart（Start），onData（设置Data），onActive（OnEnable），onSleep（OnDisable），onDispose（OnDestroy）
+/// onInit、onBindComplete（Awake，或Awake前设Data时），onStart（Start），onData（设置Data），onActive（OnEnable），onSleep（OnDisable），onDispose（OnDestroy）
 /// </summary>
 public class PanelEx<T> : MonoBehaviour
 {
 	protected int recursivelyDepth = 2;
 
 	T data;
+	bool bound;
+
 	public T Data
 	{
 		get { return data; }
 		set
 		{
 			data = value;
+			ensureBound();
 			onData();
 		}
 	}
 
 	protected virtual void Awake()
 	{
+		ensureBound();
+	}
+
+	/// <summary>
+	/// 绑定一次：Awake时，或者在Awake之前先设了Data时
+	/// </summary>
+	void ensureBound()
+	{
+		if (bound)
+		{
+			return;
+		}
+		bound = true;
 		onInit();
 		bind();
 		onBindComplete();

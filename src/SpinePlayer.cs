@@ -15,13 +15,26 @@ public class SpinePlayer : MonoBehaviour
 	{
 		get
 		{
-			if (mSkeleton == null)
-			{
-				mSkeleton = GetComponentInChildren<SkeletonAnimation>(true);
-				mSkeleton.state.Complete += onComplete;
-				mSkeleton.state.Event += onEvent;
-			}
+			hook();
 			return mSkeleton;
+		}
+	}
+
+	void Awake()
+	{
+		hook();
+	}
+
+	/// <summary>
+	/// 第一次用到时（或Awake时）接上Spine的事件
+	/// </summary>
+	void hook()
+	{
+		if (mSkeleton == null)
+		{
+			mSkeleton = GetComponentInChildren<SkeletonAnimation>(true);
+			mSkeleton.state.Complete += onComplete;
+			mSkeleton.state.Event += onEvent;
 		}
 	}
 

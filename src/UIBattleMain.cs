@@ -1,5 +1,71 @@
+using System.Collections.Generic;
 using UnityEngine;
+using KLib;
 
-public class UIBattleMain : MonoBehaviour
+/// <summary>
+/// 战斗界面：剩余步数，各个目标的剩余数量（UIBattleTargetRestItem），暂停按钮
+/// </summary>
+public class UIBattleMain : PanelEx<object>
 {
+	UILabel txt_move;
+	GameObject btn_pause;
+
+	List<UIBattleTargetRestItem> list_target = new List<UIBattleTargetRestItem>();
+	BattleModel battleModel = BattleModel.Instance;
+
+	protected override void onBindComplete()
+	{
+		base.onBindComplete();
+		for (int i = 0; ; i++)
+		{
+			GameObject target = this.SearchChild("target_" + i);
+			if (target == null)
+			{
+				break;
+			}
+			list_target.Add(target.GetComponent<UIBattleTargetRestItem>());
+		}
+	}
+
+	protected override void onStart()
+	{
+		base.onStart();
+		battleModel.AddEventListener(BaseModel.Update, updateView);
+		updateView();
+		BattleSceneControl.Current.OnPauseStateChange += onPauseStateChange;
+	}
+
+	/// <summary>
+	/// 暂停时不能再按暂停
+	/// </summary>
+	void onPauseStateChange(bool paused)
+	{
+		btn_pause.SetActive(!paused);
+	}
+
+	void updateView(KEvent evt = null)
+	{
+		txt_move.SafeSetText(battleModel.Move);
+		List<BattleTargetVO> list_data = battleModel.GetCurrentTargets();
+		for (int i = 0; i < list_target.Count; i++)
+		{
+			list_target[i].gameObject.SetActive(i < list_data.Count);
+			if (i < list_data.Count)
+			{
+				list_target[i].index = i;
+				list_target[i].Data = list_data[i];
+			}
+		}
+	}
+
+	void btn_pause_ClickHandler(GameObject btn)
+	{
+		BattleSceneControl.Current.Pause();
+	}
+
+	protected override void onDispose()
+	{
+		base.onDispose();
+		battleModel.RemoveEventListener(BaseModel.Update, updateView);
+	}
 }

@@ -1,0 +1,120 @@
+using UnityEngine;
+using Xunit;
+
+public class BattleTests : GameTest
+{
+    BattleSceneControl Battle { get { return BattleSceneControl.Current; } }
+
+    /// <summary>From the map: the gate's setup, then start, then wait for the camera to reach the first enemy.</summary>
+    void EnterBattle(int gateId, bool withTeam = true)
+    {
+        GameData.GateData.maxOpenGateId = gateId;
+        if (withTeam)
+        {
+            HeroVO.GetVO(1001).IsOwn = true;
+            HeroModel.Instance.SetTeamHero(1, 1001);
+        }
+        EnterAsTourist();
+        EnterStageSelect();
+        Run("click gate_" + gateId % 1000, "click btn_start", "wait 0.2");
+    }
+
+    [Fact]
+    public void TheBattleStartsWithTheTeamTheBossesAndTheTargets()
+    {
+        EnterBattle(1002);
+        Assert.NotNull(Find("Heros/pos1/guang_1"));
+        var boss = Find("bossPoint1/boss_stone").GetComponent<BattleHero>();
+        Assert.Equal(400, boss.HP);
+        Assert.NotNull(Find("bossPoint2/boss_lava"));
+        Assert.Equal("25/30", Text("topBar/power"));
+        Assert.Null(Find("ui_enemyBloodBar"));
+
+        Run("wait 1.7");
+        Assert.Equal("400/400", Text("ui_enemyBloodBar/txt_hp"));
+        Assert.Equal("击败BOSS", Text("ui_battleTargetPanel/target_0/txt_doWhat"));
+        Assert.Null(Find("ui_battleTargetPanel/target_2"));
+
+        bool started = false;
+        Battle.OnSceneInitComplete += () => started = true;
+        Run("click ui_battleTargetPanel/btn_go");
+        Assert.True(started);
+        Assert.Null(Find("ui_battleTargetPanel"));
+    }
+
+    [Fact]
+    public void AForcedHeroJoinsAndATutorialGateStartsAtOnce()
+    {
+        EnterBattle(1001, false);
+        Assert.True(HeroVO.GetVO(1001).IsOwn);
+        Assert.NotNull(Find("Heros/pos1/guang_1"));
+        Run("wait 1.7");
+        Assert.Null(Find("ui_battleTargetPanel"));
+    }
+
+    [Fact]
+    public void ABossPlaysItsWarningBeforeTheCameraMoves()
+    {
+        EnterBattle(1003);
+        Assert.NotNull(Find("BattleUI/warningMovie"));
+        Run("wait 1.7");
+        Assert.Null(Find("ui_enemyBloodBar"));
+        Run("wait 2.5");
+        Assert.Null(Find("BattleUI/warningMovie"));
+        Assert.Equal("900/900", Text("ui_enemyBloodBar/txt_hp"));
+        Assert.NotNull(Find("ui_enemyImmune/grid/sp_attr(Clone)"));
+    }
+
+    [Fact]
+    public void AnAttackPreviewsTakesTheDamageAndCarriesItToTheNextBoss()
+    {
+        EnterBattle(1002);
+        Run("wait 1.7", "click btn_go");
+        Battle.SetAttackState(1, 3, 300);
+        Assert.Equal(0.25f, Find("ui_enemyBloodBar/bar").GetComponent<UISlider>().value, 2);
+        Battle.CancelAttack();
+        Assert.Equal(1f, Find("ui_enemyBloodBar/bar").GetComponent<UISlider>().value, 2);
+
+        Battle.SetAttackState(1, 5, 500);
+        Battle.Attack(1, 5, 500);
+        Run("wait 2");
+        Assert.Null(Find("bossPoint1/boss_stone"));
+        Assert.Equal(600, Battle.CurrentEnemy.HP);
+        Assert.Equal(0, BattleModel.Instance.GetTargetNum(BattleTargetType.KillBoss));
+    }
+
+    [Fact]
+    public void WinningPassesTheGateGivesKeysAndShowsTheResult()
+    {
+        EnterBattle(1002);
+        Run("wait 1.7", "click btn_go", "key P", "wait 1.1");
+        Assert.Equal(1, GateModel.Instance.GetGatePassCount(1002));
+        Assert.Equal(1003, GateModel.Instance.MaxOpenGateId);
+        Assert.Equal(3, GameModel.Instance.Key);
+        Assert.NotNull(Find("BattleUI/shengliMovie"));
+    }
+
+    [Fact]
+    public void OutOfMovesTheFailPanelGivesFiveMoreOrEndsTheBattle()
+    {
+        EnterBattle(1002);
+        Run("wait 1.7", "click btn_go");
+        BattleModel.Instance.Move = 0;
+        Battle.BeadRoundOver();
+        Battle.Attack(1, 1, 10);
+        Run("wait 2");
+        Assert.NotNull(Find("ui_battleFailPanel/txt_noMove"));
+        Run("click btn_addChance");
+        Assert.Equal(5, BattleModel.Instance.Move);
+        Assert.False(Battle.IsEnd);
+    }
+
+    [Fact]
+    public void GivingUpFromThePauseShowsTheLostResult()
+    {
+        EnterBattle(1002);
+        Run("wait 1.7", "click btn_go", "click btn_pause", "click btn_giveUp", "wait 0.1");
+        Assert.True(Battle.IsEnd);
+        Assert.NotNull(Find("ui_battleResultPanel/go_fail"));
+    }
+}
