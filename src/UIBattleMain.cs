@@ -3,7 +3,7 @@ using UnityEngine;
 using KLib;
 
 /// <summary>
-/// 战斗界面：剩余步数，各个目标的剩余数量（UIBattleTargetRestItem），暂停按钮
+/// 战斗界面：剩余步数，各个目标的剩余数量（UIBattleTargetRestItem），暂停按钮，赢了显示结算
 /// </summary>
 public class UIBattleMain : PanelEx<object>
 {
@@ -33,6 +33,18 @@ public class UIBattleMain : PanelEx<object>
 		battleModel.AddEventListener(BaseModel.Update, updateView);
 		updateView();
 		BattleSceneControl.Current.OnPauseStateChange += onPauseStateChange;
+		BattleSceneControl.Current.OnBattleEnd += onBattleEnd;
+	}
+
+	/// <summary>
+	/// 赢了就显示结算（输了战斗自己会显示）
+	/// </summary>
+	void onBattleEnd(bool isWin)
+	{
+		if (isWin)
+		{
+			BattleSceneControl.Current.ShowResultUI();
+		}
 	}
 
 	/// <summary>

@@ -42,7 +42,7 @@ public class Cutscene : MonoBehaviour
 public class EventClip : MonoBehaviour
 {
     public float time;
-    public Component receiver;
+    public MonoBehaviour receiver;
     public string method;
     public List<string> args = new List<string>();
 

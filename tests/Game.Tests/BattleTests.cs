@@ -91,7 +91,29 @@ public class BattleTests : GameTest
         Assert.Equal(1, GateModel.Instance.GetGatePassCount(1002));
         Assert.Equal(1003, GateModel.Instance.MaxOpenGateId);
         Assert.Equal(3, GameModel.Instance.Key);
-        Assert.NotNull(Find("BattleUI/shengliMovie"));
+        Assert.NotNull(Find("ui_battleResultPanel/shengliMovie"));
+        Assert.NotNull(Find("ui_battleResultPanel/go_win"));
+        Assert.Null(Find("ui_battleResultPanel/go_fail"));
+        Assert.True(Find("Heros/pos1/guang_1").GetComponent<BattleHero>().spinePlayer.AnimationName == "shengli");
+
+        Run("wait 1", "click btn_back", "wait 0.2");
+        Assert.Equal("AreaSelect_my", Application.loadedLevelName);
+        Assert.NotNull(Find("stageSelect/drag/content/gate_3/state_open"));
+        Assert.Equal(20, BattleModel.Instance.Move);
+    }
+
+    [Fact]
+    public void TheDebugKeysKillTheBossTakeAMoveAndLose()
+    {
+        EnterBattle(1002);
+        Run("wait 1.7", "click btn_go", "key M");
+        Assert.Equal(19, BattleModel.Instance.Move);
+        Run("key K", "wait 0.3");
+        Assert.Null(Find("bossPoint1/boss_stone"));
+        Assert.Equal(0, BattleModel.Instance.GetTargetNum(BattleTargetType.KillBoss));
+        Run("key F", "wait 0.1", "click btn_over", "wait 0.1");
+        Assert.NotNull(Find("ui_battleResultPanel/go_fail"));
+        Assert.NotNull(Find("lottery/go_lottery"));
     }
 
     [Fact]
@@ -116,5 +138,32 @@ public class BattleTests : GameTest
         Run("wait 1.7", "click btn_go", "click btn_pause", "click btn_giveUp", "wait 0.1");
         Assert.True(Battle.IsEnd);
         Assert.NotNull(Find("ui_battleResultPanel/go_fail"));
+    }
+}
+
+public class SceneryTests : GameTest
+{
+    [Fact]
+    public void TheGateSceneHelpersFollowTheCameraThatTheCutsceneMoves()
+    {
+        GameData.GateData.maxOpenGateId = 1002;
+        EnterAsTourist();
+        EnterStageSelect();
+        Run("click gate_2", "click btn_start", "wait 0.2");
+        var camera = GameObject.Find("Camera_Scene").transform;
+        var loop = GameObject.Find("loopArea1").transform;
+        Assert.True(camera.position.z < -25);
+
+        Run("wait 1.7");
+        Assert.Equal(-10, camera.position.z, 1);
+        Assert.NotNull(Find("scenery/tree1"));
+        Assert.Null(Find("scenery/tree2"));
+        Assert.Equal(0f, Find("farRocks/rock").GetComponent<Renderer>().material.GetColor("_Color").a, 2);
+        Assert.Equal(0.5f, Find("sky").transform.localPosition.y, 1);
+        Assert.Equal(Find("sky").transform.localPosition, Find("skyGlow").transform.localPosition);
+
+        Assert.True(loop.position.z < -5);
+        Run("wait 2");
+        Assert.True(loop.position.z > 30);
     }
 }
