@@ -103,6 +103,21 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void AfterAnotherWinNextOpensTheNextGatesSetupAndRestartPlaysAgain()
+    {
+        GameData.GateData.passCount[1002] = 1;
+        EnterBattle(1002);
+        Run("wait 1.7", "click btn_go", "key P", "wait 2", "click btn_next", "wait 0.3");
+        Assert.Equal("3:巨石之门", Text("ui_battleSetUpPanel/content/txt_gateName"));
+        Assert.NotNull(Find("stageSelect"));
+
+        Run("click btn_start", "wait 1.9", "key P", "wait 2", "click btn_restart", "wait 0.2");
+        Assert.Equal("BattleScene_1", Application.loadedLevelName);
+        Assert.NotNull(Find("bossPoint1/boss_lava"));
+        Assert.Equal(19, GameModel.Instance.Power);
+    }
+
+    [Fact]
     public void TheDebugKeysKillTheBossTakeAMoveAndLose()
     {
         EnterBattle(1002);
