@@ -118,6 +118,21 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void AFirstWinLeadsToTheLotteryOrFirstToTheUnlockedHero()
+    {
+        EnterBattle(1002);
+        Run("wait 1.7", "click btn_go", "key P", "wait 2", "click btn_next");
+        Assert.Null(Find("ui_battleResultPanel"));
+        Assert.Equal("3", Text("ui_lotteryPanel/content/go_hasKey/txt_key"));
+
+        GameData.GateData.maxOpenGateId = 1003;
+        Run("click ui_lotteryPanel/btn_next", "wait 0.2", "click gate_3", "click btn_start", "wait 2", "wait 1.7", "click btn_go", "key P", "wait 2", "click btn_next");
+        Assert.Equal("每次抽奖都有概率获得[圣光天使]", Text("ui_heroUnlockPanel/txt_info"));
+        Run("click ui_heroUnlockPanel/btn_ok");
+        Assert.NotNull(Find("ui_lotteryPanel"));
+    }
+
+    [Fact]
     public void TheDebugKeysKillTheBossTakeAMoveAndLose()
     {
         EnterBattle(1002);
