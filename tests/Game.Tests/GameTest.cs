@@ -20,6 +20,7 @@ public abstract class GameTest
         GameData.SettingData = new SettingData();
         GameData.GateData = new GateData();
         GameData.Heros = new System.Collections.Generic.List<HeroData>();
+        GameData.LotteryData = new LotteryData();
         Player.Paced = false;
         Player.Boot();
     }
