@@ -31,15 +31,25 @@ public class LotteryVO
 	{
 		if (list_vo == null)
 		{
-			list_vo = ExcelFieldReader.ReadTable("lottery", binReader => new LotteryVO {
-				GateId = ExcelFieldReader.ReadInt(binReader),
-				MustGetHero = ExcelFieldReader.ReadInt(binReader),
-				HeroPecAdd = ExcelFieldReader.ReadInt(binReader),
-				RandHeros = parseInts(ExcelFieldReader.ReadString(binReader)),
-				ItemOdds = new List<KeyValuePair<ItemId, int>>(parseItems(ExcelFieldReader.ReadString(binReader), parseInts).ConvertAll(pair => new KeyValuePair<ItemId, int>(pair.Key, pair.Value[0]))),
-				itemTotalNum = toDictionary(parseItems(ExcelFieldReader.ReadString(binReader), parseInts), nums => nums[0]),
-				itemNums = toDictionary(parseItems(ExcelFieldReader.ReadString(binReader), parseInts), nums => nums),
-				BuyKeyCost = ExcelFieldReader.ReadInt(binReader),
+			list_vo = ExcelFieldReader.ReadTable("lottery", binReader => {
+				LotteryVO vo = new LotteryVO();
+				vo.GateId = ExcelFieldReader.ReadInt(binReader);
+				vo.MustGetHero = ExcelFieldReader.ReadInt(binReader);
+				vo.HeroPecAdd = ExcelFieldReader.ReadInt(binReader);
+				vo.RandHeros = parseInts(ExcelFieldReader.ReadString(binReader));
+				vo.ItemOdds = new List<KeyValuePair<ItemId, int>>();
+				foreach (KeyValuePair<ItemId, List<int>> pair in parseItems(ExcelFieldReader.ReadString(binReader)))
+				{
+					vo.ItemOdds.Add(new KeyValuePair<ItemId, int>(pair.Key, pair.Value[0]));
+				}
+				vo.itemTotalNum = new Dictionary<ItemId, int>();
+				foreach (KeyValuePair<ItemId, List<int>> pair in parseItems(ExcelFieldReader.ReadString(binReader)))
+				{
+					vo.itemTotalNum[pair.Key] = pair.Value[0];
+				}
+				vo.itemNums = new Dictionary<ItemId, List<int>>(parseItems(ExcelFieldReader.ReadString(binReader)));
+				vo.BuyKeyCost = ExcelFieldReader.ReadInt(binReader);
+				return vo;
 			});
 		}
 		return list_vo;
@@ -55,24 +65,17 @@ public class LotteryVO
 		return new List<int>(System.Array.ConvertAll(text.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries), int.Parse));
 	}
 
-	static List<KeyValuePair<ItemId, List<int>>> parseItems(string text, System.Func<string, List<int>> parseValue)
+	/// <summary>
+	/// "物品:数,数|物品:数"
+	/// </summary>
+	static Dictionary<ItemId, List<int>> parseItems(string text)
 	{
-		List<KeyValuePair<ItemId, List<int>>> list = new List<KeyValuePair<ItemId, List<int>>>();
+		Dictionary<ItemId, List<int>> items = new Dictionary<ItemId, List<int>>();
 		foreach (string item in text.Split('|'))
 		{
 			string[] pair = item.Split(':');
-			list.Add(new KeyValuePair<ItemId, List<int>>((ItemId)System.Enum.Parse(typeof(ItemId), pair[0]), parseValue(pair[1])));
+			items[(ItemId)System.Enum.Parse(typeof(ItemId), pair[0])] = parseInts(pair[1]);
 		}
-		return list;
-	}
-
-	static Dictionary<ItemId, T> toDictionary<T>(List<KeyValuePair<ItemId, List<int>>> items, System.Func<List<int>, T> value)
-	{
-		Dictionary<ItemId, T> dic = new Dictionary<ItemId, T>();
-		foreach (KeyValuePair<ItemId, List<int>> pair in items)
-		{
-			dic[pair.Key] = value(pair.Value);
-		}
-		return dic;
+		return items;
 	}
 }
