@@ -10,7 +10,6 @@ public static class UINavigation
 	class Page
 	{
 		public Component panel;
-		public UINavigationAttribute attr;
 		/// <summary>
 		/// 打开时隐藏了的界面
 		/// </summary>
@@ -37,7 +36,6 @@ public static class UINavigation
 		go.name = go.name.Replace("(Clone)", "");
 
 		Page page = new Page();
-		page.attr = attr;
 		list_page.RemoveAll(p => p.panel == null);
 		foreach (Page prev in list_page)
 		{
