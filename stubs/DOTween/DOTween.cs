@@ -2,13 +2,21 @@
 // eases, loops and callbacks, updated every frame by a hidden MonoBehaviour.
 using System;
 using System.Collections.Generic;
+using DG.Tweening.Core;
 using UnityEngine;
+
+namespace DG.Tweening.Core
+{
+    public delegate T DOGetter<T>();
+    public delegate void DOSetter<T>(T value);
+}
 
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate T DOGetter<T>();
-    public delegate void DOSetter<T>(T value);
+    public delegate void TweenCallback<T>(T value);
+    public enum PathType { Linear, CatmullRom }
+    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
 
     public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
     public enum LoopType { Restart, Yoyo, Incremental }
@@ -86,6 +94,7 @@ namespace DG.Tweening
     public class Tweener : Tween
     {
         internal Action<float> apply;
+        internal TweenCallback<int> onWaypoint;
         internal override void Apply(float t) { apply(Eval(ease, duration > 0 ? t / duration : 1)); }
     }
 
@@ -204,6 +213,7 @@ namespace DG.Tweening
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
+        public static Tweener OnWaypointChange(this Tweener t, TweenCallback<int> action) { t.onWaypoint = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
     }
 
@@ -240,6 +250,49 @@ namespace DG.Tweening
         public static Tweener DOLocalMoveY(this Transform t, float to, float duration, bool snapping = false)
         {
             return Move(t, duration, () => t.localPosition, s => new Vector3(s.x, to, s.z), v => t.localPosition = v);
+        }
+        public static Tweener DOLocalMoveZ(this Transform t, float to, float duration, bool snapping = false)
+        {
+            return Move(t, duration, () => t.localPosition, s => new Vector3(s.x, s.y, to), v => t.localPosition = v);
+        }
+        public static Tweener DOFade(this SpriteRenderer r, float to, float duration)
+        {
+            float start = 0;
+            bool first = true;
+            return DOTween.Make(r, duration, x =>
+            {
+                if (first) { start = r.color.a; first = false; }
+                var c = r.color;
+                c.a = Mathf.LerpUnclamped(start, to, x);
+                r.color = c;
+            });
+        }
+        /// <summary>Straight through the waypoints at an even speed, telling each waypoint reached.</summary>
+        public static Tweener DOPath(this Transform t, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D)
+        {
+            Tweener tween = null;
+            int reached = -1;
+            var points = new List<Vector3>();
+            var lengths = new List<float>();
+            tween = DOTween.Make(t, duration, x =>
+            {
+                if (points.Count == 0)
+                {
+                    points.Add(t.position);
+                    points.AddRange(path);
+                    lengths.Add(0);
+                    for (int i = 1; i < points.Count; i++) lengths.Add(lengths[i - 1] + Vector3.Distance(points[i - 1], points[i]));
+                }
+                float at = x * lengths[lengths.Count - 1];
+                int seg = 1;
+                while (seg < points.Count - 1 && lengths[seg] < at) seg++;
+                float len = lengths[seg] - lengths[seg - 1];
+                t.position = Vector3.Lerp(points[seg - 1], points[seg], len > 0 ? (at - lengths[seg - 1]) / len : 1);
+                int now = at >= lengths[seg] ? seg : seg - 1;
+                for (; reached < now; reached++) if (tween.onWaypoint != null) tween.onWaypoint(reached + 1);
+            });
+            tween.ease = Ease.Linear;
+            return tween;
         }
         public static Tweener DOLocalRotate(this Transform t, Vector3 to, float duration)
         {

@@ -15,6 +15,8 @@ namespace UnityPlayer
         /// <summary>When set, `wait` sleeps so that the game clock keeps pace with the wall clock (the program; tests step at once).</summary>
         public static bool Paced;
         public static bool Quit { get; private set; }
+        /// <summary>The object the mouse went down on; it gets OnMouseUp, as in Unity.</summary>
+        static GameObject mouseDownOn;
 
         /// <summary>Starts the game: the first scene, then one frame.</summary>
         public static void Boot(bool editor = false)
@@ -61,6 +63,19 @@ namespace UnityPlayer
                     var move = dir == FingerGestures.SwipeDirection.Left ? new Vector2(-200, 0) : dir == FingerGestures.SwipeDirection.Right ? new Vector2(200, 0)
                         : dir == FingerGestures.SwipeDirection.Up ? new Vector2(0, 200) : new Vector2(0, -200);
                     return Gesture<SwipeRecognizer>(new SwipeGesture { Direction = dir, Move = move, Velocity = 1000, Position = Input.mousePosition });
+                case "down":
+                case "enter":
+                    var hit = Engine.FindByPath(arg);
+                    if (hit == null || hit.GetComponent<Collider>() == null) return "no collider at " + arg + "\n";
+                    if (parts[0] == "down") mouseDownOn = hit;
+                    hit.SendMessage(parts[0] == "down" ? "OnMouseDown" : "OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+                    Engine.Step();
+                    return "";
+                case "up":
+                    if (mouseDownOn != null) mouseDownOn.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+                    mouseDownOn = null;
+                    Engine.Step();
+                    return "";
                 case "key":
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
                     Engine.Step();

@@ -15,7 +15,7 @@ namespace Spine
     }
     public class EventData { public string Name; }
 
-    public class Animation { public string name; public float Duration; }
+    public class Animation { public string name; public float Duration; public string Name { get { return name; } } }
 
     public class SkeletonData
     {

@@ -22,6 +22,7 @@ namespace UnityEngine
         public Color GetColor(string key) { return values.TryGetValue(key, out var v) ? (Color)v : color; }
         public void SetFloat(string key, float f) { values[key] = f; }
         public float GetFloat(string key) { return values.TryGetValue(key, out var v) ? (float)v : 0; }
+        public void SetTextureOffset(string key, Vector2 offset) { values[key] = offset; }
         public bool HasProperty(string key) { return true; }
     }
 

@@ -245,7 +245,7 @@ namespace UnityEngine
                 copy = Mirror(original, map);
                 copy.name = original.name + "(Clone)";
                 copy.keep = false;
-                foreach (var pair in map)
+                foreach (var pair in new List<KeyValuePair<object, object>>(map))
                     if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
                     else if (pair.Key is Transform t)
                     {
@@ -307,6 +307,14 @@ namespace UnityEngine
                 var nl = (IList)Activator.CreateInstance(v.GetType());
                 foreach (var e in l) nl.Add(MapValue(e, map));
                 return nl;
+            }
+            // a [Serializable] class is serialized by value: each copy gets its own
+            if (!(v is Object) && v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false) && !(v is string) && !(v is Delegate))
+            {
+                if (map.TryGetValue(v, out var done)) return done;
+                var copy = Activator.CreateInstance(v.GetType(), true);
+                map[v] = copy;
+                return CopyFields(v, copy, map);
             }
             return v;
         }

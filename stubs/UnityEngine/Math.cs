@@ -1,4 +1,4 @@
-// Stand-in for Unity's math types: Vector2, Vector3, Vector4, Quaternion, Color, Mathf, Rect, Bounds.
+// Stand-in for Unity's math types: Vector2, Vector3, Vector4, Quaternion, Color, Mathf, Rect, Bounds, AnimationCurve.
 using System;
 
 namespace UnityEngine
@@ -258,5 +258,31 @@ namespace UnityEngine
             return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
         }
         public void Encapsulate(Vector3 p) { var lo = Vector3.Min(min, p); var hi = Vector3.Max(max, p); center = (lo + hi) * 0.5f; extents = (hi - lo) * 0.5f; }
+    }
+}
+
+namespace UnityEngine
+{
+    public struct Keyframe
+    {
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
+    }
+
+    /// <summary>A curve through its keys, straight between them.</summary>
+    [Serializable]
+    public class AnimationCurve
+    {
+        public Keyframe[] keys = new Keyframe[0];
+
+        public float Evaluate(float t)
+        {
+            if (keys.Length == 0) return 0;
+            if (t <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+                if (t <= keys[i].time)
+                    return Mathf.Lerp(keys[i - 1].value, keys[i].value, (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+            return keys[keys.Length - 1].value;
+        }
     }
 }

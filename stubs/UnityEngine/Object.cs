@@ -9,7 +9,7 @@ namespace UnityEngine
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum HideFlags { None, HideInHierarchy, HideInInspector, DontSave, HideAndDontSave }
 
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
+    public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class NonSerializedAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }

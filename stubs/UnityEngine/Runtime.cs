@@ -109,6 +109,8 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
+    public class UnityException : Exception { public UnityException(string message) : base(message) { } }
+
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
