@@ -1,4 +1,5 @@
 using System;
+using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +13,10 @@ public class DKCommonData : ScriptableObject
     public float ExplosionSfxContinueWaitTime = 0.1f;
     public InventoryCommon inventoryCommon = new InventoryCommon();
     public TalentCommon talentCommon = new TalentCommon();
+    public BattleCommon battleCommon = new BattleCommon();
+    public BlockCommon blockCommon = new BlockCommon();
+    public AwardCommon awardCommon = new AwardCommon();
+    public BossBlockCommon bossBlockCommon = new BossBlockCommon();
 
     /// <summary>
     /// 英雄界面
@@ -56,5 +61,79 @@ public class DKCommonData : ScriptableObject
     public class TalentCommon
     {
         public float SelectHeroAndCheckInWaitTime = 0.8f;
+    }
+
+    /// <summary>
+    /// 战斗：攻击文字、重排文字、回合超时
+    /// </summary>
+    [Serializable]
+    public class BattleCommon
+    {
+        public float damageNearEffectWaitTime = 0.2f;
+        public float AtkLabelShowWaitTime = 0.1f;
+        public float AtkLabelMaxScale = 1.2f;
+        public float AtkLabelToMaxScaleTime = 0.3f;
+        public float AtkLabelScaleBackTime = 0.3f;
+        public float AtkLevelLabelY = 1;
+        public bool talentInfoBoardNeedFormMask;
+        /// <summary>
+        /// 一个回合最多的秒数，超过就强制结束
+        /// </summary>
+        public float turnTimeout = 10;
+        public float BossSkillFinishWaitTime = 0.5f;
+        public float hitBossEffectInterval = 0.1f;
+        public float RerangeMoveDistance = -1.5f;
+        public float RerangeMoveTime = 0.3f;
+        public float RerangeMaxScale = 1.2f;
+        public float RerangeScaleMaxTime = 0.3f;
+        public float RerangeMinMoveToValue = -1;
+        public float RerangeMinMoveTime = 0.3f;
+        public float RerangeScaleMinTime = 0.3f;
+        public float RerangeMinScale = 0.5f;
+    }
+
+    /// <summary>
+    /// 积木：提示间隔、攻击球飞向Boss
+    /// </summary>
+    [Serializable]
+    public class BlockCommon
+    {
+        public float HintIntervalTime = 5;
+        public float ballAttackFlyOutTime = 1;
+        public float ballAttackFlyTime = 0.4f;
+        public float FirstJumpPower = 0.5f;
+        public float FirstJumpTime = 0.2f;
+        public float SecondJumpPower = 1;
+        public float SecondJumpTime = 0.4f;
+        public Ease ballAttackFlyEase = Ease.InQuad;
+        public Ease ballAttackFlyEase_1 = Ease.InQuad;
+        public Ease ballAttackFlyEase_2 = Ease.InQuad;
+        public Ease HitBossEase = Ease.InQuad;
+        public Vector3 JumpFirstPoint1 = new Vector3(-0.3f, 0.5f, 0);
+        public Vector3 JumpFirstPoint2 = new Vector3(0.3f, 0.5f, 0);
+    }
+
+    /// <summary>
+    /// 奖励数字的位置
+    /// </summary>
+    [Serializable]
+    public class AwardCommon
+    {
+        public float AwardNumberDifX = 0.3f;
+        public float AwardNumberDifY;
+    }
+
+    /// <summary>
+    /// Boss扔到棋盘上的积木
+    /// </summary>
+    [Serializable]
+    public class BossBlockCommon
+    {
+        public float flyStartScale = 0.3f;
+        public float maxScale = 1.5f;
+        public float startToMaxScaleTime = 0.3f;
+        public float endScale = 1;
+        public float maxScaleToEndTime = 0.3f;
+        public float moveTime = 0.6f;
     }
 }

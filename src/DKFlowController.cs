@@ -224,7 +224,7 @@ public class DKFlowController : MonoBehaviour
         DKBlockBoard.current.dkFlow = true;
         startTime = Time.realtimeSinceStartup;
         starter[currTurn] = startTime;
-        StartCoroutine(Check());
+        StartCoroutine("Check");
         SetFlowStatus(FLOW_TYPE.CLEARUP);
         units[0].DoTurn(turn++);
         

@@ -82,7 +82,6 @@ public class DKClearupUnit : DKBaseUnit
             b.DamageAround();
             DKBlock.MarkTempDirty(b);
             DKBlockBoard.current.SubDestoryBlockCount();
-            DKUtils.SubTargetNum(b);
             b.DoDeadAfterSecond(0.4f);
         });
         base.Execute(complete);
@@ -115,6 +114,7 @@ public class DKFuncHQ : MonoBehaviour
     Dictionary<int, DKBaseUnit> units = new Dictionary<int, DKBaseUnit>();
     public DKFuncHQ()
     {
+        current = this;
     }
 
     void Update()

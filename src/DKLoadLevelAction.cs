@@ -269,9 +269,10 @@ public class DKLoadLevelAction : DKBBaseAction
                 
                 if (_mask[b, a] == 0)
                 {
+                    float _r = UnityEngine.Random.Range(0, _f);
                     for (int i = 0; i < _myArray.Length; i++)
                     {
-                        if (_myArray[i] > UnityEngine.Random.Range(0, _f))
+                        if (_myArray[i] > _r)
                         {
                             _mask[b, a] = (i + 1);
 

@@ -138,7 +138,7 @@ public class DKShuffleAction : DKBBaseAction {
 				DoShuffleAfterMove();
 
 				DKBlockBoard.current.isShuffle = false;
-				DKBlockBoard.current.Invoke("onComplete", 0.8f);
+				MonoBehaviourAPIBridge.Invoke(arg => onComplete(), timeDelta: 0.8f);
 			} else {
 				DKBlockBoard.current.isBattleEnd = true;
 				DKBlockBoard.current.battleSceneControl.Fail();

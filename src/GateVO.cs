@@ -43,6 +43,14 @@ public class GateVO
 	/// 第一次过关解锁的英雄，0为没有
 	/// </summary>
 	public int UnlockHero;
+	/// <summary>
+	/// 棋盘图片：0 森林 1 城市 2 火山 3 水
+	/// </summary>
+	public int BoardName;
+	/// <summary>
+	/// 难度值
+	/// </summary>
+	public int Value;
 
 	/// <summary>
 	/// 过关目标，每次取都是新的一份
@@ -76,6 +84,8 @@ public class GateVO
 				Move = ExcelFieldReader.ReadInt(binReader),
 				targets = parseTargets(ExcelFieldReader.ReadString(binReader)),
 				UnlockHero = ExcelFieldReader.ReadInt(binReader),
+				BoardName = ExcelFieldReader.ReadInt(binReader),
+				Value = ExcelFieldReader.ReadInt(binReader),
 			});
 		}
 		return list_vo;

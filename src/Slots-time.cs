@@ -39,7 +39,7 @@ public class DKGenerateBlockGroup:ScriptableObject
 			list[i]=i;
 		}
 		//人工打乱
-		for (int j = 0; j < 100; j++) 
+		for (int j = 0; j < 100 && n > 1; j++) 
 		{
 			int i1 = UnityEngine.Random.Range(0,n);
 			int i2 = -1;

@@ -6,6 +6,20 @@ using System.Collections.Generic;
 public class TutorialVO
 {
 	public int Leveid;
+	/// <summary>TutorialType</summary>
+	public int Type;
+	public int Turn;
+	public int Orderid;
+	/// <summary>手指经过的格子 x*10+y</summary>
+	public List<int> Fingerxy;
+	public float Time;
+	public int BlockID;
+	public bool Autodone;
+	public List<float> TalkUIXY;
+	public List<float> FontUIXY;
+	public List<float> HoleXY;
+	public List<float> Holescale;
+	public string Content;
 
 	static List<TutorialVO> list_vo;
 
@@ -18,5 +32,10 @@ public class TutorialVO
 			});
 		}
 		return list_vo;
+	}
+
+	public static IEnumerable<TutorialVO> Where(System.Func<TutorialVO, bool> predicate)
+	{
+		return System.Linq.Enumerable.Where(GetVOList(), predicate);
 	}
 }

@@ -1,4 +1,3 @@
-using AppDto;
 namespace KaKaXiaoXiaoLe
 {
     using UnityEngine;

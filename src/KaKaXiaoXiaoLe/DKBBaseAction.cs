@@ -1,6 +1,3 @@
-using Common;
-namespace KaKaXiaoXiaoLe
-{
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -640,4 +637,3 @@ namespace KaKaXiaoXiaoLe
         #endregion
     }
     #endregion
-}

@@ -1,0 +1,40 @@
+/// <summary>积木的天赋</summary>
+public enum TALENT_TYPE
+{
+    NONE,
+    FLAME,
+}
+
+/// <summary>棋盘状态</summary>
+public enum BB_STATUS
+{
+    NONE,
+    SHUFFLE,
+    CLEARUP,
+}
+
+/// <summary>消除后显示的文字</summary>
+public enum ATTACK_UI_TYPE
+{
+    ATTACK_QUALITY,
+    ATTACK_STATUS,
+    PRE_DAMAGE,
+}
+
+/// <summary>一个回合的流程</summary>
+public enum FLOW_TYPE
+{
+    CLEARUP,
+    TALENT,
+    LIVEBLOCK,
+    BOSSSKILL,
+    ALLDONE,
+}
+
+/// <summary>奖励的材料</summary>
+public enum MakeXKType
+{
+    Monster,
+    Ultraman,
+    Gem,
+}
