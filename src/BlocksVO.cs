@@ -7,6 +7,8 @@ public class BlocksVO
 {
 	public int Id;
 	public string Name;
+	/// <summary>积木的种类，颜色块是五种颜色</summary>
+	public BLOCK_TYPE Type;
 	public int Hp;
 	/// <summary>会下落</summary>
 	public bool CanFall;
@@ -34,6 +36,7 @@ public class BlocksVO
 			list_vo = ExcelFieldReader.ReadTable("blocks", binReader => new BlocksVO {
 				Id = ExcelFieldReader.ReadInt(binReader),
 				Name = ExcelFieldReader.ReadString(binReader),
+				Type = (BLOCK_TYPE)System.Enum.Parse(typeof(BLOCK_TYPE), ExcelFieldReader.ReadString(binReader)),
 				Hp = ExcelFieldReader.ReadInt(binReader),
 				CanFall = ExcelFieldReader.ReadBool(binReader),
 				ExplosionKill = ExcelFieldReader.ReadBool(binReader),
@@ -51,5 +54,10 @@ public class BlocksVO
 	public static BlocksVO GetVO(int id)
 	{
 		return GetVOList().Find(vo => vo.Id == id);
+	}
+
+	public static BlocksVO GetVOByType(BLOCK_TYPE type)
+	{
+		return GetVOList().Find(vo => vo.Type == type);
 	}
 }

@@ -535,6 +535,7 @@ public class DKBlockBoard : MonoBehaviour
         generateBlockGroup.move = BattleModel.Instance.Move;
         generateBlockGroup.NeedRefreshTargetType();
         generateBlockGroup.RefreshTargetInfo();
+        int[,] order = (int[,])grid.Clone();
         generateBlockGroup.DoFillList2(grid, amount);
         for (int x = 0; x < cols; x++)
         {
@@ -543,7 +544,13 @@ public class DKBlockBoard : MonoBehaviour
             {
                 if (grid[y, x] >= 0 && grid[y, x] < 100)
                 {
-                    string prefab = DKBlockGenerateCore.exchangeBlockType[(BLOCK_TYPE)grid[y, x]].ToString();
+                    // 关卡事件最后检查过的积木（Boss的炸弹、换掉的禁止颜色）优先
+                    BLOCK_TYPE type = (BLOCK_TYPE)grid[y, x], checkedType = generateBlockGroup.targetList[order[y, x] - 100];
+                    if (checkedType > BLOCK_TYPE.FIRE || (type <= BLOCK_TYPE.FIRE && eventController.isForbid(DKBlockGenerateCore.exchangeBlockType[type])))
+                    {
+                        type = checkedType;
+                    }
+                    string prefab = BlocksVO.GetVOByType(type).Id.ToString();
                     GameObject go = GenerateBlock2(prefab, transform, x, y);
                     go.transform.position = DKBlockManager.current.GetPositionWithXY(new Vector2(x, top++));
                     DKUtils.ChangeLocalZ(go.transform, 2f);

@@ -39,6 +39,10 @@ public class DKSlot : MonoBehaviour
     public void setTopCover(DKBlock b)
     {
         topCover = b;
+        if (b != null)
+        {
+            b.parentSlot = this;
+        }
     }
 
     public bool hasTopCoverThing()

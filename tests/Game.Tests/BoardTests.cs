@@ -2,12 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class BoardTests : GameTest
+/// <summary>Battles whose board the test arranges: blocks painted, lines drawn with the typed commands.</summary>
+public abstract class BoardTest : GameTest
 {
-    DKBlockBoard Board { get { return DKBlockBoard.current; } }
+    protected static DKBlockBoard Board { get { return DKBlockBoard.current; } }
 
     /// <summary>From the map into the gate's battle, past its target panel (a tutorial gate has none), with the light hero (attack 100).</summary>
-    void EnterBattle(int gateId)
+    protected void EnterBattle(int gateId)
     {
         GameData.GateData.maxOpenGateId = gateId;
         HeroVO.GetVO(1001).IsOwn = true;
@@ -17,10 +18,10 @@ public class BoardTests : GameTest
         Run("click gate_" + gateId % 1000, "click btn_start", "wait 4.5", "click btn_go", "wait 0.5");
     }
 
-    static DKBlock Block(int y, int x) { return DKBlockManager.GetBlock(y, x); }
+    protected static DKBlock Block(int y, int x) { return DKBlockManager.GetBlock(y, x); }
 
     /// <summary>Makes the block at y, x a colour block of that colour.</summary>
-    static void Paint(int y, int x, BLOCK_TYPE type)
+    protected static void Paint(int y, int x, BLOCK_TYPE type)
     {
         var b = Block(y, x);
         b.blockType = b.realBlockType = type;
@@ -28,7 +29,7 @@ public class BoardTests : GameTest
     }
 
     /// <summary>The typed commands that draw a line through the cells (y, x pairs) and let go.</summary>
-    static string[] Line(params int[] cells)
+    protected static string[] Line(params int[] cells)
     {
         var commands = new List<string>();
         for (int i = 0; i < cells.Length; i += 2) commands.Add((i == 0 ? "down " : "enter ") + Block(cells[i], cells[i + 1]).name);
@@ -36,6 +37,10 @@ public class BoardTests : GameTest
         return commands.ToArray();
     }
 
+}
+
+public class BoardTests : BoardTest
+{
     [Fact]
     public void TheGatesMasksBuildTheBoard()
     {

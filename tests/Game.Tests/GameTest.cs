@@ -21,6 +21,7 @@ public abstract class GameTest
         GameData.GateData = new GateData();
         GameData.Heros = new System.Collections.Generic.List<HeroData>();
         GameData.LotteryData = new LotteryData();
+        UnityEngine.Random.InitState(1); // the same boards each run
         Player.Paced = false;
         Player.Boot();
     }
