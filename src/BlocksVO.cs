@@ -9,6 +9,8 @@ public class BlocksVO
 	public string Name;
 	/// <summary>积木的种类，颜色块是五种颜色</summary>
 	public BLOCK_TYPE Type;
+	/// <summary>积木的天赋，决定它的动作</summary>
+	public TALENT_TYPE Talent;
 	public int Hp;
 	/// <summary>会下落</summary>
 	public bool CanFall;
@@ -37,6 +39,7 @@ public class BlocksVO
 				Id = ExcelFieldReader.ReadInt(binReader),
 				Name = ExcelFieldReader.ReadString(binReader),
 				Type = (BLOCK_TYPE)System.Enum.Parse(typeof(BLOCK_TYPE), ExcelFieldReader.ReadString(binReader)),
+				Talent = (TALENT_TYPE)System.Enum.Parse(typeof(TALENT_TYPE), ExcelFieldReader.ReadString(binReader)),
 				Hp = ExcelFieldReader.ReadInt(binReader),
 				CanFall = ExcelFieldReader.ReadBool(binReader),
 				ExplosionKill = ExcelFieldReader.ReadBool(binReader),

@@ -64,6 +64,7 @@ public class DKBlock : MonoBehaviour
     public int liveturn;
     public float s1;
     int startAt = -1;
+    bool removed;
 
     void Awake()
     {
@@ -188,9 +189,25 @@ public class DKBlock : MonoBehaviour
                 if (DKUtils.IsBlockOk(b) && DKBlockBoard.current.tryGetBlockAction(b.talentSettings.talentType, out action) && action.canDamageByNear(b))
                 {
                     b.clearDamageThisTurn = true;
-                    action.DoDamageIt(b, false);
+                    b.Damage();
                 }
             }
+        }
+    }
+
+    /// <summary>
+    /// 受一次伤害（天赋动作处理），血没了就死
+    /// </summary>
+    public void Damage()
+    {
+        DKBBaseAction action;
+        if (DKBlockBoard.current.tryGetBlockAction(talentSettings.talentType, out action))
+        {
+            action.DoDamageIt(this, false);
+        }
+        if (selectInfo.isDead)
+        {
+            DoDeadAfterSecond(0.2f);
         }
     }
 
@@ -212,6 +229,11 @@ public class DKBlock : MonoBehaviour
     /// </summary>
     public void OnDead()
     {
+        if (removed)
+        {
+            return;
+        }
+        removed = true;
         selectInfo.isDead = true;
         DKBBaseAction action;
         if (DKBlockBoard.current.tryGetBlockAction(talentSettings.talentType, out action))
@@ -226,12 +248,17 @@ public class DKBlock : MonoBehaviour
     }
 
     /// <summary>
-    /// 被连锁引爆
+    /// 被连锁引爆：像被消除一样发动天赋，再炸自己的格子
     /// </summary>
     public void OnExplosionBlock3()
     {
-        XY xy = getXY();
-        DKUtils.ExplosionBlock(xy.y, xy.x);
+        DKBBaseAction action;
+        if (DKBlockBoard.current.tryGetBlockAction(talentSettings.talentType, out action))
+        {
+            XY xy = getXY();
+            action.DoClearup(this);
+            action.ExplosionBlock(xy.y, xy.x);
+        }
     }
 
     public void DoMakeAward()

@@ -88,6 +88,9 @@ public class DKBlockBoard : MonoBehaviour
         uiActions[ATTACK_UI_TYPE.ATTACK_STATUS] = new DKSkillUI();
         uiActions[ATTACK_UI_TYPE.PRE_DAMAGE] = new DKPreDamageUI();
         blockActions[TALENT_TYPE.NONE] = new DKBaseBlockAction();
+        blockActions[TALENT_TYPE.FLAME] = new DKCheckFlameAction();
+        blockActions[TALENT_TYPE.VBOMB] = new DKVBombAction();
+        blockActions[TALENT_TYPE.BOMB] = new DKBombShapeAction();
         battleSceneControl.OnSceneInitComplete += OnBattleStart;
         battleSceneControl.OnBattleEnd += win => { isBattleEnd = true; };
         battleSceneControl.OnPauseStateChange += pause => { isPauseState = pause; };
@@ -414,6 +417,7 @@ public class DKBlockBoard : MonoBehaviour
         if (tryGetBlockAction(b.talentSettings.talentType, out action))
         {
             action.OnTurnDone(b);
+            action.DoExecute(b);
         }
     }
 

@@ -261,11 +261,11 @@ public class DKBlockManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 可以被选进这个颜色的连线
+    /// 可以被选进这个颜色的连线（炸弹可以连进任何颜色）
     /// </summary>
     public static bool canConnect(DKBlock b, BLOCK_TYPE type)
     {
-        return DKUtils.IsBlockOk(b) && b.data.Selectable && b.blockType == type && !b.parentSlot.hasTopCoverThing();
+        return DKUtils.IsBlockOk(b) && b.data.Selectable && (b.blockType == type || b.blockType == BLOCK_TYPE.BOMB) && !b.parentSlot.hasTopCoverThing();
     }
 
     /// <summary>

@@ -2,7 +2,12 @@
 public enum TALENT_TYPE
 {
     NONE,
+    /// <summary>火焰：旁边有炸弹时一起引爆</summary>
     FLAME,
+    /// <summary>竖炸弹</summary>
+    VBOMB,
+    /// <summary>Boss的炸弹，死时按形状炸开</summary>
+    BOMB,
 }
 
 /// <summary>棋盘状态</summary>

@@ -173,6 +173,7 @@ public static class DKUtils
             b.data = BlocksVO.GetVO(id);
             b.selectInfo.hp = b.data.Hp;
             b.blockType = b.realBlockType = b.data.Type;
+            b.talentSettings.talentType = b.data.Talent;
         }
         return go;
     }
@@ -289,8 +290,8 @@ public static class DKUtils
             if (b != null && DKBlockBoard.current.tryGetBlockAction(b.talentSettings.talentType, out action) && action.canExplosion(b))
             {
                 b.bombDamageThisTurn = true;
-                action.DoDamageIt(b, false);
                 DKBlock.MarkTempDirty(b);
+                b.Damage();
             }
         }
     }
@@ -300,15 +301,20 @@ public static class DKUtils
     /// </summary>
     public static void ExplosionObstacle(int y, int x)
     {
+        DKSlot slot;
+        if (!DKBlockManager.GetSlot(y, x, out slot))
+        {
+            return;
+        }
         DKBlock[,] h = DKBlockManager.current.obstaclesH, v = DKBlockManager.current.obstaclesV;
         DKBlock[] bars = { h[y, x], v[y, x], x > 0 ? h[y, x - 1] : null, y > 0 ? v[y - 1, x] : null };
         foreach (DKBlock bar in bars)
         {
             DKBBaseAction action;
-            if (IsBlockOk(bar) && !bar.bombDamageThisTurn && DKBlockBoard.current.tryGetBlockAction(bar.talentSettings.talentType, out action))
+            if (IsBlockOk(bar) && !bar.bombDamageThisTurn)
             {
                 bar.bombDamageThisTurn = true;
-                action.DoDamageIt(bar, false);
+                bar.Damage();
             }
         }
     }

@@ -6,7 +6,6 @@ using UnityEngine;
 /// 垂直炸弹
 /// </summary>
 public class DKVBombAction : DKBBaseAction {
-	private List<int> intList = new List<int>();
 
 	public DKVBombAction() {
 	}

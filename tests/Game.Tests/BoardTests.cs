@@ -28,6 +28,13 @@ public abstract class BoardTest : GameTest
         b.data = BlocksVO.GetVO((int)type + 1);
     }
 
+    /// <summary>Puts a new block of the blocks table's id in place of the block at y, x.</summary>
+    protected static DKBlock Place(int y, int x, int id)
+    {
+        Block(y, x).OnDead();
+        return Board.GenerateBlock2(id.ToString(), Board.transform, x, y).GetComponent<DKBlock>();
+    }
+
     /// <summary>The typed commands that draw a line through the cells (y, x pairs) and let go.</summary>
     protected static string[] Line(params int[] cells)
     {
