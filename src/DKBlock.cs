@@ -160,7 +160,7 @@ public class DKBlock : MonoBehaviour
     }
 
     /// <summary>
-    /// 连线消除：天赋动作先处理，再按积木规则消除
+    /// 连线消除：天赋动作先处理，再按积木规则消除，格子上的站立物受一次伤害
     /// </summary>
     public void DoClearup()
     {
@@ -170,6 +170,10 @@ public class DKBlock : MonoBehaviour
             action.DoClearup(this);
         }
         DKFuncHQ.current.Register(new DKClearupUnit(this) { ID = UID });
+        if (parentSlot.hasStandBlock())
+        {
+            parentSlot.getStandBlock().Damage();
+        }
     }
 
     /// <summary>
@@ -225,7 +229,7 @@ public class DKBlock : MonoBehaviour
     }
 
     /// <summary>
-    /// 积木死亡：离开格子，通知天赋动作，销毁
+    /// 积木死亡：通知天赋动作（奖励积木掉奖励，会分裂的积木分出一个飞到别的积木上），离开格子，销毁
     /// </summary>
     public void OnDead()
     {
@@ -239,6 +243,10 @@ public class DKBlock : MonoBehaviour
         if (DKBlockBoard.current.tryGetBlockAction(talentSettings.talentType, out action))
         {
             action.OnDestroy(this);
+            if (data != null && data.DivType != 0)
+            {
+                DKBlockBoard.current.DoStartCoroutine(action.DoDivedeBlock2(this));
+            }
         }
         if (parentSlot != null)
         {

@@ -142,12 +142,12 @@ public class DKFlyBombBall : MonoBehaviour
                 break;
             case 1:
                 OnAward(awardIndex, vo.Ultraman);
-                GameModel.Instance.Monster += vo.Ultraman;
+                GameModel.Instance.Ultraman += vo.Ultraman;
                 BattleModel.Instance.AddReward(DKUtils.GetXKType(MakeXKType.Ultraman), vo.Ultraman);
                 break;
             case 2:
                 OnAward(awardIndex, vo.Gem);
-                GameModel.Instance.Monster += vo.Gem;
+                GameModel.Instance.Gem += vo.Gem;
                 BattleModel.Instance.AddReward(DKUtils.GetXKType(MakeXKType.Gem), vo.Gem);
                 break;
         }
