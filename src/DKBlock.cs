@@ -36,8 +36,6 @@ public class DKBlock : MonoBehaviour
         public bool isExplosion;
     }
 
-    static int uidCount;
-
     public int UID;
     public BlocksVO data;
     public BLOCK_TYPE blockType = BLOCK_TYPE.NONE;
@@ -77,7 +75,7 @@ public class DKBlock : MonoBehaviour
 
     public void GenerateNewUID()
     {
-        UID = ++uidCount;
+        UID = DKID.id;
     }
 
     /// <summary>

@@ -203,7 +203,7 @@ public class DKBlockBoard : MonoBehaviour
 
     public void OnBlockTouchDown(DKBlock b)
     {
-        if (!canSelect() || b.parentSlot == null || !DKBlockManager.canConnect(b, b.blockType))
+        if (!canSelect() || b.parentSlot == null || !DKUtils.isNormalOrTalentBlock(b) || !DKBlockManager.canConnect(b, b.blockType))
         {
             return;
         }
@@ -271,6 +271,7 @@ public class DKBlockBoard : MonoBehaviour
         else
         {
             ResetSelectList2();
+            selectChanged();
         }
     }
 
@@ -289,6 +290,14 @@ public class DKBlockBoard : MonoBehaviour
     void selectChanged()
     {
         lastConnectLineCount = Mathf.Clamp((selectSlots.Count - 3) / 2, 0, 3);
+        if (selectSlots.Count > 0)
+        {
+            DKTalentBar.current.ShowValue(selectType, selectSlots.Count);
+        }
+        else
+        {
+            DKTalentBar.current.backValueNotShow(selectType);
+        }
         if (selectSlots.Count >= 3)
         {
             int attr = DKBlockGenerateCore.exchangeBlockType[selectType];
@@ -408,7 +417,7 @@ public class DKBlockBoard : MonoBehaviour
     {
         hasDamageup = false;
         hasClear = false;
-        return false;
+        return DKTalentBar.current.AddValue(selectType, selectCount);
     }
 
     public void ChangeBlockStateByTurnDone(DKBlock b)

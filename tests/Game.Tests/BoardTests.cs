@@ -62,7 +62,8 @@ public class BoardTests : BoardTest
         int colours = 0;
         foreach (var slot in DKBlockManager.Slots)
             if (DKUtils.isNormalOrTalentBlock(slot.getData())) colours++;
-        Assert.Equal(41, colours);
+        Assert.Equal(37, colours);
+        Assert.Contains("  4_2_city\n", board);
         Assert.Equal(DKBlockManager.Slots[6, 6].transform.position.y, Block(6, 6).transform.position.y, 2);
         Assert.Equal("Battle/Scene/Board/forest", Find("BoardImage/board").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(1.2f, Find("BoardCamera/background").transform.localScale.x, 2);
