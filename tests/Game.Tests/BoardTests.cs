@@ -28,6 +28,15 @@ public abstract class BoardTest : GameTest
         b.data = BlocksVO.GetVO((int)type + 1);
     }
 
+    /// <summary>How many blocks of that kind (the blocks table's name) stand in the cells.</summary>
+    protected static int Count(string kind)
+    {
+        int n = 0;
+        foreach (var slot in DKBlockManager.Slots)
+            if (slot != null && slot.getData() != null && slot.getData().data.Name == kind) n++;
+        return n;
+    }
+
     /// <summary>Puts a new block of the blocks table's id in place of the block at y, x.</summary>
     protected static DKBlock Place(int y, int x, int id)
     {

@@ -2,14 +2,6 @@ using Xunit;
 
 public class SpecialBlockTests : BoardTest
 {
-    static int Count(string kind)
-    {
-        int n = 0;
-        foreach (var slot in DKBlockManager.Slots)
-            if (slot != null && slot.getData() != null && slot.getData().data.Name == kind) n++;
-        return n;
-    }
-
     [Fact]
     public void CoversFloorsStandsAndBarsTakeTheirHitsAndHoldTheirCells()
     {
