@@ -111,15 +111,36 @@ public class DKBlockBoard : MonoBehaviour
         generateBlockGroup.RefreshRandTarget2();
         actions[ACTION_NAME_LOAD_LEVEL].DoExecute();
         DKBlockManager.current.NeedShuffle();
+        if (canUserTouchDown)
+        {
+            StartTutorial();
+        }
     }
 
     /// <summary>
-    /// 目标界面关闭后，玩家可以开始连线
+    /// 目标界面关闭后，玩家可以开始连线，新手引导开始（棋盘还没建好时等建好）
     /// </summary>
     void OnBattleStart()
     {
         canUserTouchDown = true;
+        if (actions.ContainsKey(ACTION_NAME_LOAD_LEVEL))
+        {
+            StartTutorial();
+        }
+    }
+
+    void StartTutorial()
+    {
         DKTutorialCtl.current.LoadEvents(BattleModel.Instance.GateId);
+        DKTutorialCtl.current.OnTurnDone(0);
+    }
+
+    /// <summary>
+    /// 引导时只有手指经过的积木能连
+    /// </summary>
+    bool isTutorialMasked(DKBlock b)
+    {
+        return isTutorialShow && DKTutorialCtl.current.isMaskBlock(b);
     }
 
     void Update()
@@ -203,7 +224,12 @@ public class DKBlockBoard : MonoBehaviour
 
     public void OnBlockTouchDown(DKBlock b)
     {
-        if (!canSelect() || b.parentSlot == null || !DKUtils.isNormalOrTalentBlock(b) || !DKBlockManager.canConnect(b, b.blockType))
+        if (!canSelect())
+        {
+            return;
+        }
+        DKTutorialCtl.current.OnUserTouch();
+        if (b.parentSlot == null || !DKUtils.isNormalOrTalentBlock(b) || !DKBlockManager.canConnect(b, b.blockType) || isTutorialMasked(b))
         {
             return;
         }
@@ -214,7 +240,7 @@ public class DKBlockBoard : MonoBehaviour
     }
 
     /// <summary>
-    /// 手指移到积木上：回到上一个积木时退回，相邻同色时连上，否则这条线断了
+    /// 手指移到积木上：回到上一个积木时退回，相邻同色（引导时在手指经过的路上）时连上，否则这条线断了
     /// </summary>
     public void OnBlockTouchEnter(DKBlock b)
     {
@@ -236,7 +262,7 @@ public class DKBlockBoard : MonoBehaviour
             return;
         }
         XY a = b.getXY(), l = last.getData().getXY();
-        if (DKBlockManager.canConnect(b, selectType) && Mathf.Abs(a.x - l.x) + Mathf.Abs(a.y - l.y) == 1 && !DKBlockManager.current.hasObstacleBetween(a.y, a.x, l.y, l.x))
+        if (DKBlockManager.canConnect(b, selectType) && !isTutorialMasked(b) && Mathf.Abs(a.x - l.x) + Mathf.Abs(a.y - l.y) == 1 && !DKBlockManager.current.hasObstacleBetween(a.y, a.x, l.y, l.x))
         {
             addSelect(b.parentSlot);
         }
@@ -248,7 +274,7 @@ public class DKBlockBoard : MonoBehaviour
     }
 
     /// <summary>
-    /// 松开：3个以上开始这一回合，否则什么也不发生
+    /// 松开：3个以上（引导时是手指经过的全部积木）开始这一回合，否则什么也不发生
     /// </summary>
     public void OnBlockTouchUp()
     {
@@ -262,8 +288,9 @@ public class DKBlockBoard : MonoBehaviour
         {
             ui.DoHide();
         }
-        if (selectSlots.Count >= 3)
+        if (selectSlots.Count >= Mathf.Max(3, isTutorialShow ? DKTutorialCtl.current.minSelectAmount : 0))
         {
+            DKTutorialCtl.current.OnClearup();
             selectCount = selectSlots.Count;
             hasDamageup = damageCaculate.getDamageupBlockRaise() > 0;
             flowController.DoTurn();

@@ -29,9 +29,29 @@ public class TutorialVO
 		{
 			list_vo = ExcelFieldReader.ReadTable("tutorial", binReader => new TutorialVO {
 				Leveid = ExcelFieldReader.ReadInt(binReader),
+				Type = ExcelFieldReader.ReadInt(binReader),
+				Turn = ExcelFieldReader.ReadInt(binReader),
+				Orderid = ExcelFieldReader.ReadInt(binReader),
+				Fingerxy = readList(binReader, int.Parse),
+				Time = ExcelFieldReader.ReadFloat(binReader),
+				BlockID = ExcelFieldReader.ReadInt(binReader),
+				Autodone = ExcelFieldReader.ReadBool(binReader),
+				TalkUIXY = readList(binReader, float.Parse),
+				FontUIXY = readList(binReader, float.Parse),
+				HoleXY = readList(binReader, float.Parse),
+				Holescale = readList(binReader, float.Parse),
+				Content = ExcelFieldReader.ReadString(binReader),
 			});
 		}
 		return list_vo;
+	}
+
+	/// <summary>
+	/// "a|b|c" 读成列表，空的是空列表
+	/// </summary>
+	static List<T> readList<T>(KLib.EndianBinaryReader binReader, System.Converter<string, T> parse)
+	{
+		return new List<T>(System.Array.ConvertAll(ExcelFieldReader.ReadString(binReader).Split(new char[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries), parse));
 	}
 
 	public static IEnumerable<TutorialVO> Where(System.Func<TutorialVO, bool> predicate)
