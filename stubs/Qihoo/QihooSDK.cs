@@ -1,6 +1,7 @@
 // Stand-in for the Qihoo 360 SDK (sign-in, pay, statistics). Sign-in and billing are not rebuilt:
 // sign-in hands back a guest account, and a pay answers unpaid unless a test's own call sets PayAnswer.
 using System;
+using System.Collections.Generic;
 
 namespace Qihoo
 {
@@ -27,10 +28,14 @@ namespace Qihoo
             Console.WriteLine("[360 stat] " + evt + " " + string.Join(",", values));
         }
 
-        /// <summary>Sharing is not rebuilt: written to the log only.</summary>
+        /// <summary>What was shared, in order.</summary>
+        public static readonly List<string> Shared = new List<string>();
+
+        /// <summary>Sharing is not rebuilt: written to the log and kept in Shared.</summary>
         public static void Share(string text)
         {
             Console.WriteLine("[360 share] " + text);
+            Shared.Add(text);
         }
 
         public static void Pay(string goodsId, string goodsName, int price, Action<bool> onResult)
