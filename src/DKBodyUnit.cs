@@ -20,6 +20,7 @@ public class DKBodyUnit : MonoBehaviour
     public void loadHero(int id)
     {
         heroId = id;
+        name = "BodyUnit_" + id;
         DKUtils.ExchangeSkeletonAsset(bodySkeleton, "HeroInventory/Prefabs/Body/" + getData().PrefabName, "daiji", true);
         RefreshData();
         BLOCK_TYPE bt = DKBlockGenerateCore.exchangeXKType2BlockType[getData().Attr];

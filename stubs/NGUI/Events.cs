@@ -1,5 +1,6 @@
 // Stand-in for NGUI's event path: UICamera delivers a click to an object as NGUI does, by the OnClick
-// message, which UIEventListener turns into its delegate; UIButton.isEnabled switches its collider.
+// message, which UIEventListener turns into its delegate; UIButton.isEnabled switches its collider; UIButtonMessage sends a
+// message on a click.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -41,4 +42,13 @@ public class UIButton : MonoBehaviour
         get { var c = GetComponent<Collider>(); return c == null || c.enabled; }
         set { var c = GetComponent<Collider>(); if (c != null) c.enabled = value; }
     }
+}
+
+/// <summary>NGUI's UIButtonMessage: a click sends functionName to the target (or to this object).</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    void OnClick() { (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
 }

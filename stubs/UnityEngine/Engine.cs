@@ -308,8 +308,8 @@ namespace UnityEngine
                 foreach (var e in l) nl.Add(MapValue(e, map));
                 return nl;
             }
-            // a [Serializable] class is serialized by value: each copy gets its own
-            if (!(v is Object) && v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false) && !(v is string) && !(v is Delegate))
+            // a [Serializable] class of the game is serialized by value: each copy gets its own
+            if (!(v is Object) && v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false) && !(v.GetType().Namespace ?? "").StartsWith("System"))
             {
                 if (map.TryGetValue(v, out var done)) return done;
                 var copy = Activator.CreateInstance(v.GetType(), true);
