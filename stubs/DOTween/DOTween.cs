@@ -18,7 +18,7 @@ namespace DG.Tweening
     public enum PathType { Linear, CatmullRom }
     public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
+    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack, InCirc }
     public enum LoopType { Restart, Yoyo, Incremental }
 
     public abstract class Tween
@@ -82,6 +82,7 @@ namespace DG.Tweening
                 case Ease.OutCubic: return 1 - Mathf.Pow(1 - x, 3);
                 case Ease.InOutCubic: return x < 0.5f ? 4 * x * x * x : 1 - Mathf.Pow(-2 * x + 2, 3) / 2;
                 case Ease.InBack: return (s + 1) * x * x * x - s * x * x;
+                case Ease.InCirc: return 1 - Mathf.Sqrt(1 - x * x);
                 case Ease.OutBack: return 1 + (s + 1) * Mathf.Pow(x - 1, 3) + s * Mathf.Pow(x - 1, 2);
                 case Ease.InOutBack:
                     const float s2 = s * 1.525f;

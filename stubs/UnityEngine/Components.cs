@@ -171,3 +171,13 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine.UI
+{
+    /// <summary>uGUI's Image: a placeholder that only has its place.</summary>
+    public class Image : Behaviour
+    {
+        public Sprite sprite;
+        public Transform rectTransform { get { return transform; } }
+    }
+}
