@@ -65,7 +65,6 @@ public class DKInventory : MonoBehaviour
 		
 		current.loadingTime = Time.realtimeSinceStartup;		
 
-        SetBackGameObject(null);
         StartCoroutine(waitSomeTimeTo(0.80f, 1013));
     }
 	

@@ -110,6 +110,16 @@ public static class DKUtils
     }
 
     /// <summary>
+    /// 英雄界面里英雄身上这个星级的效果，以星级为名
+    /// </summary>
+    public static GameObject GetInventoryBodyEffect(int star)
+    {
+        GameObject go = UnityEngine.Object.Instantiate(Resources.Load("HeroInventory/Prefabs/BodyEffect/" + star)) as GameObject;
+        go.name = star.ToString();
+        return go;
+    }
+
+    /// <summary>
     /// 英雄天赋图标的Spine
     /// </summary>
     public static SkeletonDataAsset GetTalentSkeletonDataAsset(int heroId)

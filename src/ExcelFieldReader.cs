@@ -10,8 +10,12 @@ public class ExcelFieldReader
 	/// </summary>
 	public static List<T> ReadTable<T> (string table, Func<EndianBinaryReader, T> readRow)
 	{
-		TextAsset asset = Resources.Load<TextAsset> ("Data/excel/" + table);
-		EndianBinaryReader binReader = new EndianBinaryReader (asset.bytes);
+		return ReadTable (Resources.Load<TextAsset> ("Data/excel/" + table).bytes, readRow);
+	}
+
+	public static List<T> ReadTable<T> (byte[] bytes, Func<EndianBinaryReader, T> readRow)
+	{
+		EndianBinaryReader binReader = new EndianBinaryReader (bytes);
 		int rowCount = binReader.ReadInt32 ();
 		binReader.ReadInt32 ();
 		List<T> list = new List<T> ();

@@ -22,4 +22,17 @@ public class HeroData
 	{
 		get { return getDataVO().CanCollect; }
 	}
+
+	/// <summary>
+	/// 属性
+	/// </summary>
+	public int Type
+	{
+		get { return getDataVO().Attr; }
+	}
+
+	public int Star
+	{
+		get { return getDataVO().Star; }
+	}
 }

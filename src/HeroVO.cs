@@ -92,23 +92,31 @@ public class HeroVO
 	{
 		if (list_vo == null)
 		{
-			list_vo = ExcelFieldReader.ReadTable("hero", binReader => new HeroVO {
-				Id = ExcelFieldReader.ReadInt(binReader),
-				Name = ExcelFieldReader.ReadString(binReader),
-				Attr = ExcelFieldReader.ReadInt(binReader),
-				Quality = ExcelFieldReader.ReadInt(binReader),
-				Skill = ExcelFieldReader.ReadInt(binReader),
-				PrefabName = ExcelFieldReader.ReadString(binReader),
-				Detail = ExcelFieldReader.ReadString(binReader),
-				CanCollect = ExcelFieldReader.ReadBool(binReader),
-				baseAttack = ExcelFieldReader.ReadInt(binReader),
-				attackAdd = ExcelFieldReader.ReadInt(binReader),
-				SkillPrefabName = ExcelFieldReader.ReadString(binReader),
-				SkillPosition = ExcelFieldReader.ReadVector3(binReader),
-				SkillSoundId = ExcelFieldReader.ReadInt(binReader),
-			});
+			Fill(UnityEngine.Resources.Load<UnityEngine.TextAsset>("Data/excel/hero").bytes);
 		}
 		return list_vo;
+	}
+
+	/// <summary>
+	/// 从英雄表的数据读出所有英雄
+	/// </summary>
+	public static void Fill(byte[] bytes)
+	{
+		list_vo = ExcelFieldReader.ReadTable(bytes, binReader => new HeroVO {
+			Id = ExcelFieldReader.ReadInt(binReader),
+			Name = ExcelFieldReader.ReadString(binReader),
+			Attr = ExcelFieldReader.ReadInt(binReader),
+			Quality = ExcelFieldReader.ReadInt(binReader),
+			Skill = ExcelFieldReader.ReadInt(binReader),
+			PrefabName = ExcelFieldReader.ReadString(binReader),
+			Detail = ExcelFieldReader.ReadString(binReader),
+			CanCollect = ExcelFieldReader.ReadBool(binReader),
+			baseAttack = ExcelFieldReader.ReadInt(binReader),
+			attackAdd = ExcelFieldReader.ReadInt(binReader),
+			SkillPrefabName = ExcelFieldReader.ReadString(binReader),
+			SkillPosition = ExcelFieldReader.ReadVector3(binReader),
+			SkillSoundId = ExcelFieldReader.ReadInt(binReader),
+		});
 	}
 
 	public static HeroVO GetVO(int id)

@@ -94,6 +94,7 @@ namespace DG.Tweening
 
     public class Tweener : Tween
     {
+        public Tweener Play() { return this; }
         internal Action<float> apply;
         internal TweenCallback<int> onWaypoint;
         internal override void Apply(float t) { apply(Eval(ease, duration > 0 ? t / duration : 1)); }

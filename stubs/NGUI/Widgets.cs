@@ -28,6 +28,7 @@ public class UISprite : UIWidget
     [SerializeField] string mSpriteName = "";
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
     public float fillAmount = 1;
+    public void SetDimensions(int w, int h) { width = w; height = h; }
 }
 
 public class UITexture : UIWidget
@@ -163,6 +164,12 @@ public class EventDelegate
     readonly System.Action callback;
     public EventDelegate(System.Action callback) { this.callback = callback; }
     public void Execute() { callback(); }
+}
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one, to = Vector3.one;
+    protected override void Sample(float factor) { transform.localScale = Vector3.Lerp(from, to, factor); }
 }
 
 public class TweenAlpha : UITweener

@@ -112,6 +112,10 @@ public class SkeletonRenderer : MonoBehaviour
     public SkeletonDataAsset skeletonDataAsset;
     /// <summary>The project's own addition to the runtime: a material used instead of the atlas's.</summary>
     public Material LockMaterial;
+    /// <summary>The project's own additions: a colour or an alpha mixed over the skeleton.</summary>
+    public Color mixedColor = Color.white;
+    public void SetMixedColor(bool mixed, Color color = default(Color)) { mixedColor = mixed ? color : Color.white; }
+    public void SetMixedAlpha(bool mixed, float alpha) { mixedColor.a = mixed ? alpha : 1; }
     public virtual void Reset() { }
 }
 

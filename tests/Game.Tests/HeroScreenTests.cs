@@ -45,3 +45,54 @@ public class HeroScreenTests : GameTest
         Assert.Contains("BodyUnit_1001\n  body\n  level \"3\"", RunProcess("click btn_loginTourist", "wait 9", "tap planet_0", "wait 1.5", "click btn_hero", "wait 1", "show BodyUnit_1001", "quit"));
     }
 }
+
+public class OldHeroScreenTests : GameTest
+{
+    [Fact]
+    public void TheOldScreenShowsColumnsAHerosDetailAndLevelsUpThroughItsTreesTheDirectorAndGems()
+    {
+        HeroVO.GetVO(1001).IsOwn = true;
+        HeroModel.Instance.SetTeamHero(1, 1001);
+        EnterAsTourist();
+        EnterStageSelect();
+        var back = Object.FindObjectOfType<UIGateSelect>().gameObject;
+        DKInventory.LoadInventory(back, 1001);
+        Run("wait 1.5");
+        var camera = Find("InventoryUI(Clone)/Camera").transform;
+        Assert.Equal("光之战士", Text("StandArea/0/0/frontName"));
+        Run("click InventoryUI(Clone)/right", "wait 0.6");
+        Assert.Equal(860, camera.localPosition.x, 0);
+        Run("click InventoryUI(Clone)/down", "wait 0.6");
+        Assert.True(camera.localPosition.y < -1000);
+
+        var model = GameModel.Instance;
+        model.Monster = 20;
+        model.Ultraman = 10;
+        Run("click StandArea/0/0/body", "wait 0.2");
+        Assert.Equal("光之战士", Text("detail/name"));
+        Assert.Equal("20", Text("detail/monster"));
+        Run("click detail/levelUp", "wait 0.1");
+        Assert.Equal(2, HeroVO.GetVO(1001).Level);
+        Assert.NotNull(Find("detail/textPanel/levelup(Clone)"));
+        Assert.Equal("2", Text("detail/level"));
+
+        HeroVO.GetVO(1001).HeroData.Level = 4;
+        model.Gem = 500;
+        Run("click detail/levelUp", "wait 0.5");
+        Assert.NotNull(Find("needDiamond/confirm"));
+        Run("click needDiamond/confirm", "wait 0.5");
+        Assert.Equal(5, HeroVO.GetVO(1001).Level);
+        Assert.True(model.Gem < 500);
+        Assert.NotNull(Find("director"));
+        Run("wait 6");
+        Assert.Null(Find("director"));
+        Assert.Equal("star huode", Find("detail/star1").GetComponent<UISprite>().spriteName);
+
+        Object.Destroy(Find("InventoryUI(Clone)"));
+        back.AddComponent<DKTempLoadInventory>();
+        Run("wait 4.5");
+        Assert.Null(Find("InventoryUI(Clone)"));
+        Run("wait 1");
+        Assert.NotNull(Find("InventoryUI(Clone)"));
+    }
+}
