@@ -403,9 +403,10 @@ public class DKBlockBoard : MonoBehaviour
     /// </summary>
     public void XK_DoAttack(BLOCK_TYPE type)
     {
-        int attr = DKBlockGenerateCore.exchangeBlockType[type];
-        battleSceneControl.SetAttackState(attr, selectCount, getDamage(type, selectCount), isImmune(attr));
-        battleSceneControl.Attack(attr, selectCount, getDamage(type, selectCount), isImmune(attr));
+        int attr = DKBlockGenerateCore.exchangeBlockType[type], damage = getDamage(type, selectCount);
+        bool immune = isImmune(attr);
+        battleSceneControl.SetAttackState(attr, selectCount, damage, immune);
+        battleSceneControl.Attack(attr, selectCount, damage, immune);
     }
 
     #endregion

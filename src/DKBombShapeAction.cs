@@ -38,14 +38,9 @@ public class DKBombShapeAction : DKBBaseAction
                 return new List<XY> { new XY(step, 0), new XY(-step, 0) };
             case BLOCK_TYPE.G_VBOMB:
                 return new List<XY> { new XY(0, step), new XY(0, -step) };
-            case BLOCK_TYPE.G_3STEP:
-                return step <= 3 ? DKBattlePool.current.bombCircle[step] : new List<XY>();
-            case BLOCK_TYPE.G_4STEP:
-                return step <= 4 ? DKBattlePool.current.bombCircle[step] : new List<XY>();
-            case BLOCK_TYPE.G_5STEP:
-                return step <= 5 ? DKBattlePool.current.bombCircle[step] : new List<XY>();
             default:
-                return DKBattlePool.current.bombCircle[step];
+                int rings = type == BLOCK_TYPE.G_3STEP ? 3 : type == BLOCK_TYPE.G_4STEP ? 4 : type == BLOCK_TYPE.G_5STEP ? 5 : 6;
+                return step <= rings ? DKBattlePool.current.bombCircle[step] : new List<XY>();
         }
     }
 }
