@@ -88,7 +88,12 @@ public class OldHeroScreenTests : GameTest
         Assert.Null(Find("director"));
         Assert.Equal("star huode", Find("detail/star1").GetComponent<UISprite>().spriteName);
 
-        Object.Destroy(Find("InventoryUI(Clone)"));
+        Assert.Null(GameObject.Find("CameraContainer"));
+        Run("click InventoryUI(Clone)/back", "wait 1");
+        Assert.Null(Find("InventoryUI(Clone)"));
+        Assert.NotNull(GameObject.Find("CameraContainer"));
+        Assert.True(back.activeInHierarchy);
+
         back.AddComponent<DKTempLoadInventory>();
         Run("wait 4.5");
         Assert.Null(Find("InventoryUI(Clone)"));
