@@ -148,7 +148,14 @@ namespace UnityEngine
             c.awoken = true;
             if (!(c is MonoBehaviour mb)) return;
             Send(c, "Awake", null);
-            if (mb.enabled && c.gameObject.activeInHierarchy) Send(c, "OnEnable", null);
+            if (mb.enabled && c.gameObject.activeInHierarchy) SetEnabled(c, true);
+        }
+        /// <summary>OnEnable or OnDisable, once for each change, as Unity sends them.</summary>
+        internal static void SetEnabled(Component c, bool on)
+        {
+            if (c.enableSent == on) return;
+            c.enableSent = on;
+            Send(c, on ? "OnEnable" : "OnDisable", null);
         }
         /// <summary>An object became active in the hierarchy: Awake what never woke, OnEnable the rest.</summary>
         internal static void Activate(GameObject go)
@@ -158,7 +165,7 @@ namespace UnityEngine
                 foreach (var c in o.components.ToArray())
                 {
                     if (!c.awoken) AwakeComponent(c);
-                    else if (c is MonoBehaviour mb && mb.enabled) Send(c, "OnEnable", null);
+                    else if (c is MonoBehaviour mb && mb.enabled && c.gameObject.activeInHierarchy) SetEnabled(c, true);
                 }
         }
         internal static void SendDisable(GameObject go)
@@ -168,7 +175,7 @@ namespace UnityEngine
                 foreach (var c in o.components.ToArray())
                     if (c is MonoBehaviour mb && c.awoken)
                     {
-                        if (mb.enabled) Send(c, "OnDisable", null);
+                        if (mb.enabled) SetEnabled(c, false);
                         StopCoroutines(mb, x => true);
                     }
         }
@@ -206,7 +213,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb && c.awoken)
                 {
-                    if (mb.enabled && c.gameObject.activeInHierarchy) Send(c, "OnDisable", null);
+                    if (mb.enabled && c.gameObject.activeInHierarchy) SetEnabled(c, false);
                     Send(c, "OnDestroy", null);
                     StopCoroutines(mb, x => true);
                 }

@@ -182,7 +182,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject go;
-        internal bool awoken;
+        internal bool awoken, enableSent;
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
@@ -215,7 +215,7 @@ namespace UnityEngine
             {
                 if (m_enabled == value) return;
                 m_enabled = value;
-                if (go != null && go.activeInHierarchy && awoken) Engine.Send(this, value ? "OnEnable" : "OnDisable", null);
+                if (go != null && go.activeInHierarchy && awoken) Engine.SetEnabled(this, value);
             }
         }
         public bool isActiveAndEnabled { get { return m_enabled && go.activeInHierarchy; } }
