@@ -28,6 +28,11 @@ public class Net
 	/// </summary>
 	public bool IsLogin { get; private set; }
 
+	/// <summary>
+	/// 好友界面打开时设上
+	/// </summary>
+	public bool lockUI;
+
 	Net()
 	{
 		MonoBehaviourAPIBridge.AddUpdate(poll);
@@ -54,6 +59,7 @@ public class Net
 		new TCPConnection(server);
 		ResponseManager.Instance.registerResFunc(this);
 		ResponseManager.Instance.registerResFunc(ShopModel.Instance);
+		ResponseManager.Instance.registerResFunc(FriendModel.Instance);
 		server.getConnection().establishConnect();
 	}
 

@@ -21,6 +21,7 @@ public class UIMainPanel : PanelEx<object> {
 	GameObject sp_gem;
 	GameObject sp_vitality;
 	GameObject btn_setting;
+	GameObject btn_friend;
 
 
 
@@ -214,6 +215,12 @@ public class UIMainPanel : PanelEx<object> {
 
 	void btn_setting_ClickHandler(GameObject btn) {
 		UINavigation.NavigationTo<UISettingPanel>();
+	}
+
+	void btn_friend_ClickHandler(GameObject btn) {
+		if(SDKLogic.HasLogin(true)){
+			UINavigation.NavigationTo<UIFriendPanel>();
+		}
 	}
 
 	void sp_vitality_ClickHandler(GameObject btn) {

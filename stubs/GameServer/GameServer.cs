@@ -20,6 +20,20 @@ namespace GameServerStandIn
         public string SaveTimeStamp = "";
         public int Gold, Gem, LastGateId = 1001, HeroNum;
         public byte[] ClientData = new byte[0];
+        /// <summary>Friends both ways; the friends whose gift of power waits here; whom this account gave to on GiftDay.</summary>
+        public List<Account> Friends = new List<Account>(), Gifts = new List<Account>(), GivenToday = new List<Account>();
+        public string GiftDay = "";
+        public int PowerGet;
+        public List<Message> Messages = new List<Message>();
+        public string FriendId { get { return Uid.ToString(); } }
+    }
+
+    public class Message
+    {
+        public long MailId;
+        public string FriendId, Time, Text;
+        public byte Type;
+        public bool Read;
     }
 
     public class GameServer
@@ -149,6 +163,16 @@ namespace GameServerStandIn
                     if (conn.account == null) Console.WriteLine("[server] not logged in: " + cmd);
                     else Archive(conn, cmd, conn.account, body);
                     break;
+                case 10:
+                case 11:
+                case 12:
+                case 13:
+                case 14:
+                case 16:
+                case 40:
+                    if (conn.account == null) Console.WriteLine("[server] not logged in: " + cmd);
+                    else lock (accounts) Send(conn, cmd, Friends(cmd, conn.account, body));
+                    break;
                 default:
                     Console.WriteLine("[server] no answer to command " + cmd);
                     break;
@@ -181,6 +205,118 @@ namespace GameServerStandIn
                 .Str(account.QhId).Str(account.Name).Str("").Str("").Str("").Str(account.Nick)
                 .Str(account.SaveTimeStamp).Str("tcp:127.0.0.1:" + Port);
             Send(conn, 3, w);
+            lock (accounts) Send(conn, 16, Friends(16, account, null));
+        }
+
+        const int GiftPower = 1, PowerGetLimit = 20;
+        long nextMailId;
+
+        /// <summary>10 search (1: by friend id, 2: nearby strangers), 11 delete, 12 list and rank, 13 power (1: take the gifts, 2: give all),
+        /// 14 add, 16 messages, 40 all messages read. Called under the accounts lock.</summary>
+        Writer Friends(byte cmd, Account a, Reader body)
+        {
+            var w = new Writer();
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            if (a.GiftDay != today) { a.GiftDay = today; a.GivenToday.Clear(); a.PowerGet = 0; }
+            var ranked = new List<Account>(a.Friends) { a };
+            ranked.Sort((x, y) => x.LastGateId != y.LastGateId ? y.LastGateId.CompareTo(x.LastGateId) : x.Uid.CompareTo(y.Uid));
+            switch (cmd)
+            {
+                case 10:
+                    byte type = body.Byte();
+                    string id = body.Str();
+                    var found = new List<Account>();
+                    foreach (var other in accounts.Values)
+                        if (other != a && (type == 1 ? other.FriendId == id : !a.Friends.Contains(other)) && found.Count < 10) found.Add(other);
+                    w.Byte(type).Short((short)found.Count);
+                    foreach (var other in found) Item(w, a, other, 0);
+                    break;
+                case 11:
+                    var gone = new List<string>();
+                    for (int n = body.Short(); n > 0; n--)
+                    {
+                        string gid = body.Str();
+                        var other = a.Friends.Find(f => f.FriendId == gid);
+                        if (other == null) continue;
+                        a.Friends.Remove(other); other.Friends.Remove(a);
+                        gone.Add(other.FriendId);
+                    }
+                    w.Short((short)gone.Count);
+                    foreach (var g in gone) w.Short((short)(2 + g.Length * 2)).Str(g);
+                    break;
+                case 12:
+                    w.Str(a.FriendId).Int(ranked.IndexOf(a) + 1).Byte((byte)(a.Friends.TrueForAll(a.GivenToday.Contains) ? 1 : 0))
+                        .Byte((byte)(a.Gifts.Count == 0 ? 1 : 0)).Int(a.PowerGet).Int(PowerGetLimit).Short((short)ranked.Count);
+                    foreach (var f in ranked) Item(w, a, f, ranked.IndexOf(f) + 1);
+                    break;
+                case 13:
+                    byte kind = body.Byte();
+                    int power = body.Int(), limit = body.Int();
+                    var done = new List<Account>();
+                    if (kind == 1)
+                    {
+                        int n = Math.Max(0, Math.Min(a.Gifts.Count, Math.Min((PowerGetLimit - a.PowerGet) / GiftPower, (limit - power) / GiftPower)));
+                        done.AddRange(a.Gifts.GetRange(0, n));
+                        a.Gifts.RemoveRange(0, n);
+                        a.PowerGet += n * GiftPower;
+                    }
+                    else
+                        foreach (var f in a.Friends)
+                        {
+                            if (a.GivenToday.Contains(f)) continue;
+                            a.GivenToday.Add(f);
+                            f.Gifts.Add(a);
+                            Tell(f, a, 2, a.Nick + "送给你" + GiftPower + "点体力");
+                            done.Add(f);
+                        }
+                    w.Byte(kind).Int(kind == 1 ? done.Count * GiftPower : 0).Int(a.PowerGet).Int(PowerGetLimit).Short((short)done.Count);
+                    foreach (var f in done) w.Short((short)(2 + f.FriendId.Length * 2)).Str(f.FriendId);
+                    break;
+                case 14:
+                    string friendId = body.Str();
+                    Account added = null;
+                    foreach (var other in accounts.Values) if (other != a && other.FriendId == friendId) added = other;
+                    if (added != null && !a.Friends.Contains(added))
+                    {
+                        a.Friends.Add(added); added.Friends.Add(a);
+                        Tell(added, a, 1, a.Nick + "加你为好友");
+                    }
+                    w.Byte((byte)(added == null ? 0 : 1));
+                    Vo(w, a, added ?? new Account(), 0);
+                    break;
+                case 16:
+                    w.Long(a.Uid).Short((short)a.Messages.Count);
+                    foreach (var m in a.Messages)
+                    {
+                        var item = new Writer().Long(m.MailId).Str(m.FriendId).Str(m.Time).Str(m.Text).Byte(m.Type).Byte((byte)(m.Read ? 1 : 0));
+                        w.Short((short)item.Length).Raw(item.ToArray());
+                    }
+                    break;
+                case 40:
+                    foreach (var m in a.Messages) m.Read = true;
+                    break;
+            }
+            return w;
+        }
+
+        void Tell(Account to, Account from, byte type, string text)
+        {
+            to.Messages.Insert(0, new Message { MailId = ++nextMailId, FriendId = from.FriendId, Time = DateTime.Now.ToString("MM-dd HH:mm"), Text = text, Type = type });
+        }
+
+        /// <summary>A list item: [int16 length][byte][the friend].</summary>
+        static void Item(Writer w, Account me, Account f, int rank)
+        {
+            var vo = Vo(new Writer(), me, f, rank);
+            w.Short((short)(vo.Length + 1)).Byte(0).Raw(vo.ToArray());
+        }
+
+        /// <summary>FriendVOResponse: id, photo, name, gate count, gold, gem, last gate, heroes, attack, rank, present waiting, can get.</summary>
+        static Writer Vo(Writer w, Account me, Account f, int rank)
+        {
+            byte present = (byte)(me.Gifts.Contains(f) ? 1 : 0);
+            return w.Str(f.FriendId).Str("").Str(f.Nick).Byte((byte)Math.Max(0, f.LastGateId - 1001)).Int(f.Gold).Int(f.Gem)
+                .Int(f.LastGateId).Int(f.HeroNum).Int(0).Int(rank).Byte(present).Byte(present);
         }
 
         /// <summary>18: what the cloud save holds; 19: keeps an upload; 20: hands the save back.</summary>

@@ -23,6 +23,12 @@ public class UILabel : UIWidget
     public string text { get { return mText; } set { mText = value ?? ""; } }
 }
 
+/// <summary>A text field: the Player's `type` command sets its value.</summary>
+public class UIInput : MonoBehaviour
+{
+    public string value = "";
+}
+
 public class UISprite : UIWidget
 {
     [SerializeField] string mSpriteName = "";
@@ -94,6 +100,12 @@ public class UIGrid : MonoBehaviour
             i++;
         }
     }
+}
+
+/// <summary>A scrolled list; nothing scrolls here, so a reset has nothing to do.</summary>
+public class UIScrollView : MonoBehaviour
+{
+    public void ResetPosition() { }
 }
 
 /// <summary>Drags its target inside panelRegion; mBounds holds the target's content bounds in the panel's space.</summary>

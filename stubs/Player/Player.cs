@@ -76,6 +76,12 @@ namespace UnityPlayer
                     mouseDownOn = null;
                     Engine.Step();
                     return "";
+                case "type":
+                    var field = arg.Split(new[] { ' ' }, 2);
+                    var input = Engine.FindByPath(field[0]);
+                    if (input == null || input.GetComponent<UIInput>() == null) return "no input at " + field[0] + "\n";
+                    input.GetComponent<UIInput>().value = field.Length > 1 ? field[1] : "";
+                    return "";
                 case "key":
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
                     Engine.Step();

@@ -18,7 +18,7 @@ public abstract class NetworkTest : GameTest, IDisposable
     /// <summary>Signs in through 360 and waits for the map.</summary>
     protected void EnterAs360()
     {
-        StartServer();
+        if (server == null) StartServer();
         Run("click btn_login360");
         Assert.True(WaitFor(() => Find("ui_gameStartPanel/view_enterGame") != null));
         Run("wait 8.2");
