@@ -71,13 +71,30 @@ public static class SDKLogic
 		QihooSDK.Share("KaKa XiaoXiaoLe");
 	}
 
+	static ShopListResponse.ShopListResponseItem payingItem;
+
 	/// <summary>
-	/// 付费购买商品
+	/// 付费购买商品：先向服务器要订单（ShopModel收到后PayOrder），到账由服务器通知
 	/// </summary>
 	public static void DoPay(ShopListResponse.ShopListResponseItem item)
 	{
-		QihooSDK.Pay(item.getGoodsID().ToString(), item.getDesc(), item.getFinalPrice(), paid => {
-			Logger.Log("DoPay", item.getGoodsID(), paid);
+		payingItem = item;
+		PayRequestInfoRequest req = PayRequestInfoRequest.instance();
+		req.setGoodsID(item.getGoodsID());
+		Net.Instance.sendMsg(req, true);
+	}
+
+	/// <summary>
+	/// 用服务器的订单去360支付；没付成功就告诉玩家
+	/// </summary>
+	public static void PayOrder(PayRequestInfoResponse order)
+	{
+		QihooSDK.Pay(order.getOrderId().ToString(), payingItem.getDesc(), payingItem.getFinalPrice(), paid => {
+			Logger.Log("DoPay", payingItem.getGoodsID(), paid);
+			if (!paid)
+			{
+				TipsManager.ShowTips("支付未完成");
+			}
 		});
 	}
 }

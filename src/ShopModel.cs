@@ -25,6 +25,29 @@ public class ShopModel : BaseModel
 		SendUpdate();
 	}
 
+	[ResponseAttibute(25)]
+	public void OnPayRequestInfo(NetPacketResBase res)
+	{
+		SDKLogic.PayOrder((PayRequestInfoResponse)res);
+	}
+
+	/// <summary>
+	/// 服务器说订单付了钱：加上买到的物品，再告诉服务器收到了
+	/// </summary>
+	[ResponseAttibute(26)]
+	public void OnPayNotify(NetPacketResBase res)
+	{
+		PayNotifyResponse r = (PayNotifyResponse)res;
+		foreach (var item in r.getPayNotifyResponseItem())
+		{
+			GameModel.Instance.ChangeItemNum((ItemId)item.getItemID(), item.getItemNum());
+		}
+		GameData.Save();
+		PayNotifySureRequest req = PayNotifySureRequest.instance();
+		req.setOrderId(r.getOrderId());
+		Net.Instance.sendMsg(req, false);
+	}
+
 	/// <summary>
 	/// 买到的是这种物品的商品
 	/// </summary>

@@ -34,8 +34,8 @@ public class UIShopPanel : PanelEx<ItemId> {
 	}
 
 	void onConnectionClosed(KLib.KEvent evt) {
-		GameFunction.Alert("连接已断开",null);
 		doClose();
+		GameFunction.Alert("连接已断开",null);
 	}
 
 
@@ -114,6 +114,7 @@ public class UIShopPanel : PanelEx<ItemId> {
 
 	protected override void onDispose () {
 		base.onDispose();
+		GlobalEventDispatcher.RemoveEventListener("ConnectionClosed",onConnectionClosed);
 	}
 
 

@@ -26,6 +26,17 @@ namespace GameServerStandIn
         public int PowerGet;
         public List<Message> Messages = new List<Message>();
         public string FriendId { get { return Uid.ToString(); } }
+        /// <summary>The connection the account last logged in on.</summary>
+        internal GameServer.Connection Conn;
+    }
+
+    /// <summary>A purchase: paid when the billing server says so, sure when the game confirms it got the items.</summary>
+    public class Order
+    {
+        public long Id;
+        public Account Account;
+        public int[] Goods;
+        public bool Paid, Sure;
     }
 
     public class Message
@@ -81,7 +92,7 @@ namespace GameServerStandIn
             catch (ObjectDisposedException) { }
         }
 
-        class Connection
+        internal class Connection
         {
             public Stream stream;
             public int factor, next;
@@ -163,6 +174,12 @@ namespace GameServerStandIn
                     if (conn.account == null) Console.WriteLine("[server] not logged in: " + cmd);
                     else Archive(conn, cmd, conn.account, body);
                     break;
+                case 25:
+                case 27:
+                case 30:
+                    if (conn.account == null) Console.WriteLine("[server] not logged in: " + cmd);
+                    else lock (orders) Send(conn, cmd, Shop(cmd, conn.account, body));
+                    break;
                 case 10:
                 case 11:
                 case 12:
@@ -200,12 +217,71 @@ namespace GameServerStandIn
                 account.Token = token;
             }
             conn.account = account;
+            account.Conn = conn;
             var w = new Writer();
             w.Byte(type).Str(token).Long(Interlocked.Increment(ref nextSid)).Long(account.Uid)
                 .Str(account.QhId).Str(account.Name).Str("").Str("").Str("").Str(account.Nick)
                 .Str(account.SaveTimeStamp).Str("tcp:127.0.0.1:" + Port);
             Send(conn, 3, w);
             lock (accounts) Send(conn, 16, Friends(16, account, null));
+            lock (orders) foreach (var o in orders.Values) if (o.Account == account && o.Paid && !o.Sure) Send(conn, 26, PayNotify(o));
+        }
+
+        /// <summary>The goods: id, item (1 gold, 2 gem), amount, price in yuan.</summary>
+        static readonly int[][] goods =
+        {
+            new[] { 101, 1, 1000, 1 }, new[] { 102, 1, 5500, 5 }, new[] { 103, 1, 12000, 10 }, new[] { 104, 1, 25000, 20 }, new[] { 105, 1, 66000, 50 },
+            new[] { 201, 2, 60, 6 }, new[] { 202, 2, 300, 30 }, new[] { 203, 2, 680, 68 }, new[] { 204, 2, 1280, 128 }, new[] { 205, 2, 3280, 328 },
+        };
+        readonly Dictionary<long, Order> orders = new Dictionary<long, Order>();
+        long nextOrderId = 100000;
+
+        /// <summary>30 the goods; 25 an order for a good; 27 the game got an order's items. Called under the orders lock.</summary>
+        Writer Shop(byte cmd, Account a, Reader body)
+        {
+            var w = new Writer();
+            if (cmd == 30)
+            {
+                w.Short((short)goods.Length);
+                foreach (var g in goods)
+                {
+                    string name = g[2] + (g[1] == 1 ? "金币" : "钻石");
+                    var item = new Writer().Int(g[0]).Byte(1).Byte(1).Int(g[3]).Int(g[3]).Str(name).Str("").Str("").Str("").Int(g[1]).Int(g[2]);
+                    w.Short((short)item.Length).Raw(item.ToArray());
+                }
+            }
+            else if (cmd == 25)
+            {
+                int id = body.Int();
+                var order = new Order { Id = ++nextOrderId, Account = a, Goods = Array.Find(goods, g => g[0] == id) };
+                if (order.Goods != null) orders[order.Id] = order;
+                w.Str("").Long(order.Goods == null ? 0 : order.Id).Str("").Str("");
+            }
+            else if (orders.TryGetValue(body.Long(), out var sure)) sure.Sure = true;
+            return w;
+        }
+
+        /// <summary>What the billing server tells when an order is paid: the account gets PayNotify now, or at its next login.</summary>
+        public void NotifyPaid(long orderId)
+        {
+            lock (orders)
+            {
+                var o = orders[orderId];
+                o.Paid = true;
+                try { if (o.Account.Conn != null) Send(o.Account.Conn, 26, PayNotify(o)); }
+                catch (IOException) { }
+                catch (ObjectDisposedException) { }
+            }
+        }
+
+        public bool IsSure(long orderId)
+        {
+            lock (orders) return orders[orderId].Sure;
+        }
+
+        static Writer PayNotify(Order o)
+        {
+            return new Writer().Int(o.Goods[0]).Long(o.Id).Int(o.Goods[3]).Short(1).Short(8).Int(o.Goods[1]).Int(o.Goods[2]);
         }
 
         const int GiftPower = 1, PowerGetLimit = 20;

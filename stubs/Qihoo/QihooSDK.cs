@@ -38,9 +38,14 @@ namespace Qihoo
             Shared.Add(text);
         }
 
-        public static void Pay(string goodsId, string goodsName, int price, Action<bool> onResult)
+        /// <summary>The orders paid, in order: the billing server would tell the game's server of each.</summary>
+        public static readonly List<string> Paid = new List<string>();
+
+        /// <summary>Billing is not rebuilt: answers PayAnswer, and keeps the order when paid.</summary>
+        public static void Pay(string orderId, string goodsName, int price, Action<bool> onResult)
         {
-            Console.WriteLine("[360 pay] " + goodsId + " " + goodsName + " " + price + " -> " + (PayAnswer ? "paid" : "unpaid"));
+            Console.WriteLine("[360 pay] " + orderId + " " + goodsName + " " + price + " -> " + (PayAnswer ? "paid" : "unpaid"));
+            if (PayAnswer) Paid.Add(orderId);
             onResult(PayAnswer);
         }
     }

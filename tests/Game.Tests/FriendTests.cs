@@ -29,18 +29,6 @@ public class FriendTests : NetworkTest
         return GameData.PlayerData.uid.ToString();
     }
 
-    /// <summary>A command, then the server's answers: until the game has waited on none for 150 ms.</summary>
-    void Request(string command)
-    {
-        Run(command);
-        var quietSince = System.DateTime.Now;
-        Assert.True(WaitFor(() =>
-        {
-            if (GameFunction.IsCallingServer) quietSince = System.DateTime.Now;
-            return (System.DateTime.Now - quietSince).TotalMilliseconds > 150;
-        }));
-    }
-
     void AddTheOtherBySearch()
     {
         Request("click btn_friend");

@@ -25,9 +25,22 @@ public abstract class NetworkTest : GameTest, IDisposable
         EnterStageSelect();
     }
 
+    /// <summary>A command, then the server's answers: until the game has waited on none for 150 ms.</summary>
+    protected static void Request(string command)
+    {
+        Run(command);
+        var quietSince = System.DateTime.Now;
+        Assert.True(WaitFor(() =>
+        {
+            if (GameFunction.IsCallingServer) quietSince = System.DateTime.Now;
+            return (System.DateTime.Now - quietSince).TotalMilliseconds > 150;
+        }));
+    }
+
     public void Dispose()
     {
         if (server != null) server.Stop();
         Net.Instance.connected(null, false);
+        Qihoo.QihooSDK.PayAnswer = false;
     }
 }
