@@ -17,6 +17,7 @@ public class DKCommonData : ScriptableObject
     public BlockCommon blockCommon = new BlockCommon();
     public AwardCommon awardCommon = new AwardCommon();
     public BossBlockCommon bossBlockCommon = new BossBlockCommon();
+    public CheckInInfo checkInInfo = new CheckInInfo();
 
     /// <summary>
     /// 英雄界面
@@ -135,5 +136,44 @@ public class DKCommonData : ScriptableObject
         public float endScale = 1;
         public float maxScaleToEndTime = 0.3f;
         public float moveTime = 0.6f;
+    }
+
+    /// <summary>
+    /// 签到表：格子的排布，标记的跳动，宝箱和奖励
+    /// </summary>
+    [Serializable]
+    public class CheckInInfo
+    {
+        public float IndexSpriteScale = 1;
+        public float JumpPower = 1;
+        public float Jump7DayPower = 2;
+        public float IndexJumpTime = 0.5f;
+        public float BoxToMaxScaleTime = 0.5f;
+        public float BoxMaxScale = 50;
+        public float FirstLineX = -270;
+        public float FirstLineY = 300;
+        public float HInterval = 90;
+        /// <summary>
+        /// 每一行往下的间隔
+        /// </summary>
+        public float[] VIntervals = new float[] { 150, 150, 150, 150 };
+        public bool isRealTimeFixBoxFix = true;
+        public Vector3 AwardNumberPos;
+        public Vector3 MonthFirstDayPoint;
+        public Vector3 IndexJumpFixPos;
+        public Vector3 IndexJumpFixPos2;
+        public Vector3 CheckInCenter;
+        public Vector3 BoxFixPos;
+        public Vector3 BoxFixPos2;
+        public Vector3 Line1Y;
+        /// <summary>
+        /// 奖励飞去的地方
+        /// </summary>
+        public Vector3 UltramanDestPoint;
+        public Vector3 MonsterDestPoint;
+        public Vector3 DiamondDestPoint;
+        public Vector3 GoldDestPoint;
+        public float destPointGizSize = 0.1f;
+        public float AwardFlyTime = 0.6f;
     }
 }

@@ -1,5 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
+using DK.Hero;
+using DK.Data;
 /// <summary>
 /// 登陆礼物
 /// </summary>

@@ -91,7 +91,7 @@ public static class DKUtils
         return HasEnoughResToLevelupHero(heroId);
     }
 
-    public static void TryToPlayAnimation(SkeletonAnimation skeleton, string animationName, bool loop)
+    public static void TryToPlayAnimation(SkeletonAnimation skeleton, string animationName, bool loop = false)
     {
         if (skeleton != null)
         {
@@ -107,6 +107,20 @@ public static class DKUtils
         skeleton.skeletonDataAsset = Resources.Load<SkeletonDataAsset>(assetPath);
         skeleton.Reset();
         TryToPlayAnimation(skeleton, animationName, loop);
+    }
+
+    /// <summary>
+    /// 签到奖励飞到它那种物品的地方（DKCheckInManager.gos），然后消失
+    /// </summary>
+    public static void CheckInUnityFly(Transform award, TweenCallback onDone)
+    {
+        int[] destIndex = { 1, 0, 3, 2 };
+        Transform dest = DK.Hero.DKCheckInManager.current.gos[destIndex[DK.Data.DKCheckInData.current.GetItem()]].transform;
+        award.DOMove(dest.position, DKBattlePool.current.commonData.checkInInfo.AwardFlyTime).OnComplete(() =>
+        {
+            UnityEngine.Object.Destroy(award.gameObject);
+            onDone();
+        });
     }
 
     /// <summary>

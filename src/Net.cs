@@ -160,6 +160,17 @@ public class Net
 		}
 	}
 
+	/// <summary>
+	/// 服务器说这条命令出错了：告诉等着这条命令的界面（"ServerError"，命令号）
+	/// </summary>
+	[ResponseAttibute(-1)]
+	public void serverError(byte cmd, string error)
+	{
+		Logger.LogWarning("ServerError", cmd, error);
+		GameFunction.IsCallingServer = false;
+		GlobalEventDispatcher.DispatchEvent("ServerError", (int)cmd);
+	}
+
 	[ResponseAttibute(-2)]
 	public void netError(Server serv, long lastDisconnect)
 	{

@@ -22,6 +22,7 @@ public class UIMainPanel : PanelEx<object> {
 	GameObject sp_vitality;
 	GameObject btn_setting;
 	GameObject btn_friend;
+	GameObject btn_checkIn;
 
 
 
@@ -220,6 +221,12 @@ public class UIMainPanel : PanelEx<object> {
 	void btn_friend_ClickHandler(GameObject btn) {
 		if(SDKLogic.HasLogin(true)){
 			UINavigation.NavigationTo<UIFriendPanel>();
+		}
+	}
+
+	void btn_checkIn_ClickHandler(GameObject btn) {
+		if(SDKLogic.HasLogin(true)){
+			UINavigation.NavigationTo<DK.Hero.DKCheckInManager>();
 		}
 	}
 

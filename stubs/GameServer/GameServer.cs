@@ -26,6 +26,9 @@ namespace GameServerStandIn
         public int PowerGet;
         public List<Message> Messages = new List<Message>();
         public string FriendId { get { return Uid.ToString(); } }
+        /// <summary>Days signed in the 28-day round that began on SignStart; the last day signed.</summary>
+        public int SignCount;
+        public DateTime SignStart, LastSign;
         /// <summary>The connection the account last logged in on.</summary>
         internal GameServer.Connection Conn;
     }
@@ -174,6 +177,11 @@ namespace GameServerStandIn
                     if (conn.account == null) Console.WriteLine("[server] not logged in: " + cmd);
                     else Archive(conn, cmd, conn.account, body);
                     break;
+                case 21:
+                case 22:
+                    if (conn.account == null) Console.WriteLine("[server] not logged in: " + cmd);
+                    else lock (conn.account) SignIn(conn, cmd, conn.account, body);
+                    break;
                 case 25:
                 case 27:
                 case 30:
@@ -284,6 +292,43 @@ namespace GameServerStandIn
             return new Writer().Int(o.Goods[0]).Long(o.Id).Int(o.Goods[3]).Short(1).Short(8).Int(o.Goods[1]).Int(o.Goods[2]);
         }
 
+        /// <summary>Added to the clock for the server's date (a test moves the date on).</summary>
+        public TimeSpan DateOffset;
+        DateTime Today { get { return DateTime.Now.Add(DateOffset).Date; } }
+
+        /// <summary>The round's boxes: week, then what it holds (a hero id, or 2 gem); a missed day costs RepairPrice gems.</summary>
+        static readonly int[][] weekBoxes = { new[] { 1, 2 }, new[] { 2, 1007 }, new[] { 3, 2 }, new[] { 4, 1011 } };
+        const int RepairPrice = 50;
+
+        /// <summary>21 the round: days signed, today signed, missed days and their price, the boxes.
+        /// 22 sign (1 today, 2 a missed day): the day's award, or error 22 when it can't be signed.</summary>
+        void SignIn(Connection conn, byte cmd, Account a, Reader body)
+        {
+            if (a.SignCount == 0 || a.SignCount == 28 && a.LastSign < Today) { a.SignCount = 0; a.SignStart = Today; }
+            bool today = a.LastSign == Today;
+            int missed = Math.Max(0, Math.Min((Today - a.SignStart).Days - a.SignCount + (today ? 1 : 0), 28 - a.SignCount));
+            var w = new Writer();
+            if (cmd == 21)
+            {
+                w.Byte((byte)a.SignCount).Byte((byte)(today ? 1 : 0)).Byte((byte)missed).Int(2).Int(RepairPrice).Short((short)weekBoxes.Length);
+                foreach (var box in weekBoxes) w.Short(5).Int(box[1]).Byte((byte)box[0]);
+                Send(conn, 21, w);
+                return;
+            }
+            byte type = body.Byte();
+            if (a.SignCount >= 28 || (type == 1 ? today : missed == 0))
+            {
+                Send(conn, 255, w.Byte(22).Str(type == 1 ? "今天已经签到了" : "没有可以补签的日子"));
+                return;
+            }
+            a.SignCount++;
+            if (type == 1) a.LastSign = Today;
+            int day = a.SignCount;
+            int[][] daily = { new[] { 3, 5 }, new[] { 4, 5 }, new[] { 2, 10 } };
+            int[] award = day % 7 != 0 ? daily[day % 3] : new[] { weekBoxes[day / 7 - 1][1], weekBoxes[day / 7 - 1][1] == 2 ? 100 : 1 };
+            Send(conn, 22, w.Byte(type).Int(2).Int(type == 2 ? RepairPrice : 0).Int(award[0]).Int(award[1]));
+        }
+
         const int GiftPower = 1, PowerGetLimit = 20;
         long nextMailId;
 
@@ -292,7 +337,7 @@ namespace GameServerStandIn
         Writer Friends(byte cmd, Account a, Reader body)
         {
             var w = new Writer();
-            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            string today = Today.ToString("yyyy-MM-dd");
             if (a.GiftDay != today) { a.GiftDay = today; a.GivenToday.Clear(); a.PowerGet = 0; }
             var ranked = new List<Account>(a.Friends) { a };
             ranked.Sort((x, y) => x.LastGateId != y.LastGateId ? y.LastGateId.CompareTo(x.LastGateId) : x.Uid.CompareTo(y.Uid));

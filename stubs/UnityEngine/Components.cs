@@ -102,6 +102,13 @@ namespace UnityEngine
         public static float fogDensity = 0.01f;
     }
 
+    /// <summary>The editor's scene-view drawing: nothing is drawn here.</summary>
+    public static class Gizmos
+    {
+        public static Color color;
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+    }
+
     public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
 
     public class AudioSource : Behaviour

@@ -20,15 +20,6 @@ public class FriendTests : NetworkTest
         SignIn(myToken);
     }
 
-    string SignIn(string token)
-    {
-        Net.Instance.connected(null, false);
-        Net.Instance.login(LOGIN_TYPE.LOGIN_TYPE_QIHOO, token);
-        Assert.True(WaitFor(() => Net.Instance.IsLogin));
-        Request("wait 0.5");
-        return GameData.PlayerData.uid.ToString();
-    }
-
     void AddTheOtherBySearch()
     {
         Request("click btn_friend");

@@ -25,6 +25,16 @@ public abstract class NetworkTest : GameTest, IDisposable
         EnterStageSelect();
     }
 
+    /// <summary>Signs this game in to the server with a 360 token, as SDKLogic hands it to Net; returns the uid.</summary>
+    protected static string SignIn(string token)
+    {
+        Net.Instance.connected(null, false);
+        Net.Instance.login(LOGIN_TYPE.LOGIN_TYPE_QIHOO, token);
+        Assert.True(WaitFor(() => Net.Instance.IsLogin));
+        Request("wait 0.5");
+        return GameData.PlayerData.uid.ToString();
+    }
+
     /// <summary>A command, then the server's answers: until the game has waited on none for 150 ms.</summary>
     protected static void Request(string command)
     {

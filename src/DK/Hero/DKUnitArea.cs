@@ -1,13 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Entity;
-using Utils;
 using System;
-using HeroUP = DK.DKModules.HeroUpgradeOpenInfo;
-using DOTNetty.DKBuf;
-using DKCMD;
 using DK.Data;
-using DK.DKModules;
 using DG.Tweening;
 namespace DK.Hero
 {
@@ -286,7 +280,7 @@ namespace DK.Hero
 				int a = n / 7;
 				int b = n % 7;
 				if (a % 2 == 1) {
-					return days [a, 6 - b];
+					return days [a, b];
 				} else {
 					return days [a, b];
 				}
