@@ -15,6 +15,10 @@ public class PlayerData
 	/// 360登录后的用户信息
 	/// </summary>
 	public QihooUserInfo sdkUserInfo;
+	/// <summary>
+	/// 调试界面验证过的密码
+	/// </summary>
+	public string debugPwd = string.Empty;
 	public int Power = 30;
 	public int MaxPower = 30;
 	public int Gold;

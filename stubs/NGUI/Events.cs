@@ -1,5 +1,5 @@
 // Stand-in for NGUI's event path: UICamera delivers a click to an object as NGUI does, by the OnClick
-// message, which UIEventListener turns into its delegate; UIButton.isEnabled switches its collider; UIButtonMessage sends a
+// message (a press by OnPress), which UIEventListener turns into its delegate; UIButton.isEnabled switches its collider; UIButtonMessage sends a
 // message on a click.
 using UnityEngine;
 
@@ -24,9 +24,12 @@ public class UICamera : MonoBehaviour
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
     public VoidDelegate onClick;
+    public BoolDelegate onPress;
 
     void OnClick() { if (onClick != null) onClick(gameObject); }
+    void OnPress(bool pressed) { if (onPress != null) onPress(gameObject, pressed); }
 
     public static UIEventListener Get(GameObject go)
     {

@@ -23,10 +23,21 @@ public class UILabel : UIWidget
     public string text { get { return mText; } set { mText = value ?? ""; } }
 }
 
-/// <summary>A text field: the Player's `type` command sets its value.</summary>
+/// <summary>A text field: the Player's `type` command sets its value, which its label shows.</summary>
 public class UIInput : MonoBehaviour
 {
-    public string value = "";
+    public UILabel label;
+    [SerializeField] string mValue = "";
+    public string value
+    {
+        get { return mValue; }
+        set
+        {
+            mValue = value ?? "";
+            var shown = label != null ? label : GetComponent<UILabel>();
+            if (shown != null) shown.text = mValue;
+        }
+    }
 }
 
 public class UISprite : UIWidget

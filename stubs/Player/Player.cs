@@ -76,6 +76,15 @@ namespace UnityPlayer
                     mouseDownOn = null;
                     Engine.Step();
                     return "";
+                case "press":
+                    var held = arg.Split(' ');
+                    var pressed = Engine.FindByPath(held[0]);
+                    if (pressed == null) return "no active object " + held[0] + "\n";
+                    UICamera.Notify(pressed, "OnPress", true);
+                    Wait(float.Parse(held[1], CultureInfo.InvariantCulture));
+                    UICamera.Notify(pressed, "OnPress", false);
+                    Engine.Step();
+                    return "";
                 case "type":
                     var field = arg.Split(new[] { ' ' }, 2);
                     var input = Engine.FindByPath(field[0]);

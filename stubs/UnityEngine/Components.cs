@@ -102,6 +102,19 @@ namespace UnityEngine
         public static float fogDensity = 0.01f;
     }
 
+    /// <summary>IMGUI's skin: its styles, each with a font size.</summary>
+    public class GUISkin : ScriptableObject
+    {
+        public GUIStyle label { get; set; } = new GUIStyle();
+        public GUIStyle button { get; set; } = new GUIStyle();
+        public GUIStyle[] customStyles = new GUIStyle[0];
+    }
+
+    public class GUIStyle
+    {
+        public int fontSize { get; set; }
+    }
+
     /// <summary>The editor's scene-view drawing: nothing is drawn here.</summary>
     public static class Gizmos
     {

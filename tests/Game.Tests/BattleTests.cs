@@ -28,6 +28,7 @@ public class BattleTests : GameTest
         Assert.Equal(400, boss.HP);
         Assert.NotNull(Find("bossPoint2/boss_lava"));
         Assert.Equal("25/30", Text("topBar/power"));
+        Assert.False(UIMainPanel.TopVisible);
         Assert.Null(Find("ui_enemyBloodBar"));
 
         Run("wait 1.7");

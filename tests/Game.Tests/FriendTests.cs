@@ -40,6 +40,7 @@ public class FriendTests : NetworkTest
         StartServer();
         SignIn("guest-token-111");
         Request("click btn_friend");
+        Assert.Equal("好友", Text("ui_friendPanel/lang_friendTitle"));
         Assert.Equal("1", Text("title/txt_myRank"));
         Assert.Equal("0/20", Text("title/txt_myPower"));
     }
