@@ -162,6 +162,11 @@ namespace GameServerStandIn
 
         void Handle(Connection conn, byte cmd, Reader body)
         {
+            if (cmd != 2 && cmd != 3 && conn.account == null)
+            {
+                Console.WriteLine("[server] not logged in: " + cmd);
+                return;
+            }
             switch (cmd)
             {
                 case 2:
@@ -174,19 +179,16 @@ namespace GameServerStandIn
                 case 18:
                 case 19:
                 case 20:
-                    if (conn.account == null) Console.WriteLine("[server] not logged in: " + cmd);
-                    else Archive(conn, cmd, conn.account, body);
+                    Archive(conn, cmd, conn.account, body);
                     break;
                 case 21:
                 case 22:
-                    if (conn.account == null) Console.WriteLine("[server] not logged in: " + cmd);
-                    else lock (conn.account) SignIn(conn, cmd, conn.account, body);
+                    lock (conn.account) SignIn(conn, cmd, conn.account, body);
                     break;
                 case 25:
                 case 27:
                 case 30:
-                    if (conn.account == null) Console.WriteLine("[server] not logged in: " + cmd);
-                    else lock (orders) Send(conn, cmd, Shop(cmd, conn.account, body));
+                    lock (orders) Send(conn, cmd, Shop(cmd, conn.account, body));
                     break;
                 case 10:
                 case 11:
@@ -195,8 +197,7 @@ namespace GameServerStandIn
                 case 14:
                 case 16:
                 case 40:
-                    if (conn.account == null) Console.WriteLine("[server] not logged in: " + cmd);
-                    else lock (accounts) Send(conn, cmd, Friends(cmd, conn.account, body));
+                    lock (accounts) Send(conn, cmd, Friends(cmd, conn.account, body));
                     break;
                 default:
                     Console.WriteLine("[server] no answer to command " + cmd);
@@ -339,8 +340,6 @@ namespace GameServerStandIn
             var w = new Writer();
             string today = Today.ToString("yyyy-MM-dd");
             if (a.GiftDay != today) { a.GiftDay = today; a.GivenToday.Clear(); a.PowerGet = 0; }
-            var ranked = new List<Account>(a.Friends) { a };
-            ranked.Sort((x, y) => x.LastGateId != y.LastGateId ? y.LastGateId.CompareTo(x.LastGateId) : x.Uid.CompareTo(y.Uid));
             switch (cmd)
             {
                 case 10:
@@ -366,6 +365,8 @@ namespace GameServerStandIn
                     foreach (var g in gone) w.Short((short)(2 + g.Length * 2)).Str(g);
                     break;
                 case 12:
+                    var ranked = new List<Account>(a.Friends) { a };
+                    ranked.Sort((x, y) => x.LastGateId != y.LastGateId ? y.LastGateId.CompareTo(x.LastGateId) : x.Uid.CompareTo(y.Uid));
                     w.Str(a.FriendId).Int(ranked.IndexOf(a) + 1).Byte((byte)(a.Friends.TrueForAll(a.GivenToday.Contains) ? 1 : 0))
                         .Byte((byte)(a.Gifts.Count == 0 ? 1 : 0)).Int(a.PowerGet).Int(PowerGetLimit).Short((short)ranked.Count);
                     foreach (var f in ranked) Item(w, a, f, ranked.IndexOf(f) + 1);

@@ -141,8 +141,9 @@ namespace DK.Data
 			if (sign.getType () == 2) {
 				GameFunction.DoUseMoney ("补签", 1, (ItemId)sign.getPriceType (), sign.getPrice ());
 			}
-			if (HeroVO.GetVO (sign.getItemID ()) != null) {
-				HeroVO.GetVO (sign.getItemID ()).IsOwn = true;
+			HeroVO hero = HeroVO.GetVO (sign.getItemID ());
+			if (hero != null) {
+				hero.IsOwn = true;
 			} else {
 				GameModel.Instance.ChangeItemNum ((ItemId)sign.getItemID (), sign.getItemNum ());
 			}
