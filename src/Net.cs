@@ -80,7 +80,12 @@ public class Net
 		GameData.PlayerData.uid = res.getUid();
 		server.setBeatTime(BEAT_TIME);
 		IsLogin = true;
-		if (OnLogin != null)
+		if (string.IsNullOrEmpty(GameData.GetString(ArchivedServerTimeStamp)) && !string.IsNullOrEmpty(res.getSaveTimeStamp()))
+		{
+			//这台设备没同步过，云端有存档：先选上传还是下载
+			CheckArchivedInfo();
+		}
+		else if (OnLogin != null)
 		{
 			OnLogin();
 		}
@@ -154,6 +159,7 @@ public class Net
 		GameData.Load(Encoding.UTF8.GetString(res.getClientData()));
 		GameData.SetString(ArchivedServerTimeStamp, res.getSaveTimeStamp());
 		GameData.Save();
+		GameModel.Instance.NotifyUpdate();
 		if (OnDownLoadArchived != null)
 		{
 			OnDownLoadArchived();

@@ -53,7 +53,8 @@ namespace KLib
 			KEvent evt = new KEvent(type, target, data);
 			foreach (Action<KEvent> listener in list.ToArray())
 			{
-				listener(evt);
+				if (!isDestroyed(listener.Target))
+					listener(evt);
 			}
 		}
 

@@ -447,6 +447,11 @@ namespace GameServerStandIn
             var w = new Writer();
             lock (a)
             {
+                if (cmd == 20 && a.SaveTimeStamp == "")
+                {
+                    Send(conn, 255, w.Byte(20).Str("云端没有存档"));
+                    return;
+                }
                 if (cmd == 19)
                 {
                     a.Gold = body.Int(); a.Gem = body.Int(); a.LastGateId = body.Int(); a.HeroNum = body.Int();

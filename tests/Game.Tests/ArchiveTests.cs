@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using UnityEngine;
+using UnityPlayer;
 using Xunit;
 
 public class ArchiveTests : NetworkTest
@@ -41,19 +44,30 @@ public class ArchiveTests : NetworkTest
         Assert.Contains("\"Gold\":500", GameData.GetString("Archived"));
         Assert.True(WaitFor(() => Application.loadedLevelName == "AreaSelect_my" && Find("ui_archivedManagementPanel") == null));
         Assert.Equal("下载存档成功", Text("txt_tips"));
+        EnterStageSelect();
+        Assert.Equal("500", Text("sp_gold/txt_gold"));
     }
 
     [Fact]
-    public void TheFirstSyncClosesThePanelAndEntersTheGame()
+    public void ALoginOnADeviceThatNeverSyncedOffersTheCloudSaveAndItsDownloadEntersTheGame()
     {
-        StartServer();
+        EnterAs360();
+        model.ChangeItemNum(ItemId.Gold, 500);
+        Net.Instance.UpLoadArchived();
+        Assert.True(WaitFor(() => GameData.GetString("ArchivedServerTimeStamp") != ""));
+
+        // the same 360 account on a second device
+        Net.Instance.connected(null, false);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateDirectory(DataDir + "-2").FullName);
+        Player.Boot();
         Run("click btn_login360");
-        Assert.True(WaitFor(() => Find("ui_gameStartPanel/view_enterGame") != null));
-        Net.Instance.CheckArchivedInfo();
         Assert.True(WaitFor(() => Find("ui_archivedManagementPanel") != null));
-        Run("click btn_upload");
-        Assert.True(WaitFor(() => Find("ui_archivedManagementPanel") == null));
-        Assert.False(string.IsNullOrEmpty(GameData.GetString("ArchivedServerTimeStamp")));
+        Assert.Null(Find("ui_gameStartPanel/view_enterGame"));
+        Run("click btn_download");
+        Assert.True(WaitFor(() => Find("ui_gameStartPanel/view_enterGame") != null));
+        Run("wait 8.2");
+        EnterStageSelect();
+        Assert.Equal("500", Text("sp_gold/txt_gold"));
     }
 
     [Fact]

@@ -24,6 +24,7 @@ public class ShopTests : NetworkTest
         Assert.Equal("1000", Text("item_0/txt_num"));
         Run("click ui_shopPanel/btn_close");
         Assert.Null(Find("ui_shopPanel"));
+        model.ChangeItemNum(ItemId.Gold, 1); // a closed shop hears no more
     }
 
     [Fact]
