@@ -735,7 +735,7 @@ public class BattleSceneControl : MonoBehaviour
 		{
 			Logger.Log("步数用尽", battleModel.Move);
 			setResult(false);
-			return true;
+			return false;
 		}
 
 		return false;

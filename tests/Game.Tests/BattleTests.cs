@@ -148,18 +148,21 @@ public class BattleTests : GameTest
     }
 
     [Fact]
-    public void OutOfMovesTheFailPanelGivesFiveMoreOrEndsTheBattle()
+    public void OutOfMovesTheFailPanelGivesFiveMoreAgainstTheNextBoss()
     {
         EnterBattle(1002);
         Run("wait 1.7", "click btn_go");
         BattleModel.Instance.Move = 0;
+        Battle.SetAttackState(1, 1, 400); // the last move kills the first boss
+        Battle.Attack(1, 1, 400);
         Battle.BeadRoundOver();
-        Battle.Attack(1, 1, 10);
-        Run("wait 2");
+        Run("wait 3");
         Assert.NotNull(Find("ui_battleFailPanel/txt_noMove"));
-        Run("click btn_addChance");
+        Run("click btn_addChance", "wait 5");
         Assert.Equal(5, BattleModel.Instance.Move);
         Assert.False(Battle.IsEnd);
+        var boss = Find("bossPoint2/boss_lava").GetComponent<BattleHero>();
+        Assert.Equal(boss.HP + "/" + boss.MaxHP, Text("ui_enemyBloodBar/txt_hp"));
     }
 
     [Fact]
