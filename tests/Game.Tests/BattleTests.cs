@@ -64,6 +64,7 @@ public class BattleTests : GameTest
         Assert.Null(Find("BattleUI/warningMovie"));
         Assert.Equal("900/900", Text("ui_enemyBloodBar/txt_hp"));
         Assert.NotNull(Find("ui_enemyImmune/grid/sp_attr(Clone)"));
+        Assert.Equal("消除光珠", Text("ui_battleTargetPanel/target_1/txt_doWhat"));
     }
 
     [Fact]
@@ -122,7 +123,9 @@ public class BattleTests : GameTest
     public void AFirstWinLeadsToTheLotteryOrFirstToTheUnlockedHero()
     {
         EnterBattle(1002);
-        Run("wait 1.7", "click btn_go", "key P", "wait 2", "click btn_next");
+        Run("wait 1.7", "click btn_go", "key P", "wait 2");
+        Assert.Null(Find("lottery/go_lottery"));
+        Run("click btn_next");
         Assert.Null(Find("ui_battleResultPanel"));
         Assert.Equal("3", Text("ui_lotteryPanel/content/go_hasKey/txt_key"));
 

@@ -24,10 +24,16 @@ public class HeroScreenTests : GameTest
         Assert.Equal("No_1", Find("bottom/num_light").GetComponent<UISprite>().spriteName);
         Assert.Equal("", Find("bottom/num_dark").GetComponent<UISprite>().spriteName);
 
-        model.Gem = 100;
+        model.Ultraman = 0;
         Run("click BodyUnit_1001/body", "wait 0.5");
         Assert.Equal("光之战士", Text("detail/name"));
         Assert.Equal("20", Text("detail/monster"));
+        Run("click detail/yes", "wait 0.5");
+        Assert.Equal("10", Text("needDiamond/ultraman"));
+        Assert.NotNull(Find("needDiamond/buy")); // no gems: buy them instead of yes
+        Run("click needDiamond/closeBtn", "wait 0.5");
+        model.Ultraman = 10;
+        model.Gem = 100;
         Run("click detail/yes", "wait 2");
         Assert.Equal(2, HeroVO.GetVO(1001).Level);
         Assert.Equal(5, model.Monster);

@@ -47,7 +47,12 @@ public class LotteryTests : GameTest
         HeroVO.GetVO(1001).IsOwn = true;
         HeroModel.Instance.SetTeamHero(1, 1001);
         WinFirstTime(1003);
-        Run("click ui_heroUnlockPanel/btn_ok", "click ui_lotteryPanel/btn_next", "wait 1");
+        Assert.Equal("每次抽奖都有概率获得[圣光天使]", Text("ui_heroUnlockPanel/txt_info"));
+        Run("click ui_heroUnlockPanel/btn_ok");
+        HeroVO.GetVO(1004).IsOwn = HeroVO.GetVO(1005).IsOwn = true;
+        GameData.LotteryData.HeroPec = 100;
+        Assert.Equal(1006, LotteryUtils.DoLottery(false).HeroId); // as the unlock panel promises
+        Run("click ui_lotteryPanel/btn_next", "wait 1");
         Assert.NotNull(Find("ui_areaPassPanel"));
         Run("click btn_share");
         Assert.Single(Qihoo.QihooSDK.Shared);

@@ -127,6 +127,8 @@ public class BattleSetUpTests : GameTest
 
         Run("click content/btn_close", "wait 0.6");
         Assert.Null(Find("ui_battleSetUpPanel"));
+        Run("click gate_2", "click hero_1/go_content/btn_heroUp", "wait 2");
+        Assert.Equal("圣光天使", Text("detail/name"));
     }
 
     [Fact]
