@@ -336,6 +336,7 @@ public class AreaSelectMouseDetect : MonoBehaviour
 		{
 			if (curAreaIndex == list_planet.Count - 1)
 			{
+				totalMoveY = 0;
 				return;
 			}
 			nearPlanet = list_planet[curAreaIndex + 1];
@@ -344,6 +345,7 @@ public class AreaSelectMouseDetect : MonoBehaviour
 		{
 			if (curAreaIndex == 0)
 			{
+				totalMoveY = 0;
 				return;
 			}
 			nearPlanet = list_planet[curAreaIndex - 1];

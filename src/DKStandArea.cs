@@ -489,6 +489,11 @@ public class DKStandArea : MonoBehaviour
     {
        bool result = false;
        result = DKUtils.HeroLevelupIfEnough(id);
+       if (result)
+       {
+           GameModel.Instance.Monster -= DKUtils.GetHeroLevelupNeedMonster2(id);
+           GameModel.Instance.Ultraman -= DKUtils.GetHeroLevelupNeedUltraman2(id);
+       }
        return result;
     }
     /// <summary>

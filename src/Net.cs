@@ -189,6 +189,11 @@ public class Net
 		Logger.Log("connected", result);
 		if (!result)
 		{
+			if (IsLogin)
+			{
+				//停掉旧连接和它的心跳
+				server.Close();
+			}
 			server = null;
 			IsLogin = false;
 			GameFunction.IsCallingServer = false;

@@ -79,6 +79,7 @@ public class OldHeroScreenTests : GameTest
         Assert.Equal("20", Text("detail/monster"));
         Run("click detail/levelUp", "wait 0.1");
         Assert.Equal(2, HeroVO.GetVO(1001).Level);
+        Assert.Equal(0, model.Monster + model.Ultraman);
         Assert.NotNull(Find("detail/textPanel/levelup(Clone)"));
         Assert.Equal("2", Text("detail/level"));
 

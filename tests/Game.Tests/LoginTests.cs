@@ -58,6 +58,9 @@ public class LoginTests : NetworkTest
         Assert.False(GameFunction.IsCallingServer);
 
         Assert.True(WaitFor(() => server.BeatCount > 0, 8));
+        Net.Instance.connected(null, false); // a dropped connection stops its beat
+        int beats = server.BeatCount;
+        Assert.False(WaitFor(() => server.BeatCount > beats, 6));
     }
 
     [Fact]

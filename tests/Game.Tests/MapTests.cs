@@ -28,6 +28,8 @@ public class MapTests : GameTest
         Run("drag -300 0");
         Assert.True(Find("planet_0/body").GetComponent<PlanetSwipe>().SwipeSpeedY > 100);
 
+        Run("drag 0 300", "wait 2"); // no planet below the first
+        Assert.Equal(0.6f, CameraAt.y, 2);
         Run("drag 0 -300", "wait 2");
         Assert.Equal(2.1f, CameraAt.y, 2);
         Assert.Equal(1f, GameObject.Find("blackPlanet").transform.localScale.x, 2);
