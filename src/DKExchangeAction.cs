@@ -47,8 +47,9 @@ public class DKExchangeAction : DKBBaseAction
     /// </summary>
     public override void DoExecute(Transform trans)
     {
-        int x = UnityEngine.Random.Range(1, 7);
-        int y = UnityEngine.Random.Range(1, 7);
+        XY xy = DKUtils.getRandCanClearBlock(new XY(-1, -1));
+        int x = xy.y;
+        int y = xy.x;
         DKBlock block = DKBlockManager.GetBlock(x, y);
         var _go = DKBlockBoard.current.GenerateBlock2(UnityEngine.Random.Range(1, 6).ToString(), DKBlockBoard.current.transform, y, x);
 

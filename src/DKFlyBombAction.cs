@@ -65,6 +65,7 @@ public class DKFlyBombAction : DKBBaseAction
                 }
             }
         }
+        n = Mathf.Min(n, beBombBlocks.Count);
 
         _list = new List<GameObject>();
         _c = 0;

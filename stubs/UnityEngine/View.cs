@@ -2,7 +2,8 @@
 // two spaces of indent a level:  [!]name Component... key=value...
 // '!' starts the object inactive; key=value sets that field or property on the line's first component
 // that has it (then the Transform, then the GameObject). Values: numbers, true/false, "strings",
-// [a,b] lists, (x,y[,z[,w]]) vectors and colours, @path another object of the same view, asset:path a resource.
+// [a,b] lists, (x,y[,z[,w]]) vectors and colours, {field:value,...} a plain object's fields (JSON, no spaces),
+// @path another object of the same view, asset:path a resource.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -144,6 +145,7 @@ namespace UnityEngine
                 if (type == typeof(Vector4)) return new Vector4(At(0, 0), At(1, 0), At(2, 0), At(3, 0));
                 return new Color(At(0, 0), At(1, 0), At(2, 0), At(3, 1));
             }
+            if (value.StartsWith("{")) return Newtonsoft.Json.JsonConvert.DeserializeObject(value, type);
             if (value.StartsWith("["))
             {
                 var items = Tokens(value.Substring(1, value.Length - 2).Replace(",", " "));

@@ -45,14 +45,20 @@ public class SpecialBlockTests : BoardTest
         Place(5, 0, 29);
         Place(5, 4, 7);
         for (int x = 1; x < 4; x++) Paint(5, x, BLOCK_TYPE.FIRE);
-        var odds = DKLevel.current.diamondProbData;
-        odds.btdp = odds.edp = odds.ltdp = 1;
         Run(Line(5, 1, 5, 2, 5, 3));
         Run("wait 5");
-        Assert.Equal(1, Count("diamond"));
         var model = BattleModel.Instance;
         Assert.Equal(1, model.GetRewardNum(ItemId.Monster) / 2 + model.GetRewardNum(ItemId.Ultraman) + model.GetRewardNum(ItemId.Gem));
         Assert.Equal(9, model.GetTargetNum(BattleTargetType.gem));
+
+        // the scene's odds rise with each refill that drops none
+        for (int move = 0; move < 3 && Count("diamond") == 0; move++)
+        {
+            for (int x = 1; x < 4; x++) Paint(5, x, BLOCK_TYPE.FIRE);
+            Run(Line(5, 1, 5, 2, 5, 3));
+            Run("wait 5");
+        }
+        Assert.Equal(1, Count("diamond"));
     }
 
     [Fact]

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 public class TalentTests : BoardTest
@@ -39,13 +41,33 @@ public class TalentTests : BoardTest
         Run("wait 6");
         Assert.InRange(Count("grass") + Count("stone") + Count("city"), obstacles - 4, obstacles - 1);
 
-        for (int x = 4; x < 7; x++) Paint(5, x, BLOCK_TYPE.WOOD);
-        Run(Line(5, 4, 5, 5, 5, 6));
+        obstacles = Count("grass") + Count("stone") + Count("city");
+        UnityEngine.Random.InitState(2); // here a cell picked from rows and columns 1 to 6 would be an obstacle
+        for (int x = 4; x < 7; x++) Paint(6, x, BLOCK_TYPE.WOOD);
+        Run(Line(6, 4, 6, 5, 6, 6));
         Run("wait 1.9");
         Assert.NotNull(Find("exchange(Clone)"));
         Run("wait 3");
         Assert.Null(Find("exchange(Clone)"));
         Assert.False(DKBlockManager.current.hasNullBlock());
+        Assert.Equal(obstacles, Count("grass") + Count("stone") + Count("city"));
+    }
+
+    [Fact]
+    public void OnAGateWithoutObstaclesTheSpiderFindsNoneToBombAndThrowsNothing()
+    {
+        HeroVO.GetVO(1002).IsOwn = true;
+        HeroModel.Instance.SetTeamHero(2, 1002);
+        EnterBattle(1003);
+        DKTalentBar.current.talentNeed = 3;
+        for (int x = 4; x < 7; x++) Paint(5, x, BLOCK_TYPE.DARK);
+        var log = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
+        try { Run(Line(5, 4, 5, 5, 5, 6)); Run("wait 6"); }
+        finally { Console.SetOut(console); }
+        Assert.Contains("DKBossSkillFlow done", log.ToString());
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]
