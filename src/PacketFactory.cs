@@ -76,6 +76,7 @@ using System.Text;
                 NetBaseFuncLib.LookShortFromNet( ref stringLen, new IntPtr(_ptr.ToInt64() + pos));
                 if (stringLen > 0)
                 {
+                    ProtocolParseImpl.CheckRead(buf, pos, 2 + stringLen * 2);
                     byte[] stringBuf = new byte[stringLen * 4];
                     GCHandle stringHandle = GCHandle.Alloc(stringBuf, GCHandleType.Pinned);
                     IntPtr offsetPtr = stringHandle.AddrOfPinnedObject();
@@ -124,6 +125,7 @@ using System.Text;
                 NetBaseFuncLib.LookShortFromNet( ref stringLen, new IntPtr(_ptr.ToInt64() + pos));
                 if (stringLen > 0)
                 {
+                    ProtocolParseImpl.CheckRead(buf, pos, 2 + stringLen * 2);
                     byte[] stringBuf = new byte[stringLen * 4];
                     GCHandle stringHandle = GCHandle.Alloc(stringBuf, GCHandleType.Pinned);
                     IntPtr offsetPtr = stringHandle.AddrOfPinnedObject();
@@ -181,6 +183,7 @@ using System.Text;
                 NetBaseFuncLib.LookShortFromNet( ref stringLen, new IntPtr(_ptr.ToInt64() + pos));
                 if (stringLen > 0)
                 {
+                    ProtocolParseImpl.CheckRead(buf, pos, 2 + stringLen * 2);
                     byte[] stringBuf = new byte[stringLen * 4];
                     GCHandle stringHandle = GCHandle.Alloc(stringBuf, GCHandleType.Pinned);
                     IntPtr offsetPtr = stringHandle.AddrOfPinnedObject();
@@ -202,6 +205,7 @@ using System.Text;
                 int _varylen_clientData = 0;
                 pos+= NetBaseFuncLib.ReadIntFromNet(ref _varylen_clientData,new IntPtr(_ptr.ToInt64()+pos));
                 if(_varylen_clientData>0){
+                    ProtocolParseImpl.CheckRead(buf, pos, _varylen_clientData);
                     clientData_= new Byte[_varylen_clientData];
                     GCHandle vlHandle = GCHandle.Alloc(clientData_, GCHandleType.Pinned);
                     IntPtr vlPtr = vlHandle.AddrOfPinnedObject();
@@ -447,6 +451,7 @@ using System.Text;
                 NetBaseFuncLib.LookShortFromNet( ref stringLen, new IntPtr(_ptr.ToInt64() + pos));
                 if (stringLen > 0)
                 {
+                    ProtocolParseImpl.CheckRead(buf, pos, 2 + stringLen * 2);
                     byte[] stringBuf = new byte[stringLen * 4];
                     GCHandle stringHandle = GCHandle.Alloc(stringBuf, GCHandleType.Pinned);
                     IntPtr offsetPtr = stringHandle.AddrOfPinnedObject();
@@ -470,6 +475,7 @@ using System.Text;
                 NetBaseFuncLib.LookShortFromNet( ref stringLen_reserved1_, new IntPtr(_ptr.ToInt64() + pos));
                 if (stringLen_reserved1_ > 0)
                 {
+                    ProtocolParseImpl.CheckRead(buf, pos, 2 + stringLen_reserved1_ * 2);
                     byte[] stringBuf = new byte[stringLen_reserved1_ * 4];
                     GCHandle stringHandle = GCHandle.Alloc(stringBuf, GCHandleType.Pinned);
                     IntPtr offsetPtr = stringHandle.AddrOfPinnedObject();
@@ -492,6 +498,7 @@ using System.Text;
                 NetBaseFuncLib.LookShortFromNet( ref stringLen_reserved2_, new IntPtr(_ptr.ToInt64() + pos));
                 if (stringLen_reserved2_ > 0)
                 {
+                    ProtocolParseImpl.CheckRead(buf, pos, 2 + stringLen_reserved2_ * 2);
                     byte[] stringBuf = new byte[stringLen_reserved2_ * 4];
                     GCHandle stringHandle = GCHandle.Alloc(stringBuf, GCHandleType.Pinned);
                     IntPtr offsetPtr = stringHandle.AddrOfPinnedObject();
@@ -776,6 +783,7 @@ using System.Text;
                     NetBaseFuncLib.LookShortFromNet( ref stringLen_desc_, new IntPtr(_ptr.ToInt64() + pos));
                     if (stringLen_desc_ > 0)
                     {
+                        ProtocolParseImpl.CheckRead(buf, pos, 2 + stringLen_desc_ * 2);
                         byte[] stringBuf = new byte[stringLen_desc_ * 4];
                         GCHandle stringHandle = GCHandle.Alloc(stringBuf, GCHandleType.Pinned);
                         IntPtr offsetPtr = stringHandle.AddrOfPinnedObject();
@@ -798,6 +806,7 @@ using System.Text;
                     NetBaseFuncLib.LookShortFromNet( ref stringLen_beginTime_, new IntPtr(_ptr.ToInt64() + pos));
                     if (stringLen_beginTime_ > 0)
                     {
+                        ProtocolParseImpl.CheckRead(buf, pos, 2 + stringLen_beginTime_ * 2);
                         byte[] stringBuf = new byte[stringLen_beginTime_ * 4];
                         GCHandle stringHandle = GCHandle.Alloc(stringBuf, GCHandleType.Pinned);
                         IntPtr offsetPtr = stringHandle.AddrOfPinnedObject();
@@ -820,6 +829,7 @@ using System.Text;
                     NetBaseFuncLib.LookShortFromNet( ref stringLen_endTime_, new IntPtr(_ptr.ToInt64() + pos));
                     if (stringLen_endTime_ > 0)
                     {
+                        ProtocolParseImpl.CheckRead(buf, pos, 2 + stringLen_endTime_ * 2);
                         byte[] stringBuf = new byte[stringLen_endTime_ * 4];
                         GCHandle stringHandle = GCHandle.Alloc(stringBuf, GCHandleType.Pinned);
                         IntPtr offsetPtr = stringHandle.AddrOfPinnedObject();
@@ -842,6 +852,7 @@ using System.Text;
                     NetBaseFuncLib.LookShortFromNet( ref stringLen_itemIconURL_, new IntPtr(_ptr.ToInt64() + pos));
                     if (stringLen_itemIconURL_ > 0)
                     {
+                        ProtocolParseImpl.CheckRead(buf, pos, 2 + stringLen_itemIconURL_ * 2);
                         byte[] stringBuf = new byte[stringLen_itemIconURL_ * 4];
                         GCHandle stringHandle = GCHandle.Alloc(stringBuf, GCHandleType.Pinned);
                         IntPtr offsetPtr = stringHandle.AddrOfPinnedObject();

@@ -52,6 +52,7 @@ public class ProtocolParseImpl : ProtocolParseBase {
                 remain -= 8;
                 remain -= bodyLen;
                 if (bodyLen == 0) {
+                    serv.GetReadBuffer().setReadPos(pos);
                     if (!serv.getRecvVerify()) {
                         serv.setRecvVerify(true);
                         if (serv.GetSendBuffer().length() > 0) {
@@ -239,6 +240,9 @@ public class ProtocolParseImpl : ProtocolParseBase {
                         readFriendMsg.decode(data, ref pos);
                         ResponseManager.Instance.ResponseCallBack(readFriendMsg);
                         break;
+                    default:
+                        pos += bodyLen - 1;
+                        break;
                     }
                     serv.GetReadBuffer().setReadPos(pos);
                     if (serv.GetReadBuffer().length() == 0) {
@@ -264,7 +268,7 @@ public class ProtocolParseImpl : ProtocolParseBase {
             return 0;
         }
     }
-    private static void CheckRead(byte[] buf, int pos, int size) {
+    public static void CheckRead(byte[] buf, int pos, int size) {
         if (pos < 0 || size < 0 || pos > buf.Length - size) {
             throw new System.IndexOutOfRangeException();
         }

@@ -138,7 +138,9 @@ public class ResponseManager : MonoBehaviour {
 						
 						for (int i = 0; i < cbArr.Length; i++)
 						{
-							cb[cbArr[i]].Invoke(cbArr[i], new object[] { res });
+							//前面的回调可能注销了它
+							if (cb.ContainsKey(cbArr[i]))
+								cb[cbArr[i]].Invoke(cbArr[i], new object[] { res });
 						}
 					}
 				}
@@ -184,9 +186,10 @@ public class ResponseManager : MonoBehaviour {
 				{
 					if (ss.Value != null)
 					{
-						foreach (var o in ss.Value)
+						foreach (var o in new List<KeyValuePair<object, MethodInfo>>(ss.Value))
 						{
-							o.Value.Invoke(o.Key, new object[] { cmd, error });
+							if (ss.Value.ContainsKey(o.Key))
+								o.Value.Invoke(o.Key, new object[] { cmd, error });
 						}
 					}
 				}
@@ -215,9 +218,10 @@ public class ResponseManager : MonoBehaviour {
 				{
 					if (ss.Value != null)
 					{
-						foreach (var o in ss.Value)
+						foreach (var o in new List<KeyValuePair<object, MethodInfo>>(ss.Value))
 						{
-							o.Value.Invoke(o.Key, new object[] { s, lastDisconnect });
+							if (ss.Value.ContainsKey(o.Key))
+								o.Value.Invoke(o.Key, new object[] { s, lastDisconnect });
 						}
 					}
 				}
@@ -246,9 +250,10 @@ public class ResponseManager : MonoBehaviour {
 				{
 					if (ss.Value != null)
 					{
-						foreach (var o in ss.Value)
+						foreach (var o in new List<KeyValuePair<object, MethodInfo>>(ss.Value))
 						{
-							o.Value.Invoke(o.Key, new object[] { s, result });
+							if (ss.Value.ContainsKey(o.Key))
+								o.Value.Invoke(o.Key, new object[] { s, result });
 						}
 					}
 				}

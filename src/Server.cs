@@ -389,6 +389,7 @@ public class TCPConnection
         {
             Debug.LogError("FZ " + e.ToString());
             serv_.getProtocolParse().connected(serv_, false);
+            reconnecting_ = false;
         }
 	}
 	

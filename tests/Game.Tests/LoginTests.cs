@@ -88,6 +88,13 @@ public class ResponseTests : GameTest
         public void OnLogin(LoginResponse res) { Logins++; }
     }
 
+    public class Unregistering
+    {
+        public object Other;
+        [ResponseAttibute(3)]
+        public void OnLogin(LoginResponse res) { ResponseManager.Instance.unregisterResFunc(Other); }
+    }
+
     [Fact]
     public void AHandlerGetsEachResponseOfItsCommandUntilItIsUnregistered()
     {
@@ -101,5 +108,32 @@ public class ResponseTests : GameTest
         ResponseManager.Instance.unregisterResFunc(listener);
         ResponseManager.Instance.ResponseCallBack(new LoginResponse());
         Assert.Equal(2, listener.Logins);
+    }
+
+    [Fact]
+    public void AHandlerThatUnregistersAnotherLeavesTheRestCalled()
+    {
+        var first = new Unregistering();
+        var second = new Listener();
+        var third = new Listener();
+        first.Other = second;
+        ResponseManager.Instance.registerResFunc(first);
+        ResponseManager.Instance.registerResFunc(second);
+        ResponseManager.Instance.registerResFunc(third);
+        ResponseManager.Instance.ResponseCallBack(new LoginResponse());
+        Assert.Equal(0, second.Logins);
+        Assert.Equal(1, third.Logins);
+    }
+
+    [Fact]
+    public void APacketOfAnUnknownCommandIsSkippedWholeAndTheNextIsRead()
+    {
+        var server = new Server();
+        server.setProtocolParse(new ProtocolParseImpl());
+        // an unknown command with a 4-byte body, then the server's verify answer (a header with an empty body)
+        var packets = new byte[] { 0, 0, 0, 0, 0, 0, 0, 5, 99, 1, 2, 3, 4, 0, 0, 0, 1, 0, 0, 0, 0 };
+        server.GetReadBuffer().copy(packets, 0, packets.Length);
+        server.processMsg();
+        Assert.True(server.getRecvVerify());
     }
 }
