@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using KLib;
 
@@ -51,7 +52,7 @@ public class ExcelFieldReader
 		if (aVal.Trim () == string.Empty) {
 			return 0;
 		}
-		return float.Parse (aVal);
+		return float.Parse (aVal, CultureInfo.InvariantCulture);
 	}
 
 	public static string ReadString (EndianBinaryReader binReader)
@@ -66,7 +67,7 @@ public class ExcelFieldReader
 		if (aVal.Trim () == string.Empty) {
 			return new DateTime ();
 		}
-		return DateTime.Parse (aVal);
+		return DateTime.Parse (aVal, CultureInfo.InvariantCulture);
 	}
 
 	public static Vector3 ReadVector3 (EndianBinaryReader binReader)
@@ -78,7 +79,7 @@ public class ExcelFieldReader
 		aVal = aVal.Trim (new char[] { ' ', '(', ')' });
 		string[] vals = aVal.Split (new string[] { "," }, StringSplitOptions.None);
 
-		return new Vector3 (float.Parse (vals [0]), float.Parse (vals [1]), float.Parse (vals [2]));
+		return new Vector3 (float.Parse (vals [0], CultureInfo.InvariantCulture), float.Parse (vals [1], CultureInfo.InvariantCulture), float.Parse (vals [2], CultureInfo.InvariantCulture));
 	}
 
 	public static GateEnemyInfo ReadGateBossInfo (EndianBinaryReader binReader)

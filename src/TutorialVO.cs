@@ -36,15 +36,20 @@ public class TutorialVO
 				Time = ExcelFieldReader.ReadFloat(binReader),
 				BlockID = ExcelFieldReader.ReadInt(binReader),
 				Autodone = ExcelFieldReader.ReadBool(binReader),
-				TalkUIXY = readList(binReader, float.Parse),
-				FontUIXY = readList(binReader, float.Parse),
-				HoleXY = readList(binReader, float.Parse),
-				Holescale = readList(binReader, float.Parse),
+				TalkUIXY = readList(binReader, parseFloat),
+				FontUIXY = readList(binReader, parseFloat),
+				HoleXY = readList(binReader, parseFloat),
+				Holescale = readList(binReader, parseFloat),
 				Content = ExcelFieldReader.ReadString(binReader),
 			});
 		}
 		return list_vo;
 	}
+
+	/// <summary>
+	/// 表里的小数点是 '.'，不随设备的语言区域
+	/// </summary>
+	static readonly System.Converter<string, float> parseFloat = s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 
 	/// <summary>
 	/// "a|b|c" 读成列表，空的是空列表

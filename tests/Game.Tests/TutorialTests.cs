@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 public class TutorialTests : BoardTest
@@ -43,5 +44,26 @@ public class TutorialTests : BoardTest
         Assert.Null(Find("talklabel(Clone)"));
         Assert.False(Board.isTutorialShow);
         Assert.Empty(DKTutorialCtl.current.currExecuteEvents);
+    }
+
+    [Fact]
+    public void TheTablesDecimalsReadTheSameOnADeviceWithACommaDecimalSeparator()
+    {
+        var cache = typeof(TutorialVO).GetField("list_vo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            cache.SetValue(null, null);
+            Assert.Equal(new[] { 0.5f, 0.35f }, TutorialVO.GetVOList()[0].HoleXY);
+            Assert.Equal(1.5f, TutorialVO.GetVOList()[1].Time);
+            var cell = new byte[] { 0, 9 }.Concat(System.Text.Encoding.UTF8.GetBytes("(0.5,1,0)")).ToArray();
+            Assert.Equal(new UnityEngine.Vector3(0.5f, 1, 0), ExcelFieldReader.ReadVector3(new KLib.EndianBinaryReader(cell)));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+            cache.SetValue(null, null);
+        }
     }
 }
