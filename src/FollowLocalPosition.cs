@@ -11,6 +11,8 @@ public class FollowLocalPosition : MonoBehaviour {
 	
 	// update is called once per frame
 	void Update () {
+        if (target == null)
+            return;
         transform.localPosition = target.localPosition;
 	}
 }

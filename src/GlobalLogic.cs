@@ -61,7 +61,7 @@ public class GlobalLogic: MonoBehaviour
 
 	void Update()
 	{
-		if(Input.GetKeyDown(KeyCode.Equals))
+		if(TorriZoDebug.DebugMode && Input.GetKeyDown(KeyCode.Equals))
 		{
 			GameModel.Instance.Power=GameModel.Instance.MaxPower;
 		}

@@ -28,7 +28,7 @@ public class Logger
 	{
 		int count = list_content.Length;
 		if (count == 0) {
-			return list_content.ToString ();
+			return string.Empty;
 		}
 		StringBuilder builder = new StringBuilder ();
 		for (int i = 0, imax = count - 1; i < imax; i++) {

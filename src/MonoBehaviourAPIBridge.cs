@@ -123,9 +123,11 @@ public class MonoBehaviourAPIBridge : MonoBehaviour
 	private void Update ()
 	{
 		float realtimeSinceStartup = Time.realtimeSinceStartup;
-		for (int i = 0; i < list_update.Count; i++) {
-			UpdateInfo info = list_update [i];
-			if (realtimeSinceStartup - info.lastUpdateTime >= info.interval) {
+		//回调里会增删项：按这帧开始时的列表走，跳过已被删掉的
+		UpdateInfo[] infos = list_update.ToArray ();
+		for (int i = 0; i < infos.Length; i++) {
+			UpdateInfo info = infos [i];
+			if (list_update.Contains (info) && realtimeSinceStartup - info.lastUpdateTime >= info.interval) {
 				try {
 					info.handler (info.param);
 				} catch (System.Exception ex) {
@@ -134,8 +136,7 @@ public class MonoBehaviourAPIBridge : MonoBehaviour
 				info.lastUpdateTime += info.interval;
 				info.repeatTimes--;
 				if (info.repeatTimes == 0) {
-					list_update.RemoveAt (i);
-					i--;
+					list_update.Remove (info);
 				}
 			}
 		}

@@ -18,8 +18,8 @@ public class PowerTests : GameTest
         Run("wait 1");
         Assert.Equal(GlobalValues.GameConfig.AddPowerValue, model.Power);
 
-        Run("key Equals");
-        Assert.Equal(model.MaxPower, model.Power);
+        Run("key Equals"); // fills power only in debug mode
+        Assert.Equal(GlobalValues.GameConfig.AddPowerValue, model.Power);
     }
 
     [Fact]

@@ -31,7 +31,24 @@ public class ToolsTests : GameTest
         Assert.Same(first, pool.GetFromPool<GameObject>());
 
         go.SetActive(false);
+        go.SetActive(true);
+        Assert.Same(pool, ObjectPool.GetPool("coins"));
+        Assert.NotNull(pool.GetFromPool<GameObject>());
+        Object.Destroy(go);
+        Run("wait 0.1");
         Assert.Null(ObjectPool.GetPool("coins"));
+    }
+
+    [Fact]
+    public void AnInvokeThatCancelsItselfLeavesTheNextOnePending()
+    {
+        int later = 0;
+        MonoBehaviourAPIBridge.UpdateHandler once = null;
+        once = args => MonoBehaviourAPIBridge.CancelInvoke(once);
+        MonoBehaviourAPIBridge.Invoke(once);
+        MonoBehaviourAPIBridge.Invoke(args => later++, null, 0.5f);
+        Run("wait 1");
+        Assert.Equal(1, later);
     }
 
     [Fact]
