@@ -808,6 +808,8 @@ public class DKBodyDetail : MonoBehaviour
         seq.Join(
             bodySkeleton.transform.parent.DOScale(1.0f,
                                                   DKBattlePool.current.commonData.inventoryCommon.bodyScaleToSmallTime));
+        seq.Join(DOTween.To(a => speicialLevelupBlackground.alpha = a, 1f, 0f,
+                            DKBattlePool.current.commonData.inventoryCommon.bodyMoveToBackTime));
         yield return new WaitForSeconds(DKBattlePool.current.commonData.inventoryCommon.LevelUpTextEffectWaitTime);
         RefreshInfo(false);
         StartCoroutine(DoLevelUpEffect());

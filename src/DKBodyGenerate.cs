@@ -59,7 +59,7 @@ public class DKBodyGenerate : MonoBehaviour {
 			DKBodyManager.current.Go(DKBodyManager.current.hIdx);
 		}
 		DoGenerateType(DKBodyManager.current.blockTypeOrder[DKBodyManager.current.hIdx]);
-		StartCoroutine(AsynGenerateOther());
+		StartCoroutine("AsynGenerateOther");
 		DKBodyManager.current.refreshAllTypeCanLevelupInfo(); //reset all number information
 	}
 

@@ -161,7 +161,7 @@ public class DKBodyManager : MonoBehaviour {
 	}
 
 	void GoTopBottom(int idx) {
-		if (bodyLoadCount[idx] > 4) {
+		if (bodyLoadCount[hIdx] > 4) {
 			if (idx == 0 || idx == 1) {
 				vIdx = idx;
 				uiCamera.transform.DOLocalMoveY(YS[vIdx], 0.5f, false).SetAs(tParams).OnComplete(() => {
