@@ -65,7 +65,7 @@ public class DKInventory : MonoBehaviour
 		
 		current.loadingTime = Time.realtimeSinceStartup;		
 
-        StartCoroutine(waitSomeTimeTo(0.80f, 1013));
+        StartCoroutine(waitSomeTimeTo(0.80f, incomingHeroID));
     }
 	
 	void Update()
@@ -123,7 +123,7 @@ public class DKInventory : MonoBehaviour
 			}
 			
 			if(_topBar!=null){
-				DestroyImmediate(_topBar, true);
+				_topBar = null; //Resources.Load 出来的是资源本身，不能销毁
 			}
 		}
 		
@@ -176,7 +176,7 @@ public class DKInventory : MonoBehaviour
 		
 		var idx = getHeroInWhichArea(id);
 		
-		if (idx >= 0 && idx < 5)
+		if (idx >= 0 && idx < 5 && HeroVO.GetVO(id) != null)
 		{
 			
 			DKStandArea.current.Go(idx);		

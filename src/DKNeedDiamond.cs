@@ -98,7 +98,8 @@ public class DKNeedDiamond : MonoBehaviour
 	
 	//关闭
 	private void DiamondUICloseAndShowHideList(){
-		detailInfo.CloseDiamondUIToShowList();
+		if (detailInfo != null)
+			detailInfo.CloseDiamondUIToShowList();
 		detailInfo = null;
 	}
 	

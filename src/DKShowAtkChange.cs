@@ -30,8 +30,8 @@ public class DKShowAtkChange : DKBaseAction
 
         if (detailInfo != null)
         {
-            valueGo = detailInfo.levelLabel;
-            textGo = detailInfo.levelupSprite;
+            valueGo = detailInfo.atkLabel;
+            textGo = detailInfo.atkupSprite;
 
 
         }

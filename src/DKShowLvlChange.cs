@@ -61,8 +61,8 @@ public class DKShowLvlChange : DKBaseAction
 
         if (detailInfo != null)
         {
-            valueGo = detailInfo.atkLabel;
-            textGo = detailInfo.atkupSprite;
+            valueGo = detailInfo.levelLabel;
+            textGo = detailInfo.levelupSprite;
 
 
         }

@@ -91,7 +91,6 @@ public class DKStandArea : MonoBehaviour
     public void DoShowHeroDetail(int id)
     {
         int idx = getHeroInWhichArea(id);
-        currIdx = idx;
         if (idx >= 0 && idx < 5)
         {
             Go(idx, 0);
@@ -115,13 +114,12 @@ public class DKStandArea : MonoBehaviour
         else//选择某个具体英雄进来
         {
             int idx = getHeroInWhichArea(DKInventory.current.incomingHeroID);
-            currIdx = idx;
             if (idx >= 0 && idx < 5)
             {
                 standTypeInfos[idx] = generateStandTypeInfo(blockOrder[idx]);
                 standTypeInfos[idx].DoInit(blockOrder[idx]);
                 StartCoroutine(_DoInitStandTypeInfo1to4());
-                Go2Immidate();//直接定位到相应英雄的目标上
+                GoImmediate(idx, currUpDown);//直接定位到相应英雄的目标上
                 spriteList[idx].spriteName = highlightName[idx];
             }
         }
@@ -131,7 +129,7 @@ public class DKStandArea : MonoBehaviour
         yield return null;
         for (int idx = 0; idx < 5; idx++)
         {
-            if (idx == 2) continue;
+            if (standTypeInfos[idx] != null) continue;
             standTypeInfos[idx] = generateStandTypeInfo(blockOrder[idx]);
             standTypeInfos[idx].DoInit(blockOrder[idx]);
         }
@@ -232,6 +230,7 @@ public class DKStandArea : MonoBehaviour
     void _fix1002()
     {
         isClickBeBroke = false;
+        isMoveing = false;
     }
 
     public void Go(int i, int j)

@@ -45,7 +45,9 @@ public class DKStandInfo : MonoBehaviour
 
             if (go != null)
             {
-                return go.GetComponent<SkeletonAnimation>().skeletonDataAsset;
+                SkeletonDataAsset asset = go.GetComponent<SkeletonAnimation>().skeletonDataAsset;
+                PoolManager.Pools[C.INVENTORY_POOL_NAME].Despawn(go.transform);
+                return asset;
             }
         }
         return null;
@@ -173,6 +175,11 @@ public class DKStandInfo : MonoBehaviour
             frontNameLabel.text = currHeroData.getDataVO().Name;
             backNameLabel.text = currHeroData.getDataVO().Name;
         }
+        else
+        {
+            frontNameLabel.text = string.Empty;
+            backNameLabel.text = string.Empty;
+        }
     }
     int getCurrHeroLevel()
     {
@@ -253,7 +260,7 @@ public class DKStandInfo : MonoBehaviour
         {
             if (effectGo.transform.childCount >= 1)
             {
-                Transform t = effectGo.GetComponentInChildren<Transform>();
+                Transform t = effectGo.transform.GetChild(0);
                 if (t != null && null != t.gameObject)
                 {
                     if (!data.Star.ToString().Equals(t.gameObject.name))

@@ -45,10 +45,28 @@ public class HeroScreenTests : GameTest
         Assert.Equal(3, HeroVO.GetVO(1001).Level);
         Assert.True(model.Gem < 100);
 
+        // level 5 plays the special level-up over a dark background, which fades out again
+        HeroVO.GetVO(1001).HeroData.Level = 4;
+        model.Monster = model.Ultraman = 500;
+        Run("click detail/yes", "wait 5");
+        Assert.Equal(5, HeroVO.GetVO(1001).Level);
+        Assert.Equal(0, Object.FindObjectOfType<DKBodyDetail>().speicialLevelupBlackground.alpha);
+
         Run("click detail/close", "wait 0.5", "click bottom/back", "wait 1", "pause on");
         Assert.Null(Find("DKNewInventory(Clone)"));
         Assert.NotNull(Find("stageSelect"));
-        Assert.Contains("BodyUnit_1001\n  body\n  level \"3\"", RunProcess("click btn_loginTourist", "wait 9", "tap planet_0", "wait 1.5", "click btn_hero", "wait 1", "show BodyUnit_1001", "quit"));
+        Assert.Contains("BodyUnit_1001\n  body\n  level \"5\"", RunProcess("click btn_loginTourist", "wait 9", "tap planet_0", "wait 1.5", "click btn_hero", "wait 1", "show BodyUnit_1001", "quit"));
+    }
+
+    [Fact]
+    public void StopGenerateLeavesTheOtherColumnsUnbuilt()
+    {
+        EnterAsTourist();
+        EnterStageSelect();
+        Run("click btn_hero", "wait 0.1");
+        DKBodyGenerate.current.StopGenerate();
+        Run("wait 1");
+        Assert.False(DKBodyManager.current.isLoadDone);
     }
 }
 
@@ -66,8 +84,9 @@ public class OldHeroScreenTests : GameTest
         Run("wait 1.5");
         var camera = Find("InventoryUI(Clone)/Camera").transform;
         Assert.Equal("光之战士", Text("StandArea/0/0/frontName"));
+        Assert.Equal(1720, camera.localPosition.x, 0); // the light hero's column
         Run("click InventoryUI(Clone)/right", "wait 0.6");
-        Assert.Equal(860, camera.localPosition.x, 0);
+        Assert.Equal(2580, camera.localPosition.x, 0);
         Run("click InventoryUI(Clone)/down", "wait 0.6");
         Assert.True(camera.localPosition.y < -1000);
 
@@ -106,5 +125,29 @@ public class OldHeroScreenTests : GameTest
         Assert.Null(Find("InventoryUI(Clone)"));
         Run("wait 1");
         Assert.NotNull(Find("InventoryUI(Clone)"));
+    }
+
+    [Fact]
+    public void TheOldScreenOpensAtItsHerosColumnBuildsEveryColumnAndGoesToAnotherHerosColumn()
+    {
+        HeroVO.GetVO(1001).IsOwn = true;
+        HeroVO.GetVO(1003).IsOwn = true;
+        EnterAsTourist();
+        EnterStageSelect();
+        DKInventory.LoadInventory(Object.FindObjectOfType<UIGateSelect>().gameObject, 0);
+        DKInventory.current.incomingHeroID = 1003; // the wood hero
+        Run("wait 0.1");
+        var camera = Find("InventoryUI(Clone)/Camera").transform;
+        Assert.Equal(860, camera.localPosition.x, 0);
+        Run("wait 1.4");
+        Assert.NotNull(Find("StandArea/0/0/body")); // the light column too
+
+        Object.FindObjectOfType<DKStandArea>().transform.Find("0/0").GetComponent<DKStandInfo>().DoInit(1001);
+        Run("wait 0.1");
+        Assert.Equal(1, Find("StandArea/0/0/effect").transform.childCount);
+
+        DKInventory.current.ShowHeroDetail(1001);
+        Run("wait 0.6");
+        Assert.Equal(1720, camera.localPosition.x, 0);
     }
 }
