@@ -142,11 +142,11 @@ namespace DK.Hero
 
 		void Update ()
 		{
-			if (Input.GetKeyDown (KeyCode.Alpha7)) {
+			if (TorriZoDebug.DebugMode && Input.GetKeyDown (KeyCode.Alpha7)) {
 				DKCheckInData.current.DoFreeCheckIn ();
-			}else if (Input.GetKeyDown (KeyCode.Alpha8)) {
+			}else if (TorriZoDebug.DebugMode && Input.GetKeyDown (KeyCode.Alpha8)) {
 				DKCheckInData.current.DoMoneyCheckIn ();
-			}else if (Input.GetKeyDown (KeyCode.Alpha9)) {
+			}else if (TorriZoDebug.DebugMode && Input.GetKeyDown (KeyCode.Alpha9)) {
 				_f = !_f;
 				SetUILayerBack (_f);
 			}
@@ -235,6 +235,7 @@ namespace DK.Hero
 
 		void OnDestroy ()
 		{
+			GlobalEventDispatcher.RemoveEventListener ("ServerError", ErrMsg);
 			DOTween.CompleteAll(false);
 		}
 		public void DoShowCheckInUI()
