@@ -563,7 +563,7 @@ public class DKBlockBoard : MonoBehaviour
                 {
                     grid[y, x] = 100 + amount++;
                 }
-                else if (slot.getData() != null || (y > 0 && DKBlockManager.current.hasObstacleBetween(y - 1, x, y, x)))
+                if (slot.getData() != null || (y > 0 && DKBlockManager.current.hasObstacleBetween(y - 1, x, y, x)))
                 {
                     open = false;
                 }

@@ -118,7 +118,7 @@ public class DKFlowController : MonoBehaviour
         }
         if (!ender.ContainsKey(currTurn))
         {
-            DKUtils.DKPrint("--------ALLL  DONE------" + (endTime - startTime), "yellow");
+            DKUtils.DKPrint("--------ALLL  DONE------" + (Time.realtimeSinceStartup - startTime), "yellow");
             StopCoroutine("Check");
             DKBlockManager.ResetActionInHandleList();
             endTime = Time.realtimeSinceStartup;
@@ -468,7 +468,7 @@ public class DKCoverBallTriggle : DKBaseTriggle
 
                 XY itemPos = DKUtils.getRandCanClearCanCoverBlock(new XY(-1, -1));
                 DKBlock block = DKBlockManager.GetBlock(itemPos.y, itemPos.x);
-                if (block != null && itemPos.x > 0)
+                if (block != null && itemPos.x >= 0)
                 {
                     Vector3 destPos = DKUtils.getUIPosition(block.transform.position);
                     
@@ -493,16 +493,19 @@ public class DKCoverBallTriggle : DKBaseTriggle
                 }
                 else
                 {
+                    GameObject.Destroy(coverGo);
                     DoFinish(uid);
                 }
             }
             else
             {
+                GameObject.Destroy(coverGo);
                 DoFinish(uid);
             }
         }
         else
         {
+            GameObject.Destroy(coverGo);
             DoFinish(uid);
         }
     }

@@ -24,6 +24,7 @@ public class DKGatherInfo : ScriptableObject
         public List<string> executeOrderEndList = new List<string>();
     }
 
+    [System.Serializable]
     public class BossSkillInfo
     {
         public float clearupStartTime;

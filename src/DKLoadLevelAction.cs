@@ -200,7 +200,7 @@ public class DKLoadLevelAction : DKBBaseAction
             _slot.standBlock = _go.GetComponent<DKBlock>();
             _go.GetComponent<DKBlock>().floorSlot = _slot;
             _go.transform.parent = DKBlockBoard.current.transform;
-            Vector3 _5 = _go.transform.position;
+            Vector3 _5 = _go.transform.localPosition;
             _5.z = -0.2f;
             _go.transform.localPosition = _5;
             _go.GetComponent<DKBlock>().parentSlot = DKBlockManager.Slots[y, x];

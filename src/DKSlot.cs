@@ -101,7 +101,7 @@ public class DKSlot : MonoBehaviour
         Transform smoke = PoolManager.Pools[C.BATTLE_POOL_NAME].Spawn("wu");
         smoke.position = transform.position;
         DKUtils.TryToPlayAnimation(smoke.GetComponent<SkeletonAnimation>(), "2", false);
-        Destroy(smoke.gameObject, 1);
+        MonoBehaviourAPIBridge.Invoke(arg => { if (smoke != null) PoolManager.Pools[C.BATTLE_POOL_NAME].Despawn(smoke); }, null, 1);
     }
 
     /// <summary>

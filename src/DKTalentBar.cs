@@ -106,7 +106,7 @@ public class DKTalentBar : MonoBehaviour
                 break;
             default:
                 XY xy = DKUtils.getRandCanClearBlock(new XY(-1, -1));
-                if (xy.x > 0)
+                if (xy.x >= 0)
                 {
                     DoSpecTalentDrop(DKBlockManager.GetBlock(xy.y, xy.x), hero.Skill == 1 ? 23 : 26, () => { });
                 }
@@ -128,7 +128,6 @@ public class DKTalentBar : MonoBehaviour
         yield return new WaitForSeconds(1);
         talent.OnDone(forbid);
         yield return new WaitForSeconds(1.3f);
-        Destroy(go);
         DKUtils.DoDone(uid);
     }
 

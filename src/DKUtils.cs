@@ -269,7 +269,7 @@ public static class DKUtils
     }
 
     /// <summary>
-    /// 随机一个可以消除的积木（不是 except），没有时 x 为 -1；第0列不算，调用者以 x > 0 为找到
+    /// 随机一个可以消除的积木（不是 except），没有时 x 为 -1
     /// </summary>
     public static XY getRandCanClearBlock(XY except)
     {
@@ -289,7 +289,7 @@ public static class DKUtils
         List<XY> list = new List<XY>();
         for (int y = 0; y < DKLevel.current.rows; y++)
         {
-            for (int x = 1; x < DKLevel.current.cols; x++)
+            for (int x = 0; x < DKLevel.current.cols; x++)
             {
                 DKBlock b = DKBlockManager.GetBlock(y, x);
                 if (IsBlockOk(b) && b.data.Selectable && !b.isFly && (x != except.x || y != except.y) && !(canCover && b.parentSlot.hasTopCoverThing()))

@@ -677,7 +677,7 @@ public class DKGenerateBlockGroup:ScriptableObject
 			bool isHasTypeFinish = false;
 			for(int i = 0; i<BattleModel.Instance.GetCurrentTargets().Count;i++)
 			{
-				isHasTypeFinish |= BattleModel.Instance.GetCurrentTargets()[i].type == BattleTargetType.bead_1;
+				isHasTypeFinish = BattleModel.Instance.GetCurrentTargets()[i].type == BattleTargetType.bead_1;
 				isHasTypeFinish |= BattleModel.Instance.GetCurrentTargets()[i].type == BattleTargetType.bead_2;
 				isHasTypeFinish |= BattleModel.Instance.GetCurrentTargets()[i].type == BattleTargetType.bead_3;
 				isHasTypeFinish |= BattleModel.Instance.GetCurrentTargets()[i].type == BattleTargetType.bead_4;
@@ -902,7 +902,7 @@ public class DKGenerateBlockGroup:ScriptableObject
 				else 
 				{
 					isGreater = false;
-					if(conn*1f > amounxt/move)
+					if(UnityEngine.Random.Range(0f,1f) < DKLevel.current.currDiffInfo.lessConst.fixProb+DKLevel.current.currDiffInfo.lessConst.floatProb)
 					{
 						DKLevel.current.currDiffInfo.lessConst.floatProb += -0.05f;
 						constGenerateAmount = UnityEngine.Random.Range(DKLevel.current.currDiffInfo.lessConst.min,DKLevel.current.currDiffInfo.lessConst.max);

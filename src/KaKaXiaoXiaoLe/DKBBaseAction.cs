@@ -457,7 +457,7 @@
             yield return new WaitForSeconds(DKBlockManager.current.commonData.battleCommon.damageNearEffectWaitTime);
 
             // 动画处理
-            DKUtils.TryToPlayAnimation(b.skeleAnimation, b.damageAnimationNames[b.selectInfo.hp], false); 
+            DKUtils.TryToPlayAnimation(sks, name, l); 
 
             if (complete != null)
             {
@@ -474,7 +474,7 @@
             yield return null;
             DKUtils.DKPrint(">>>>>>>>>>> DoDivedeBlock2", "red");
             XY xy = DKUtils.getRandCanClearBlock(oldXY);
-            if (xy.x > 0)
+            if (xy.x >= 0)
             {
                 Vector3 oldPos = oldP - new Vector3(0, 0, 1);
                 var mGo = DKUtils.GenBlockByName(divType, DKBlockBoard.current.transform, oldPos, Quaternion.identity);
@@ -512,7 +512,7 @@
 
             int uid = b.UID;
             XY xy = DKUtils.getRandCanClearBlock(oldXY);
-            if (xy.x > 0)
+            if (xy.x >= 0)
             {
                 Vector3 oldPos = b.transform.position- new Vector3(0, 0, 1);
                 var mGo = DKUtils.GenBlockByName(b.data.DivType.ToString(), DKBlockBoard.current.transform, oldPos, Quaternion.identity);

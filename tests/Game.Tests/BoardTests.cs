@@ -204,4 +204,45 @@ public class BoardTests : BoardTest
         Run("wait 1");
         Assert.Equal("450/900", Text("ui_enemyBloodBar/txt_hp"));
     }
+
+    [Fact]
+    public void TheRefillAimsAtTheBossOnceTheBeadsAreDoneAndDropsFewTargetBlocksOnAPoorTurn()
+    {
+        EnterBattle(1003);
+        var group = Board.generateBlockGroup;
+        var targets = BattleModel.Instance.GetCurrentTargets();
+        targets.Clear();
+        targets.Add(new BattleTargetVO(BattleTargetType.bead_1, 0));
+        targets.Add(new BattleTargetVO(BattleTargetType.KillBoss, 1));
+        group.RefreshRandTarget2();
+        Assert.True(group.isKillBoss);
+
+        targets.Clear();
+        targets.Add(new BattleTargetVO(BattleTargetType.bead_1, 20));
+        group.RefreshRandTarget2();
+        Assert.Equal(BLOCK_TYPE.LIGHT, group.currRandBlock);
+        DKLevel.current.globalInfo.temp1[BLOCK_TYPE.LIGHT] = 0; // no light line on the board
+        group.move = 5;
+        var less = DKLevel.current.currDiffInfo.lessConst;
+        less.fixProb = 1;
+        less.min = less.max = 2;
+        group.RefreshTargetInfo();
+        Assert.Equal(2, group.constGenerateAmount);
+    }
+
+    [Fact]
+    public void ARefillStopsAtABarAcrossItsColumn()
+    {
+        EnterBattle(1002);
+        DKBlockManager.current.obstaclesV[2, 3] = DKUtils.GenBlockByName("120").GetComponent<DKBlock>(); // between rows 2 and 3
+        for (int y = 1; y < DKLevel.current.rows; y++)
+        {
+            var b = Block(y, 3);
+            DKBlockManager.Slots[y, 3].RemoveBlock(b);
+            Object.Destroy(b.gameObject);
+        }
+        Board.MakeNewBlockDown();
+        Assert.NotNull(Block(3, 3));
+        Assert.Null(Block(2, 3));
+    }
 }

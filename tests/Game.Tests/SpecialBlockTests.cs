@@ -67,6 +67,7 @@ public class SpecialBlockTests : BoardTest
         EnterBattle(1003);
         Place(3, 3, 27);
         for (int x = 2; x < 5; x++) Paint(2, x, BLOCK_TYPE.DARK);
+        UnityEngine.Random.InitState(3); // the part lands on a block of column 0
         Run(Line(2, 2, 2, 3, 2, 4));
         Run("wait 5");
         Assert.Equal(0, Count("seed"));
