@@ -111,6 +111,8 @@ public class DKFlyBlock : MonoBehaviour
                         }
                 }
 
+            } else {
+                Destroy(gameObject);
             }
         }else {
             if (gameObject != null) {

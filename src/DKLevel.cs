@@ -457,7 +457,7 @@ public class DKLevel : MonoBehaviour
     {
         if (globalInfo != null)
         {
-            if (globalInfo.currentDifficultLevel < 0 || globalInfo.currentDifficultLevel >= globalInfo.difficultLevel.Count)
+            if (globalInfo.currentDifficultLevel < 0 || globalInfo.currentDifficultLevel >= globalInfo.difficultLevel2.Count)
             {
                 DKUtils.DKPrint ("CurrentDifficultLevel wrong");
                 return null;
@@ -513,7 +513,7 @@ public class DKLevel : MonoBehaviour
         if (levelData.currLevelTarget != null && levelData.currLevelTarget.Count > 0)
         {
             float ran = Random.Range (0f, 1f);
-            int middle = Mathf.RoundToInt (ran / (1f / levelData.currLevelTarget.Count));
+            int middle = Mathf.FloorToInt (ran / (1f / levelData.currLevelTarget.Count));
             if (levelData.currLevelTarget.Count == 1)
                 middle = 0;
             int j = 0;

@@ -133,7 +133,7 @@ public class DKShuffleAction : DKBBaseAction {
 
 			DKUtils.DKPrint("---------------SHUFFLE COMPLET--------------");
 
-			if (num > 0) {
+			if (num >= 0) {
 				DoShowShuffleText();
 				DoShuffleAfterMove();
 

@@ -52,7 +52,8 @@ namespace LegendaryTales
         /// <param name="duration">震动时间</param>
         public void ShakeScreen(float strength, float duration)
         {
-            this.ShakePosition(GameObject.Find("Camera_Scene").transform, strength, duration);
+            GameObject cameraGo = GameObject.Find("Camera_Scene");
+            this.ShakePosition(cameraGo != null ? cameraGo.transform : null, strength, duration);
         }
         private void ShakePosition(Transform target, float strength, float duration)
         {

@@ -112,6 +112,7 @@ namespace LegendaryTales
         void play(bool isRewind = false)
         {
             CancelInvoke();
+            curIndexIsOver = false;
             this.isRewind = isRewind;
             updateActiveCutscene();
 

@@ -202,5 +202,15 @@ public class SceneryTests : GameTest
         Assert.True(loop.position.z < -5);
         Run("wait 2");
         Assert.True(loop.position.z > 30);
+
+        // next while a cutscene still plays finishes it before the next one
+        var player = Object.FindObjectOfType<LegendaryTales.CutscenePlayer>();
+        player.PlayTo(1);
+        Run("wait 0.5");
+        player.GoNext();
+        Assert.Equal(1, player.CutsceneIndex);
+        Run("wait 3.5");
+        Assert.Equal(2, player.CutsceneIndex);
+        Assert.Equal(30, camera.position.z, 1);
     }
 }
