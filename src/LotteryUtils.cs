@@ -53,10 +53,8 @@ public class LotteryUtils{
                 ret.HeroId = ssGetHeroIds[0];
                 return ret;
             }
-        }else
-        {
-            data.Crit++;
         }
+        data.Crit++;
 
         if (canGetHero && data.HeroPec >= 100)
         {

@@ -59,7 +59,7 @@ public class UILotteryItem : PanelEx<object>
 	{
 		hasOpen = false;
 		isPlaying = false;
-		itemUnLock.SetActive(true);
+		itemLock.SetActive(true);
 		movie.SafeSetActive(true);
 		movie.Stop();
 	}

@@ -199,6 +199,7 @@ public class UILotteryPanel : PanelEx<object>
 	protected override void onDispose()
 	{
 		base.onDispose();
+		GlobalEventDispatcher.RemoveEventListener(UILotteryItem.Over, onLotteryOver);
 	}
 
 }

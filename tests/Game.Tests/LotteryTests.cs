@@ -34,9 +34,23 @@ public class LotteryTests : GameTest
         Assert.Equal(70, model.Gem);
         Run("click item_3", "wait 4", "click item_4", "wait 4", "click item_5", "wait 4");
         Assert.False(Find("item_5").GetComponent<UILotteryItem>().hasOpen);
+        Assert.NotNull(Find("item_0/itemLock"));
 
         Run("click ui_lotteryPanel/btn_back", "wait 0.3");
         Assert.Equal("AreaSelect_my", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void EveryTenthOrdinaryDrawIsCritical()
+    {
+        var vo = LotteryUtils.CurrentLotteryVO = LotteryVO.GetVO(1002);
+        HeroVO.GetVO(1001).IsOwn = HeroVO.GetVO(1002).IsOwn = HeroVO.GetVO(1003).IsOwn = true; // no hero left to draw
+        foreach (var odds in vo.ItemOdds) // each item one smallest draw short of its total: no critical for that
+            GameData.LotteryData.Production[odds.Key] = vo.GetItemTotalNum(odds.Key) - vo.GetItemNums(odds.Key)[0];
+        int crits = 0;
+        for (int i = 0; i < 10; i++)
+            if (LotteryUtils.DoLottery(false).IsCrit) crits++;
+        Assert.Equal(1, crits);
     }
 
     [Fact]
