@@ -51,6 +51,7 @@ public class AreaPassProcess : MonoBehaviour {
     void onEnterAreaSelect(KLib.KEvent evt)
     {
         KLib.GlobalEventDispatcher.RemoveEventListener("EnterAreaSelect", onEnterAreaSelect);
+        Destroy(gameObject);
 
         AreaSelectMouseDetect.Current.PlayHeroFly(false, () =>
         {

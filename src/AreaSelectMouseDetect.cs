@@ -118,6 +118,11 @@ public class AreaSelectMouseDetect : MonoBehaviour
         AreaPassProcess.CheckFirstPlay();
     }
 
+    void OnDestroy()
+    {
+        GlobalEventDispatcher.RemoveEventListener("EnterAreaSelect", OnBack);
+    }
+
     public void CheckOpenGateSelect()
     {
         if (!GateModel.Instance.hasEntered)

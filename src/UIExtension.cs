@@ -147,8 +147,9 @@ public static class UIExtension
 
 	public static void ClearAllChild(this UIGrid grid)
 	{
-		foreach (Transform child in grid.transform)
+		for (int i = grid.transform.childCount - 1; i >= 0; i--)
 		{
+			Transform child = grid.transform.GetChild(i);
 			Object.Destroy(child.gameObject);
 			child.SetParent(null, false);
 		}

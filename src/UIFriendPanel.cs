@@ -102,6 +102,7 @@ public class UIFriendPanel : PanelEx<object>
     protected override void onDispose()
     {
         base.onDispose();
+        FriendModel.Instance.RemoveEventListener("Update", updateView);
         GlobalEventDispatcher.RemoveEventListener("ConnectionClosed", onConnectionClosed); 
     }
 } 

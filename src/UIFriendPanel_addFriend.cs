@@ -53,5 +53,6 @@ public class UIFriendPanel_addFriend : PanelEx<object>
     protected override void onDispose()
     {
         base.onDispose(); 
+        FriendModel.Instance.RemoveEventListener("Update", updateView);
     } 
 }

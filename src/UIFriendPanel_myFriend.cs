@@ -30,6 +30,7 @@ public class UIFriendPanel_myFriend : PanelEx<object>
         grid.SafeSetActive(hasFried);
         noFriend.SetActive(!hasFried);
         grid.ClearAllChild();
+        list_item.Clear();
         if (hasFried)
         {
             for (int i = 0; i < flist.Count; ++i)
@@ -99,5 +100,6 @@ public class UIFriendPanel_myFriend : PanelEx<object>
     protected override void onDispose()
     {
         base.onDispose();
+        FriendModel.Instance.RemoveEventListener("Info_Update", onInfo_Update);
     } 
 }

@@ -41,5 +41,6 @@ public class UIFriendPanel_title : PanelEx<object>
     protected override void onDispose()
     {
         base.onDispose();
+        FriendModel.Instance.RemoveEventListener("Info_Update", updateView);
     } 
 }

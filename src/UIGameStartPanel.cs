@@ -49,6 +49,7 @@ public class UIGameStartPanel : PanelEx<object> {
 	}
 
 	void enterGame(){
+		startTime = Time.time;
 		view_enterGame.SetActive(true);
 		panel_login.SafeSetActive(false);
 

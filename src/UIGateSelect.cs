@@ -176,5 +176,6 @@ public class UIGateSelect : PanelEx<int>
     protected override void onDispose()
     {
         base.onDispose();
+        GlobalEventDispatcher.RemoveEventListener("ToEnterHeroLvUp", toEnterHeroUp);
     }
 }

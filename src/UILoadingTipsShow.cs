@@ -34,7 +34,7 @@ public class UILoadingTipsShow : PanelEx<object> {
 	protected override void onStart () {
 		base.onStart();
 
-		InvokeRepeating("shouNextTips",0,interval);
+		InvokeRepeating("shouNextTips",interval,interval);
 		shouNextTips();
 	}
 

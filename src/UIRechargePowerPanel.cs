@@ -162,6 +162,7 @@ public class UIRechargePowerPanel : PanelEx<object> {
 
 	protected override void onDispose () {
 		base.onDispose();
+		gameModel.RemoveEventListener("Update",updateView);
 	}
 
 }

@@ -114,6 +114,8 @@ public class UIShopPanel : PanelEx<ItemId> {
 
 	protected override void onDispose () {
 		base.onDispose();
+		GameModel.Instance.RemoveEventListener("Update",updateView);
+		ShopModel.Instance.RemoveEventListener("Update",updateItems);
 		GlobalEventDispatcher.RemoveEventListener("ConnectionClosed",onConnectionClosed);
 	}
 

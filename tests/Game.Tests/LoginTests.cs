@@ -25,7 +25,7 @@ public class LoginTests : NetworkTest
     }
 
     [Fact]
-    public void TheLoadingViewShowsATipEveryThreeSecondsAndStartsOverWhenAllWereShown()
+    public void TheLoadingViewShowsATipEveryThreeSeconds()
     {
         var tips = Resources.Load<TextAsset>("Data/loadingTips").text.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
         Run("click btn_loginTourist", "wait 1.5");
@@ -33,7 +33,7 @@ public class LoginTests : NetworkTest
         Assert.Single(shown);
         Assert.Contains(shown[0].text, tips);
 
-        // two tips are drawn at the start, then one each 3 s: by 7.5 s one more than there are
+        // one tip at the start, then a new one each 3 s
         Assert.Equal(3, tips.Length);
         for (int i = 0; i < 2; i++)
         {
