@@ -142,13 +142,15 @@ namespace DK.Hero
 
 		void Update ()
 		{
-			if (TorriZoDebug.DebugMode && Input.GetKeyDown (KeyCode.Alpha7)) {
-				DKCheckInData.current.DoFreeCheckIn ();
-			}else if (TorriZoDebug.DebugMode && Input.GetKeyDown (KeyCode.Alpha8)) {
-				DKCheckInData.current.DoMoneyCheckIn ();
-			}else if (TorriZoDebug.DebugMode && Input.GetKeyDown (KeyCode.Alpha9)) {
-				_f = !_f;
-				SetUILayerBack (_f);
+			if (TorriZoDebug.DebugMode) {
+				if (Input.GetKeyDown (KeyCode.Alpha7)) {
+					DKCheckInData.current.DoFreeCheckIn ();
+				}else if (Input.GetKeyDown (KeyCode.Alpha8)) {
+					DKCheckInData.current.DoMoneyCheckIn ();
+				}else if (Input.GetKeyDown (KeyCode.Alpha9)) {
+					_f = !_f;
+					SetUILayerBack (_f);
+				}
 			}
 
 			gos [0].transform.localPosition = DKBattlePool.current.commonData.checkInInfo.UltramanDestPoint * 100;
