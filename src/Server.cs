@@ -252,8 +252,8 @@ public class TCPConnection
 		if (socket_.Connected) 
 		{
 			socket_.Shutdown(SocketShutdown.Both);
-			socket_.Close();
 		}
+		socket_.Close();
 	}
 
 	private bool checkNetStatus()
@@ -435,7 +435,7 @@ public class TCPConnection
 				serv_.getProtocolParse().NetError(serv_);
 			}
 		}
-		catch(System.Net.Sockets.SocketException e)
+		catch(System.Exception e)
 		{
 			Debug.LogError("FZ " + e.ToString());
 			serv_.getProtocolParse().NetError(serv_);

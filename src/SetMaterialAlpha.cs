@@ -40,6 +40,14 @@ public class SetMaterialAlpha : MonoBehaviour
     {
     }
 
+    void OnDestroy()
+    {
+        for (int i = 0; i < list_item.Count; i++)
+        {
+            Destroy(list_item[i].material);
+        }
+    }
+
     public void SetAlpha(float alpha)
     { 
             for (int i = 0; i < list_item.Count; i++)

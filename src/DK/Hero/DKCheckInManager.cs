@@ -238,7 +238,7 @@ namespace DK.Hero
 		void OnDestroy ()
 		{
 			GlobalEventDispatcher.RemoveEventListener ("ServerError", ErrMsg);
-			DOTween.CompleteAll(false);
+			DOTween.Kill(unitArea, true);
 		}
 		public void DoShowCheckInUI()
 		{

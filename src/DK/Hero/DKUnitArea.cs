@@ -35,7 +35,7 @@ namespace DK.Hero
 			}	
 
 			if (unitDay != null && !unitDay.IsHero ()) {
-				Sequence mySequence = DOTween.Sequence ();
+				Sequence mySequence = DOTween.Sequence ().SetId (this);
 				
 				mySequence.Append (unitDay.transform.DOLocalMove (DKBattlePool.current.commonData.checkInInfo.CheckInCenter, DKBattlePool.current.commonData.checkInInfo.BoxToMaxScaleTime, false));
 				mySequence.Join (unitDay.transform.DOScale (DKBattlePool.current.commonData.checkInInfo.BoxMaxScale, DKBattlePool.current.commonData.checkInInfo.BoxToMaxScaleTime));
