@@ -16,7 +16,7 @@ public class ProtocolParseImpl : ProtocolParseBase {
     public override void NetError(Server serv) {
         lock (serv.GetReadBuffer()) {
             ProtocolParseImpl.RecvData recv = new ProtocolParseImpl.RecvData();
-            recv.Type = 2;
+            recv.Type = MessageType.NET_ERROR;
             recv.Serv = serv;
             msgList_.AddLast(recv);
         }
@@ -24,7 +24,7 @@ public class ProtocolParseImpl : ProtocolParseBase {
     public override void connected(Server serv, bool result) {
         lock (serv.GetReadBuffer()) {
             ProtocolParseImpl.RecvData recv = new ProtocolParseImpl.RecvData();
-            recv.Type = 3;
+            recv.Type = MessageType.CONNECTED;
             recv.Serv = serv;
             recv.ConnectedResult = result;
             msgList_.AddLast(recv);
@@ -66,13 +66,13 @@ public class ProtocolParseImpl : ProtocolParseBase {
                     byte cmdId = 0;
                     pos += NetBaseFuncLib.ReadCharFromNet(ref cmdId, new System.IntPtr(ptr.ToInt64() + pos));
                     switch (cmdId) {
-                    case 249:
-                    case 250:
-                    case 251:
-                    case 252:
-                    case 253:
-                    case 254:
-                    case 255:
+                    case (byte)ProtocolErrorType.NetCmdTypeDLoginException:
+                    case (byte)ProtocolErrorType.NetCmdTypeVersionInfoException:
+                    case (byte)ProtocolErrorType.NetCmdTypeVersionException:
+                    case (byte)ProtocolErrorType.NetCmdTypeNeedExit:
+                    case (byte)ProtocolErrorType.NetCmdTypeNetException:
+                    case (byte)ProtocolErrorType.NetCmdTypeHeadException:
+                    case (byte)ProtocolErrorType.NetCmdTypeErr:
                         byte errCode = 0;
                         string errMsg = string.Empty;
                         CheckRead(data, pos, 3);
@@ -258,9 +258,9 @@ public class ProtocolParseImpl : ProtocolParseBase {
                 msgList_.CopyTo(pending, 0);
                 msgList_.Clear();
                 foreach (ProtocolParseImpl.RecvData recv in pending) {
-                    if (recv.Type == 2) {
+                    if (recv.Type == MessageType.NET_ERROR) {
                         ResponseManager.Instance.ResponseNetErrorToAll(recv.Serv, 0L);
-                    } else if (recv.Type == 3) {
+                    } else if (recv.Type == MessageType.CONNECTED) {
                         ResponseManager.Instance.ResponseConnectedToAll(recv.Serv, recv.ConnectedResult);
                     }
                 }
@@ -274,7 +274,7 @@ public class ProtocolParseImpl : ProtocolParseBase {
         }
     }
     private class RecvData {
-        private int type_;
+        private MessageType type_;
         private Server serv_;
         private NetPacketResBase resMsg_;
         private int errCmdID_;
@@ -282,7 +282,7 @@ public class ProtocolParseImpl : ProtocolParseBase {
         private bool connectedResult_;
         public RecvData() {
         }
-        public int Type {
+        public MessageType Type {
             get {
                 return type_;
             }
