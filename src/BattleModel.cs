@@ -151,8 +151,7 @@ public class BattleModel : BaseModel
 	{
 		get
 		{
-			List<HeroVO> list = HeroModel.Instance.GetTeamHeros();
-			return list;
+			return HeroModel.Instance.GetTeamHeros();
 		}
 	}
 }

@@ -477,7 +477,7 @@ public class TCPConnection
             Array.Copy(byteBuffer, 0, obj.buffer, 8, sz);
 
             serv_.GetSendBuffer().setWritePos(0);
-            socket_.BeginSend(obj.buffer, 0, (int)obj.buffer.Length, 0,
+            socket_.BeginSend(obj.buffer, 0, obj.buffer.Length, 0,
                         new AsyncCallback(SendCallback), obj);
         }
     }
@@ -499,7 +499,7 @@ public class TCPConnection
 				Byte[] buf = new byte[st.buffer.Length-bytes];
 				Array.Copy(st.buffer, bytes, buf, 0, st.buffer.Length-bytes);
 				st.buffer = buf;
-					st.workSocket.BeginSend(st.buffer, 0, (int)st.buffer.Length, 0,new AsyncCallback(SendCallback), st);
+					st.workSocket.BeginSend(st.buffer, 0, st.buffer.Length, 0,new AsyncCallback(SendCallback), st);
 			}
 		}
         catch(System.Exception e)

@@ -42,7 +42,7 @@ namespace PathologicalGames
                     return t;
                 }
             }
-            var go = (GameObject)Object.Instantiate(Resources.Load<GameObject>("Pools/" + name + "/" + prefabName));
+            var go = Object.Instantiate(Resources.Load<GameObject>("Pools/" + name + "/" + prefabName));
             go.name = prefabName;
             return go.transform;
         }
