@@ -63,9 +63,7 @@ namespace DG.Tweening
         public void Complete() { Finish(); }
         public float Duration(bool includeLoops = true) { return includeLoops ? duration * Math.Max(loops, 1) : duration; }
         public float Delay() { return delay; }
-        public bool IsActive() { return !killed; }
         public bool IsPlaying() { return !killed && started; }
-        public bool IsComplete() { return completed; }
 
         internal static float Eval(Ease ease, float x)
         {
@@ -130,9 +128,6 @@ namespace DG.Tweening
         public Sequence Append(Tween tween) { lastStart = duration; return Add(duration, tween); }
         public Sequence Join(Tween tween) { return Add(lastStart, tween); }
         public Sequence Insert(float at, Tween tween) { return Add(at, tween); }
-        public Sequence AppendInterval(float interval) { duration += interval; return this; }
-        public Sequence AppendCallback(TweenCallback callback) { callbacks.Add(new KeyValuePair<float, TweenCallback>(duration, callback)); return this; }
-        public Sequence InsertCallback(float at, TweenCallback callback) { callbacks.Add(new KeyValuePair<float, TweenCallback>(at, callback)); return this; }
         public Sequence Play() { return this; }
     }
 
@@ -170,13 +165,6 @@ namespace DG.Tweening
             foreach (var t in tweens.ToArray()) if (Equals(t.target, target) || Equals(t.id, target)) { t.Kill(complete); n++; }
             return n;
         }
-        public static int CompleteAll(bool withCallbacks = false)
-        {
-            int n = 0;
-            foreach (var t in tweens.ToArray()) if (!t.killed) { t.Complete(); n++; }
-            return n;
-        }
-        public static int KillAll(bool complete = false) { foreach (var t in tweens.ToArray()) t.Kill(complete); return tweens.Count; }
 
         internal static void Update(float dt)
         {

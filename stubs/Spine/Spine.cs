@@ -55,7 +55,6 @@ namespace Spine
         }
         public TrackEntry GetCurrent(int trackIndex) { return tracks.TryGetValue(trackIndex, out var e) ? e : null; }
         public void ClearTrack(int trackIndex) { if (tracks.Remove(trackIndex)) End?.Invoke(this, trackIndex); }
-        public void ClearTracks() { foreach (var i in new List<int>(tracks.Keys)) ClearTrack(i); }
 
         public void Update(float delta)
         {

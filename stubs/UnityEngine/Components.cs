@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public class Sprite : Object { }
     public class Texture : Object { public int width = 1, height = 1; }
-    public class Texture2D : Texture { }
     public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
     public class AudioClip : Object { public float length = 1; }
 
@@ -23,18 +22,14 @@ namespace UnityEngine
         public void SetFloat(string key, float f) { values[key] = f; }
         public float GetFloat(string key) { return values.TryGetValue(key, out var v) ? (float)v : 0; }
         public void SetTextureOffset(string key, Vector2 offset) { values[key] = offset; }
-        public bool HasProperty(string key) { return true; }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material material = new Material();
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
         public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
     }
     public class MeshRenderer : Renderer { }
     public class SpriteRenderer : Renderer
@@ -50,7 +45,6 @@ namespace UnityEngine
         public void Clear() { }
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     /// <summary>An orthographic camera: orthographicSize world units from the centre to the top of the screen.</summary>
     public class Camera : Behaviour
@@ -59,10 +53,7 @@ namespace UnityEngine
         public bool orthographic = true;
         public float depth;
         public float nearClipPlane = 0.3f, farClipPlane = 1000;
-        public float fieldOfView = 60;
         public int cullingMask = -1;
-        public Color backgroundColor;
-        public CameraClearFlags clearFlags;
         public Rect rect = new Rect(0, 0, 1, 1);
         public static Camera main
         {
@@ -74,8 +65,6 @@ namespace UnityEngine
         }
         public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         public Vector3 WorldToViewportPoint(Vector3 world)
         {
@@ -91,7 +80,6 @@ namespace UnityEngine
         public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
         public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
         public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), transform.forward); }
-        public Ray ViewportPointToRay(Vector3 v) { return ScreenPointToRay(ViewportToScreenPoint(v)); }
     }
 
     /// <summary>The scene's fog, as the lighting window sets it.</summary>
@@ -122,13 +110,12 @@ namespace UnityEngine
         public static void DrawCube(Vector3 center, Vector3 size) { }
     }
 
-    public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1, pitch = 1;
-        public bool loop, mute, playOnAwake;
+        public bool loop, mute;
         public float time;
         public bool isPlaying { get; private set; }
         bool paused;
@@ -136,7 +123,6 @@ namespace UnityEngine
         public void Stop() { isPlaying = paused = false; }
         public void Pause() { paused = isPlaying; isPlaying = false; }
         public void UnPause() { isPlaying = isPlaying || paused; paused = false; }
-        public void PlayOneShot(AudioClip c, float v = 1) { }
     }
 
     public struct Ray
@@ -156,7 +142,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         /// <summary>Where the ray enters this collider's world bounds, within maxDistance.</summary>
         public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)

@@ -11,7 +11,6 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal float seconds;
@@ -32,8 +31,6 @@ namespace UnityEngine
         internal bool additive;
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1 : 0; } }
-        public bool allowSceneActivation = true;
-        public int priority;
     }
 
     /// <summary>The player loop. Not a Unity type: the Player and the tests drive it.</summary>

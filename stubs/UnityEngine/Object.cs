@@ -7,7 +7,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum HideFlags { None, HideInHierarchy, HideInInspector, DontSave, HideAndDontSave }
 
     public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
@@ -26,9 +25,7 @@ namespace UnityEngine
         internal bool destroyed;
         [SerializeField] string m_name = "";
         public virtual string name { get { return m_name; } set { m_name = value; } }
-        public HideFlags hideFlags;
 
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override int GetHashCode() { return id; }
         public override bool Equals(object o) { return o is Object other ? this == other : o == null && destroyed; }
@@ -98,7 +95,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public bool isStatic;
 
         public void SetActive(bool value)
         {
@@ -175,8 +171,6 @@ namespace UnityEngine
             foreach (var go in Engine.AllObjects(false)) if (go.tag == tag) return go;
             return null;
         }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.AllObjects(false).FindAll(g => g.tag == tag).ToArray(); }
     }
 
     public class Component : Object
@@ -218,7 +212,6 @@ namespace UnityEngine
                 if (go != null && go.activeInHierarchy && awoken) Engine.SetEnabled(this, value);
             }
         }
-        public bool isActiveAndEnabled { get { return m_enabled && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -233,7 +226,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(string method) { Engine.StopCoroutines(this, c => c.method == method); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
         public void Invoke(string method, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = method, at = Time.time + time }); }
         public void InvokeRepeating(string method, float time, float rate) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = method, at = Time.time + time, rate = rate }); }
@@ -242,8 +234,6 @@ namespace UnityEngine
         public bool IsInvoking(string method) { return Engine.invokes.Exists(i => i.owner == (object)this && i.method == method); }
         public bool IsInvoking() { return Engine.invokes.Exists(i => i.owner == (object)this); }
 
-        public static void print(object message) { Debug.Log(message); }
-        public bool useGUILayout;
     }
 
     public class ScriptableObject : Object

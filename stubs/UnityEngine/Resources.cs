@@ -54,7 +54,6 @@ namespace UnityEngine
         }
 
         public static void UnloadUnusedAssets() { }
-        public static void UnloadAsset(Object o) { }
     }
 
     public static class PlayerPrefs
@@ -74,14 +73,11 @@ namespace UnityEngine
         public static void Reload() { values = null; }
 
         public static void SetString(string key, string value) { Values[key] = value; Save(); }
-        public static void SetInt(string key, int value) { Values[key] = value; Save(); }
         public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
         public static string GetString(string key, string def = "") { return Values.TryGetValue(key, out var v) ? Convert.ToString(v) : def; }
-        public static int GetInt(string key, int def = 0) { return Values.TryGetValue(key, out var v) ? Convert.ToInt32(v) : def; }
         public static float GetFloat(string key, float def = 0) { return Values.TryGetValue(key, out var v) ? Convert.ToSingle(v) : def; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
     }
 }

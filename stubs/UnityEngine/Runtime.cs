@@ -13,8 +13,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
         public static int frameCount { get; private set; }
 
@@ -43,8 +41,6 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
         public static Vector3 mousePosition;
-        public static bool multiTouchEnabled = true;
-        public static int touchCount { get { return 0; } }
 
         /// <summary>Presses a key for the next frame (the player's `key` command).</summary>
         public static void PressKey(KeyCode key) { down.Add(key); held.Add(key); }
@@ -60,12 +56,8 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetMouseButtonDown(int b) { return GetKeyDown(KeyCode.Mouse0 + b); }
-        public static bool GetMouseButton(int b) { return GetKey(KeyCode.Mouse0 + b); }
-        public static bool GetMouseButtonUp(int b) { return GetKeyUp(KeyCode.Mouse0 + b); }
     }
 
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, Android, IPhonePlayer, LinuxPlayer }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -76,7 +68,6 @@ namespace UnityEngine
         public static bool isPlaying = true;
         public static string loadedLevelName { get; internal set; } = "";
         public static int loadedLevel { get { return 0; } }
-        public static RuntimePlatform platform { get { return isEditor ? RuntimePlatform.WindowsEditor : RuntimePlatform.Android; } }
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
@@ -106,7 +97,6 @@ namespace UnityEngine
     {
         public static int width = 720, height = 1280;
         public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-        public static int sleepTimeout;
     }
 
     public class UnityException : Exception { public UnityException(string message) : base(message) { } }
@@ -121,7 +111,6 @@ namespace UnityEngine
         public static void LogError(object message, Object context) { LogError(message); }
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static bool isDebugBuild { get { return Application.isEditor; } }
     }
 
     public static class Random
@@ -134,6 +123,5 @@ namespace UnityEngine
         /// <summary>A float in [min, max].</summary>
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static float value { get { return (float)rng.NextDouble(); } }
-        public static Vector2 insideUnitCircle { get { var a = Range(0, 2 * Mathf.PI); var r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
     }
 }
