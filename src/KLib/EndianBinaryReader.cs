@@ -31,11 +31,6 @@ namespace KLib
 			return bytes;
 		}
 
-		public override short ReadInt16()
-		{
-			return BitConverter.ToInt16(readBigEndian(2), 0);
-		}
-
 		public override ushort ReadUInt16()
 		{
 			return BitConverter.ToUInt16(readBigEndian(2), 0);

@@ -8,8 +8,6 @@ public class CheckInTests : NetworkTest
 {
     GameModel model = GameModel.Instance;
 
-    static string Status(string day) { return Find("unitArea/" + day).transform.Find("status").GetComponent<UISprite>().spriteName; }
-
     static DKUnitDay Day(int n)
     {
         foreach (var day in Find("unitArea").GetComponentsInChildren<DKUnitDay>()) if (day.GetDay() == n) return day;
