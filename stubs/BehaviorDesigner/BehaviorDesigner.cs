@@ -47,7 +47,7 @@ namespace BehaviorDesigner.Runtime
         ExternalBehavior external;
         readonly List<Task> tasks = new List<Task>();
         int current = -1;
-        bool started;
+        bool currentStarted;
 
         /// <summary>Setting a tree starts it from its first task.</summary>
         public ExternalBehavior ExternalBehavior
@@ -73,7 +73,7 @@ namespace BehaviorDesigner.Runtime
                     tasks.Add(task);
                 }
                 current = 0;
-                started = false;
+                currentStarted = false;
             }
         }
 
@@ -84,12 +84,12 @@ namespace BehaviorDesigner.Runtime
             while (IsRunning)
             {
                 var task = tasks[current];
-                if (!started) { started = true; task.OnStart(); }
+                if (!currentStarted) { currentStarted = true; task.OnStart(); }
                 if (tasks.Count == 0 || task != tasks[current]) return; // the task set another tree
                 if (task.OnUpdate() == TaskStatus.Running) return;
                 task.OnEnd();
                 current++;
-                started = false;
+                currentStarted = false;
             }
         }
     }
