@@ -68,7 +68,8 @@ public class CheckInTests : NetworkTest
         Request("click btn_checkIn");
         var marker = Find("CheckInObject/unitIndex").transform;
         Request("click CheckInObject/CheckIn");
-        var award = Find("unitIndex/cailiao2+(Clone)");
+        GameObject award = null;
+        Assert.True(WaitFor(() => (award = Find("unitIndex/cailiao2+(Clone)")) != null)); // after the marker's jump
         Assert.Equal(5, award.GetComponentInChildren<DKNumber>().tempInt);
         Request("wait 3");
         Assert.Null(Find("unitIndex/cailiao2+(Clone)"));
