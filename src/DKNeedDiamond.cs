@@ -63,7 +63,7 @@ public class DKNeedDiamond : MonoBehaviour
 				backgroundSprite.gameObject.SetActive(true);
 			}
 			
-			var v = InventoryVO.GetVO((int)currHeroData.Level);
+			var v = InventoryVO.GetVO(currHeroData.Level);
 			
 			if(v!=null){
 				needMonsterLabel.text = DKUtils.GetHeroLevelupNeedMonster(id).ToString();
@@ -130,20 +130,20 @@ public class DKNeedDiamond : MonoBehaviour
 	
 	//使用钻石
 	public void DoUseDiamond(){
-		if(GameModel.Instance.Gem >= DKUtils.GetHeroLevelUpNeedDamond((int)currHeroData.Id)){
+		if(GameModel.Instance.Gem >= DKUtils.GetHeroLevelUpNeedDamond(currHeroData.Id)){
 		
 			var needMonster = false;
 			var needUltraman = false;
 		
-			if (DKUtils.GetHeroLevelupNeedMonster((int)currHeroData.Id) > 0){
+			if (DKUtils.GetHeroLevelupNeedMonster(currHeroData.Id) > 0){
 				needMonster = true;
 			}
 			
-			if (DKUtils.GetHeroLevelupNeedUltraman((int)currHeroData.Id) > 0){
+			if (DKUtils.GetHeroLevelupNeedUltraman(currHeroData.Id) > 0){
 				needUltraman = true;
 			}
 			
-			GameModel.Instance.Gem -= DKUtils.GetHeroLevelUpNeedDamond((int)currHeroData.Id);
+			GameModel.Instance.Gem -= DKUtils.GetHeroLevelUpNeedDamond(currHeroData.Id);
 			
 			if(needMonster){
 				GameModel.Instance.Monster = 0;

@@ -55,7 +55,7 @@ public class DKStandTypeInfo : MonoBehaviour
         {
             if (lin[i] != null)
             {
-                var h = DKInitData.getHero((int)lin[i].Id);
+                var h = DKInitData.getHero(lin[i].Id);
                 if (h.canUsed)
                 {
                     if (lin[i].getDataVO().PrefabName.Length > 3)
@@ -80,7 +80,7 @@ public class DKStandTypeInfo : MonoBehaviour
     private bool isHeroBeSelect(HeroData hd)
     {
         if (hd == null) { return false; }
-        return HeroModel.Instance.IsInTeam((int)hd.Id);
+        return HeroModel.Instance.IsInTeam(hd.Id);
     }
 
     private void SetSelectHeroToListTop(List<HeroData> list)
@@ -134,8 +134,8 @@ public class DKStandTypeInfo : MonoBehaviour
         {
             for (int i = 0;i < lin.Count;i++)
             {
-                standInfos[i] = generateStandInfo((i).ToString(), fixPos[i], new Vector3(1f, 1f, 1f));
-                standInfos[i].DoInit((int)lin[i].Id);
+                standInfos[i] = generateStandInfo(i.ToString(), fixPos[i], new Vector3(1f, 1f, 1f));
+                standInfos[i].DoInit(lin[i].Id);
             }
             foreach (var j in lin)
             {

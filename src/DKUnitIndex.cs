@@ -23,7 +23,7 @@ public class DKUnitIndex : MonoBehaviour {
 	void Start () {
 		
 	
-		skeleAnimation=GetComponentInChildren<SkeletonAnimation>() as SkeletonAnimation;
+		skeleAnimation=GetComponentInChildren<SkeletonAnimation>();
 		if(skeleAnimation!=null)
 		{
 			skeleAnimation.state.Complete += State_Complete;
