@@ -425,7 +425,7 @@ public class DKBodyDetail : MonoBehaviour
 
     private void RefreshValues()
     {
-        if (data.Level + 1 <= 20)
+        if (data.Level + 1 <= DKUtils.MaxHeroLevel)
         {
             monsterLabel.text = InventoryVO.GetVO(data.Level + 1).Monster[data.Quality - 1].ToString();
             ultramanLabel.text = InventoryVO.GetVO(data.Level + 1).Ultraman[data.Quality - 1].ToString();
@@ -493,7 +493,7 @@ public class DKBodyDetail : MonoBehaviour
 
     private void RefreshBtn()
     {
-        if (data.Level >= 20)
+        if (data.Level >= DKUtils.MaxHeroLevel)
         {
             DisableYesBtn();
         }
@@ -553,7 +553,7 @@ public class DKBodyDetail : MonoBehaviour
             isShowUI = true;
             isLeveluping = false;
             gameObject.SetActive(true);
-            if (data.Level < 20)
+            if (data.Level < DKUtils.MaxHeroLevel)
             {
                 EnableYesBtn();
             }
@@ -939,7 +939,7 @@ public class DKBodyDetail : MonoBehaviour
         }
         isLeveluping = false;
         doNotClose = false;
-        if (data.Level < 20)
+        if (data.Level < DKUtils.MaxHeroLevel)
         {
             EnableYesBtn();
         }

@@ -131,7 +131,7 @@ public class DKBodyNeedDiamond : MonoBehaviour {
 				gameObject.transform.DOScale(0f, 0.3f).SetAs(closeParam).OnComplete(() => {
 					DKBodyManager.current.bodyDetail.bodySkeleton.transform.parent.gameObject.SetActive(true);
 					if (!isConsumeClose) {
-						if (level < 20) {
+						if (level < DKUtils.MaxHeroLevel) {
 							DKBodyManager.current.bodyDetail.EnableYesBtn();
 						}
 					} else {
@@ -162,7 +162,7 @@ public class DKBodyNeedDiamond : MonoBehaviour {
 		DKUtils.DKPrint("DoConsumeDiamond");
 		if (data != null) {
 			int cost = DKUtils.GetHeroLevelUpNeedDamond(data.Id);
-			if (cost <= GameModel.Instance.Gem && data.Level < 20)
+			if (cost <= GameModel.Instance.Gem && data.Level < DKUtils.MaxHeroLevel)
 			{
 				ConsumeOK();
 			} else {

@@ -157,7 +157,7 @@ public class DKStandArea : MonoBehaviour
 
     DKStandTypeInfo generateStandTypeInfo(BLOCK_TYPE bt)
     {
-        Transform t = PoolManager.Pools["Inventory"].Spawn("StandTypeInfo");
+        Transform t = PoolManager.Pools[C.INVENTORY_POOL_NAME].Spawn("StandTypeInfo");
         if (t != null && t != null)
         {
             t.parent = this.transform;
@@ -474,9 +474,9 @@ public class DKStandArea : MonoBehaviour
         bool result = true;
 
         int curLevel = DKInitData.getHero(id).Level + 1;
-        if (curLevel > 20)
+        if (curLevel > DKUtils.MaxHeroLevel)
         {
-            curLevel = 20;
+            curLevel = DKUtils.MaxHeroLevel;
             result = false;
         }
 

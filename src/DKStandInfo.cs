@@ -212,7 +212,7 @@ public class DKStandInfo : MonoBehaviour
         HeroData data = DKInitData.getHero(id);
         if (null != data)
         {
-            if (data.Level >= 20 || !data.canUsed)
+            if (data.Level >= DKUtils.MaxHeroLevel || !data.canUsed)
             {
                 if (null != canLevelup && canLevelup.gameObject != null)
                 {

@@ -16,7 +16,7 @@ public class DKStandTypeInfo : MonoBehaviour
 
     private DKStandInfo generateStandInfo(string name, Vector3 localpos, Vector3 scale)
     {
-        Transform p = PoolManager.Pools["Inventory"].Spawn("StandInfo");
+        Transform p = PoolManager.Pools[C.INVENTORY_POOL_NAME].Spawn("StandInfo");
         if (p != null && p.gameObject != null)
         {
             p.parent = transform;
