@@ -259,14 +259,12 @@ public class DKBodyManager : MonoBehaviour {
 		var inventory = Resources.Load("HeroInventory/Prefabs/New/DKNewInventory") as GameObject;
 		if (inventory != null) {
 			inventory = Instantiate(inventory) as GameObject;
-			DKBodyManager current = inventory.GetComponentInChildren<DKBodyManager>();
-			current.hIdx = current.getHeroInWhichArea(id);
-			current.loadingTime = Time.realtimeSinceStartup;
-			current.SetBackGameObject(obj);
+			DKBodyManager manager = inventory.GetComponentInChildren<DKBodyManager>();
+			manager.hIdx = manager.getHeroInWhichArea(id);
+			manager.loadingTime = Time.realtimeSinceStartup;
+			manager.SetBackGameObject(obj);
 
-			current.StartCoroutine(current.waitSomeTimeTo(DKBattlePool.current.commonData.talentCommon.SelectHeroAndCheckInWaitTime, id));
-			
-			current = null;
+			manager.StartCoroutine(manager.waitSomeTimeTo(DKBattlePool.current.commonData.talentCommon.SelectHeroAndCheckInWaitTime, id));
 		}
 	}
 

@@ -48,9 +48,6 @@ public class DKHeroInventory : MonoBehaviour
 		
 		ShowSelectBlock((int)idx);
 		
-		var soundkey = "L";		
-		soundkey = soundkey+ (int)idx + "-" + (int)idx2;
-		
 		var t = currPosTransforms[(int)idx + (int)idx2*5];		
 		var p1 = t.position;
 		

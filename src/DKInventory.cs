@@ -223,14 +223,10 @@ public class DKInventory : MonoBehaviour
 	}
 	
 	private void OnDrag(DragGesture dg){
-		var delta = dg.DeltaMove.x;
-		
 		DKStandArea.current.isClickBeBroke = true;
 	}
 	
 	void OnSwipe(SwipeGesture gesture){
-		var deltaMove  = gesture.Move;		
-		var velocity        = gesture.Velocity;
 		var dir = gesture.Direction;
 		
 		switch(dir){

@@ -158,7 +158,7 @@ public class DKStandArea : MonoBehaviour
     DKStandTypeInfo generateStandTypeInfo(BLOCK_TYPE bt)
     {
         Transform t = PoolManager.Pools[C.INVENTORY_POOL_NAME].Spawn("StandTypeInfo");
-        if (t != null && t != null)
+        if (t != null)
         {
             t.parent = this.transform;
             t.localScale = new Vector3(1, 1, 1);
@@ -486,8 +486,7 @@ public class DKStandArea : MonoBehaviour
     }
     bool checkC1C2IsEnoughAndPay(int id)
     {
-       bool result = false;
-       result = DKUtils.HeroLevelupIfEnough(id);
+       bool result = DKUtils.HeroLevelupIfEnough(id);
        if (result)
        {
            GameModel.Instance.Monster -= DKUtils.GetHeroLevelupNeedMonster2(id);
@@ -520,9 +519,8 @@ public class DKStandArea : MonoBehaviour
         {
             isLeveluped = true;
             int curLevel = DKInitData.getHero(h.Id).Level;
-            int newLevel = 0;
             DKInitData.levelupHero(h.Id);
-            newLevel = DKInitData.getHero(h.Id).Level;
+            int newLevel = DKInitData.getHero(h.Id).Level;
             detailInfo.DoTotalLevelFlow(curLevel, newLevel);
         }
     }

@@ -122,10 +122,6 @@ public class DKStandTypeInfo : MonoBehaviour
     public void DoInit(BLOCK_TYPE bt)
     {
         thisBlockType = bt;
-        int _startLine = 0;
-        int _startNums = 0;
-        Vector3 boxScale = Vector3.zero;
-         int standAttr = DKBlockGenerateCore.exchangeBlockType[thisBlockType];
         var lin = DoReorderHeroList();
         int selectNum = 0;
 

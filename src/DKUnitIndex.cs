@@ -202,8 +202,6 @@ public class DKUnitIndex : MonoBehaviour {
 			{
 				this.transform.localEulerAngles=Vector3.zero;
 			}		
-			int day=DKCheckInData.current.GetCurrSignDay();
-			Vector3 targetPos=Vector3.zero;
 			if((currSignDay/7)%2==1)
 			   this.transform.position=oldDay.transform.position+DKBattlePool.current.commonData.checkInInfo.IndexJumpFixPos2 ;
 			else

@@ -77,9 +77,7 @@ namespace DK.Hero
 
 		public void ResetAllData ()
 		{
-			DKUnitDay unitDay;
-			foreach (var day in days) {
-				unitDay = day;
+			foreach (DKUnitDay unitDay in days) {
 				if (unitDay != null) {
 
 					unitDay.SetStatusImmediate (CheckInBtnType.NoCheckIn);
@@ -92,9 +90,7 @@ namespace DK.Hero
 
 		void ResetAllHeroAndBox ()
 		{
-			DKUnitDay unitDay;
-			foreach (var day in days) {
-				unitDay = day;
+			foreach (DKUnitDay unitDay in days) {
 				if (unitDay != null) {
 					unitDay.ResetDay ();
 				}
@@ -277,13 +273,9 @@ namespace DK.Hero
 				return null;
 			} else {
 				n--;
-				int a = n / 7;
-				int b = n % 7;
-				if (a % 2 == 1) {
-					return days [a, b];
-				} else {
-					return days [a, b];
-				}
+				int row = n / 7;
+				int pos = n % 7;
+				return days [row, pos];
 			}
 		}
 
