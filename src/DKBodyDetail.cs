@@ -485,8 +485,8 @@ public class DKBodyDetail : MonoBehaviour
         {
             if (DKBlockGenerateCore.exchangeXKType2BlockType.ContainsKey(data.Attr))
             {
-                BLOCK_TYPE BLOCK = DKBlockGenerateCore.exchangeXKType2BlockType[data.Attr];
-                detailBlackground.color = bkColors[DKBodyManager.current.order2Index[BLOCK]];
+                BLOCK_TYPE blockType = DKBlockGenerateCore.exchangeXKType2BlockType[data.Attr];
+                detailBlackground.color = bkColors[DKBodyManager.current.order2Index[blockType]];
             }
         }
     }

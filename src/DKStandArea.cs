@@ -227,7 +227,7 @@ public class DKStandArea : MonoBehaviour
         UpdateBottomState();
         UpdateLeftRightDirBtn();
     }
-    void _fix1002()
+    void OnImmediateMoveComplete()
     {
         isClickBeBroke = false;
         isMoveing = false;
@@ -306,7 +306,7 @@ public class DKStandArea : MonoBehaviour
                 }
                 else if (0 == j) targetPos.y = 0;
                 _camera.transform.localPosition = targetPos;
-                Invoke("_fix1002", 0.8f);
+                Invoke("OnImmediateMoveComplete", 0.8f);
             }
             else
             {
@@ -321,7 +321,7 @@ public class DKStandArea : MonoBehaviour
                     }
                     else if (0 == j) targetPos.y = 0;
                     _camera.transform.localPosition = targetPos;
-                    Invoke("_fix1002", 0.8f);
+                    Invoke("OnImmediateMoveComplete", 0.8f);
                 }
             }
             UpdateLeftRightDirBtn();

@@ -46,7 +46,7 @@ namespace DK.Hero
 		public GameObject alertUI;
 		public UILabel alertLabel;
 
-		bool _f = false;
+		bool isUILayerBack = false;
 
 
 		public string[] GetBtnStatusString ()
@@ -148,8 +148,8 @@ namespace DK.Hero
 				}else if (Input.GetKeyDown (KeyCode.Alpha8)) {
 					DKCheckInData.current.DoMoneyCheckIn ();
 				}else if (Input.GetKeyDown (KeyCode.Alpha9)) {
-					_f = !_f;
-					SetUILayerBack (_f);
+					isUILayerBack = !isUILayerBack;
+					SetUILayerBack (isUILayerBack);
 				}
 			}
 
