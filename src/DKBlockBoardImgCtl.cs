@@ -25,7 +25,7 @@ public class DKBlockBoardImgCtl : MonoBehaviour {
                 standtop.sprite = standTopSprites[BattleModel.Instance.GateInfo.BoardName];
                 //修改y轴
                 var pos = standtop.transform.localPosition;
-                if (fixYList != null && fixYList.Count > (int)BattleModel.Instance.GateInfo.BoardName) {
+                if (fixYList != null && fixYList.Count > BattleModel.Instance.GateInfo.BoardName) {
                     pos.y = fixYList[BattleModel.Instance.GateInfo.BoardName];
                     standtop.transform.localPosition = pos;
                 }

@@ -62,7 +62,7 @@ public class DKInitData
 	
 	public static List<HeroData> getHerosByType(int type){
 		if(GameData.Heros != null){
-			return new List<HeroData> ( from a in GameData.Heros where (int)a.Type == type select a );
+			return new List<HeroData> ( from a in GameData.Heros where a.Type == type select a );
 		}
 			
 		return null;

@@ -83,7 +83,7 @@ public class DKGenerateBlockGroup:ScriptableObject
 							continue;
 						}
 						grid[r,c]=(int)targetList[t];
-						int limited = DKBlockManager.current.GT1_1((int)grid[r,c]);
+						int limited = DKBlockManager.current.GT1_1(grid[r,c]);
 
 						if(_isKillBoss)
 						{
@@ -806,7 +806,7 @@ public class DKGenerateBlockGroup:ScriptableObject
 		{
 			_isKillBoss = false;
 			currRandBlock = DKBlockGenerateCore.exchangeXKType2BlockType[(int)BattleModel.Instance.GetCurrentTargets()[randOffset].type];
-			currRandBlockNum = (int)BattleModel.Instance.GetCurrentTargets()[randOffset].num;
+			currRandBlockNum = BattleModel.Instance.GetCurrentTargets()[randOffset].num;
 			
 		}
 	}
