@@ -26,7 +26,7 @@ public class DKBlockManager : MonoBehaviour
     /// <summary>
     /// 统计：查找可连积木的次数和查过的格子数
     /// </summary>
-    public int __n1, __n2;
+    public int groupSearchCount, cellSearchCount;
     List<Vector2> hintBlocks = new List<Vector2>();
 
     void Awake()
@@ -208,7 +208,7 @@ public class DKBlockManager : MonoBehaviour
     /// <summary>
     /// 这种颜色最大的一组相连积木的个数；提示为空时记下这一组
     /// </summary>
-    public int GT1(BLOCK_TYPE type)
+    public int MaxConnectCountAndHint(BLOCK_TYPE type)
     {
         List<Vector2> best = biggestGroup(type);
         if (hintBlocks.Count == 0 && best.Count >= 3)
@@ -218,14 +218,14 @@ public class DKBlockManager : MonoBehaviour
         return best.Count;
     }
 
-    public int GT1_1(int type)
+    public int MaxConnectCount(int type)
     {
         return biggestGroup((BLOCK_TYPE)type).Count;
     }
 
     List<Vector2> biggestGroup(BLOCK_TYPE type)
     {
-        __n1++;
+        groupSearchCount++;
         List<Vector2> best = new List<Vector2>();
         bool[,] seen = new bool[Slots.GetLength(0), Slots.GetLength(1)];
         for (int y = 0; y < Slots.GetLength(0); y++)
@@ -240,7 +240,7 @@ public class DKBlockManager : MonoBehaviour
                 seen[y, x] = true;
                 for (int i = 0; i < group.Count; i++)
                 {
-                    __n2++;
+                    cellSearchCount++;
                     int gx = (int)group[i].x, gy = (int)group[i].y;
                     foreach (XY n in new[] { new XY(gx + 1, gy), new XY(gx - 1, gy), new XY(gx, gy + 1), new XY(gx, gy - 1) })
                     {

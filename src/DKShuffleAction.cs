@@ -23,12 +23,12 @@ public class DKShuffleAction : DKBBaseAction {
 		var amount        = 0;
 		DKBlockManager.current.getHintBlocks().Clear();
 		var time = Time.unscaledTime;
-		DKBlockManager.current.__n1 = 0;
-		DKBlockManager.current.__n2 = 0;
+		DKBlockManager.current.groupSearchCount = 0;
+		DKBlockManager.current.cellSearchCount = 0;
 		for (var i = 0; i < 5; i++) {
 			if (DKBlockManager.current.getHintBlocks().Count < 3) DKBlockManager.current.getHintBlocks().Clear();
 			amount = 0;
-			amount = DKBlockManager.current.GT1((BLOCK_TYPE) i);
+			amount = DKBlockManager.current.MaxConnectCountAndHint((BLOCK_TYPE) i);
 			DKBlockBoard.current.lastTypeAmount[i] = amount;
 
 			if (amount > 2) {
@@ -50,12 +50,12 @@ public class DKShuffleAction : DKBBaseAction {
 		var amount        = 0;
 		DKBlockManager.current.getHintBlocks().Clear();
 		var time = Time.unscaledTime;
-		DKBlockManager.current.__n1 = 0;
-		DKBlockManager.current.__n2 = 0;
+		DKBlockManager.current.groupSearchCount = 0;
+		DKBlockManager.current.cellSearchCount = 0;
 		for (var i = 0; i < 5; i++) {
 			if (DKBlockManager.current.getHintBlocks().Count < 3) DKBlockManager.current.getHintBlocks().Clear();
 			amount = 0;
-			amount = DKBlockManager.current.GT1((BLOCK_TYPE) i);
+			amount = DKBlockManager.current.MaxConnectCountAndHint((BLOCK_TYPE) i);
 
 			if (amount > 2) {
 				isNeedShuffle &= false;

@@ -83,7 +83,7 @@ public class DKGenerateBlockGroup:ScriptableObject
 							continue;
 						}
 						grid[r,c]=(int)targetList[t];
-						int limited = DKBlockManager.current.GT1_1(grid[r,c]);
+						int limited = DKBlockManager.current.MaxConnectCount(grid[r,c]);
 
 						if(_isKillBoss)
 						{
@@ -288,9 +288,9 @@ public class DKGenerateBlockGroup:ScriptableObject
 		{
 			if(i==bt)
 				continue;
-			if(minConn>DKBlockManager.current.GT1_1(i))
+			if(minConn>DKBlockManager.current.MaxConnectCount(i))
 			{
-				minConn = DKBlockManager.current.GT1_1(i);
+				minConn = DKBlockManager.current.MaxConnectCount(i);
 				minBT = (BLOCK_TYPE)i;
 			}
 		}

@@ -143,7 +143,7 @@ public class BoardTests : BoardTest
         EnterBattle(1003);
         foreach (var slot in DKBlockManager.Slots)
             if (slot != null) { var xy = slot.getData().getXY(); Paint(xy.y, xy.x, (BLOCK_TYPE)((xy.x + 2 * xy.y) % 5)); }
-        Assert.Equal(1, DKBlockManager.current.GT1(BLOCK_TYPE.LIGHT));
+        Assert.Equal(1, DKBlockManager.current.MaxConnectCountAndHint(BLOCK_TYPE.LIGHT));
         DKBlockManager.current.NeedShuffle();
         Run("wait 1");
         Assert.True(DKBlockManager.current.getHintBlocks().Count >= 3);
