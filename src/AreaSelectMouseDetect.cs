@@ -319,7 +319,6 @@ public class AreaSelectMouseDetect : MonoBehaviour
 
         var phase = gesture.Phase;
 		var deltaMove = gesture.DeltaMove;
-		var totalMove = gesture.TotalMove;
 
         var swipe = curPlanet.GetComponentInChildren<PlanetSwipe>();
         if (swipe != null)

@@ -40,9 +40,7 @@ public class PlanetSwipe : MonoBehaviour {
 
 	public void Swipe(DragGesture gesture)
 	{
-		ContinuousGesturePhase state = gesture.Phase;
 		Vector2 deltaMove = gesture.DeltaMove;
-		Vector2 totalMove = gesture.TotalMove;
 
 		float move = -deltaMove.x;
 		move *= 0.4f;
@@ -52,7 +50,6 @@ public class PlanetSwipe : MonoBehaviour {
 
 	public void Swipe(SwipeGesture gesture)
 	{
-		Vector2 deltaMove = gesture.Move;
 		float speed = gesture.Velocity;
 		FingerGestures.SwipeDirection direction = gesture.Direction;
 		speed *= 0.05f;

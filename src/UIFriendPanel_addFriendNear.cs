@@ -22,7 +22,6 @@ public class UIFriendPanel_addFriendNear : PanelEx<object>
         SearchFriendResponse r = res as SearchFriendResponse;
         if (r.getType() != 2)
             return;
-        var l = r.getSearchFriendResponseItem();
         List<FriendInfo> flist = new List<FriendInfo>();
         foreach (var friend in r.getSearchFriendResponseItem())
         {

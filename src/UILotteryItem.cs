@@ -228,7 +228,7 @@ public class UILotteryItem : PanelEx<object>
 				GameObject newIcon = (GameObject)Object.Instantiate(icon);
 				bag.gameObject.AddChild(newIcon);
 				newIcon.GetComponentInChildren<UISprite>().depth += (10 - i);
-				Vector3 initPos = new Vector3((float)Random.Range(-25, 25), (float)Random.Range(10, 40), 0);
+				Vector3 initPos = new Vector3(Random.Range(-25, 25), Random.Range(10, 40), 0);
 				newIcon.transform.localPosition = initPos;
 				GlobalValues.UIEffectLayer.AddChildAndReActive(newIcon, false);
 				newIcon.transform.localScale = Vector3.zero;

@@ -35,7 +35,6 @@ public class UIShopItem : PanelEx<ShopListResponse.ShopListResponseItem> {
 	}
 
 	void btn_buy_ClickHandler(GameObject btn) {
-		int num = Data.getItemNum();
 		SDKLogic.DoPay(Data);
 
 	}
