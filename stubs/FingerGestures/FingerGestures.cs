@@ -31,12 +31,11 @@ public class TapGesture : Gesture
 public class DragGesture : Gesture
 {
     public ContinuousGesturePhase Phase;
-    public Vector2 DeltaMove, TotalMove;
+    public Vector2 DeltaMove;
 }
 
 public class SwipeGesture : Gesture
 {
-    public Vector2 Move;
     public float Velocity;
     public FingerGestures.SwipeDirection Direction;
 }

@@ -60,9 +60,7 @@ namespace UnityPlayer
                     return Drag(new Vector2(float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture)));
                 case "swipe":
                     var dir = (FingerGestures.SwipeDirection)Enum.Parse(typeof(FingerGestures.SwipeDirection), arg, true);
-                    var move = dir == FingerGestures.SwipeDirection.Left ? new Vector2(-200, 0) : dir == FingerGestures.SwipeDirection.Right ? new Vector2(200, 0)
-                        : dir == FingerGestures.SwipeDirection.Up ? new Vector2(0, 200) : new Vector2(0, -200);
-                    return Gesture<SwipeRecognizer>(new SwipeGesture { Direction = dir, Move = move, Velocity = 1000, Position = Input.mousePosition });
+                    return Gesture<SwipeRecognizer>(new SwipeGesture { Direction = dir, Velocity = 1000, Position = Input.mousePosition });
                 case "down":
                 case "enter":
                     var hit = Engine.FindByPath(arg);
@@ -154,7 +152,6 @@ namespace UnityPlayer
             {
                 gesture.Phase = i == 0 ? ContinuousGesturePhase.Started : i == 9 ? ContinuousGesturePhase.Ended : ContinuousGesturePhase.Updated;
                 gesture.DeltaMove = total / 10;
-                gesture.TotalMove += gesture.DeltaMove;
                 var said = Gesture<DragRecognizer>(gesture);
                 if (said != "") return said;
             }
